@@ -1,0 +1,61 @@
+namespace FyberPlugin
+{	
+	/// <summary>
+	/// Every enum in this file uses implicit values from 0, so member order fixes the numbers.
+	/// </summary>
+	public enum UserConnection
+	{
+		wifi,
+		three_g
+	}
+
+	public enum UserEducation
+	{
+		other,
+		none,
+		high_school,
+		in_college,
+		some_college,
+		associates,
+		bachelors,
+		masters,
+		doctorate
+	}
+
+	public enum UserEthnicity
+	{
+		asian,
+		black,
+		hispanic,
+		indian,
+		middle_eastern,
+		native_american,
+		pacific_islander,
+		white,
+		other
+	}
+
+	public enum UserGender
+	{
+		male,
+		female,
+		other
+	}
+
+	public enum UserMaritalStatus
+	{
+		single,
+		relationship,
+		married,
+		divorced,
+		engaged
+	}
+	
+	public enum UserSexualOrientation
+	{
+		straight,
+		bisexual,
+		gay,
+		unknown
+	}
+}
