@@ -49,7 +49,7 @@ public class PopupLocoLevelUp : TaldaRio.Popup
             // The check enables every money room that has become reachable. If several qualify,
             // only the last one in the list is announced.
             if (!room.IsEnabled && room.Active && room.Level <= gameClient.Player.UserVariables.Level &&
-                room.Type == LocoSlotsRoomType.Money)
+                room.Type == LocoSlotsRoom.RoomType.Normal)
             {
                 room.IsEnabled = true;
                 unlockedRoom = room;
