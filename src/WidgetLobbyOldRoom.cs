@@ -237,7 +237,7 @@ public class WidgetLobbyOldRoom : Node
 	/// first chooses the start time of the curve, otherwise its end time; the card also turns to
 	/// face along the spline.
 	/// </summary>
-	public void SnapTo(int curve, bool first)
+	public void SnapTo(int curve, bool first = false)
 	{
 		Pair<float, float> curveTime = spline.GetCurveTime(curve);
 		float time = !first ? curveTime.Second : curveTime.First;

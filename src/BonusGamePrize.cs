@@ -1,0 +1,26 @@
+using Sfs2X.Util;
+
+/// <summary>
+/// One pick of a bonus game: the touched position, the option revealed there, the option ids it won
+/// and the line (page) it was made on.
+/// </summary>
+public class BonusGamePrize : SFSObjectWrapper<BonusGamePrize>
+{
+    public int Position { get; private set; }
+    public byte Selection { get; private set; }
+    public byte[] Prizes { get; private set; }
+    public int[] PrizesLine { get; private set; }
+
+    public BonusGamePrize(object obj) : base(obj) { }
+
+    public override void UpdateObject()
+    {
+        base.UpdateObject();
+
+        Position = rawObj.GetInt("position");
+        Selection = rawObj.GetByte("selection");
+        ByteArray prizes = rawObj.GetByteArray("prizes");
+        Prizes = prizes == null ? new byte[0] : prizes.Bytes;
+        PrizesLine = rawObj.GetIntArray("prizesLine") ?? new int[0];
+    }
+}

@@ -1,0 +1,60 @@
+using Sfs2X.Entities.Data;
+
+namespace BrineTiaGames
+{
+    /// <summary>
+    /// State of the running bonus game as the server sends it (bonus.status / bonus.select answers):
+    /// the triggering prize, the game's custom data and, after the first pick, its result.
+    /// </summary>
+    public class BonusStatus : SFSObjectWrapper<BonusStatus>
+    {
+        public long InitialPot { get; private set; }
+        public SpinPrize SlotPrize { get; private set; }
+        public ISFSObject Custom { get; private set; }
+        /// <summary>
+        /// Null until the first pick.
+        /// </summary>
+        public BonusResult Result { get; private set; }
+
+        public BonusStatus(object obj) : base(obj) { }
+
+        public override void UpdateObject()
+        {
+            base.UpdateObject();
+
+            InitialPot = rawObj.GetLong("initialPot");
+            SlotPrize = new SpinPrize(rawObj.GetSFSObject("slotPrize"));
+            Custom = rawObj.GetSFSObject("custom") ?? SFSObject.NewInstance();
+            ISFSObject result = rawObj.GetSFSObject("result");
+            Result = result == null ? null : new BonusResult(result);
+        }
+
+        public class BonusResult : SFSObjectWrapper<BonusResult>
+        {
+            public BonusGamePrize[] Prizes { get; private set; }
+            public BonusGamePrize LastPrize { get; private set; }
+            public long TotalWinCoins { get; private set; }
+            public int WinMultiplier { get; private set; }
+            public bool Finished { get; private set; }
+
+            public BonusResult(object obj) : base(obj) { }
+
+            public override void UpdateObject()
+            {
+                base.UpdateObject();
+
+                ISFSArray prizes = rawObj.GetSFSArray("prizes");
+                Prizes = new BonusGamePrize[prizes == null ? 0 : prizes.Count];
+                for (int i = 0; i < Prizes.Length; i++)
+                {
+                    Prizes[i] = new BonusGamePrize(prizes.GetSFSObject(i));
+                }
+                ISFSObject lastPrize = rawObj.GetSFSObject("lastPrize");
+                LastPrize = lastPrize == null ? null : new BonusGamePrize(lastPrize);
+                TotalWinCoins = rawObj.GetLong("totalWinCoins");
+                WinMultiplier = rawObj.GetInt("winMultiplier");
+                Finished = rawObj.GetBool("finished");
+            }
+        }
+    }
+}

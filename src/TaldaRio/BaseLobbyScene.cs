@@ -1,0 +1,62 @@
+using System.Collections;
+using Sfs2X.Core;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+using Sfs2X.Entities.Variables;
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>
+	/// Lobby with the shared server handling: the level-up event (kept in paramsLevelUp, then
+	/// OpenPopupLevelUp), the currency packs answer (the store) and room variable changes.
+	/// </summary>
+	public abstract class BaseLobbyScene : LobbyScene
+	{
+		public const string CMD_LEVEL_UP = "user.levelUp";
+
+		protected SFSObject paramsLevelUp;
+
+		protected override void RegisterServerCommands()
+		{
+			base.RegisterServerCommands();
+			SubscribeToServerExtension(CMD_LEVEL_UP, OnReceivedLevelUp);
+			SubscribeToServerExtension(GameClient.CMD_CURRENCY_PACKS, OnReceivedCurrencyPacks);
+			SubscribeToServerEvent(SFSEvent.ROOM_VARIABLES_UPDATE, OnReceivedRoomVariablesUpdate);
+		}
+
+		private void OnReceivedLevelUp(ISFSObject parameters)
+		{
+			paramsLevelUp = parameters as SFSObject;
+			OpenPopupLevelUp();
+		}
+
+		/// <summary>Shows the level-up popup for paramsLevelUp.</summary>
+		protected abstract void OpenPopupLevelUp();
+
+		/// <summary>Opens the store with the packs (answers for the mall plugin carry "zone").</summary>
+		protected virtual void OnReceivedCurrencyPacks(ServerCommand command)
+		{
+			if (command.Params == null || command.Params.ContainsKey("zone")) return;
+			ClosePopup<PopupStore>();
+			OpenPopup<PopupStore>(p => p.Init(command.Params));
+		}
+
+		private void OnReceivedRoomVariablesUpdate(ServerCommand command)
+		{
+			object room, changed;
+			command.SmartFoxEvent.Params.TryGetValue("room", out room);
+			command.SmartFoxEvent.Params.TryGetValue("changedVars", out changed);
+			if (!(room is Room) || !(changed is IList)) return;
+			foreach (string varName in (IList)changed)
+			{
+				OnRoomChangedVariable(((Room)room).GetVariable(varName), varName);
+			}
+		}
+
+		protected virtual void OnRoomChangedVariable(RoomVariable var, string varName)
+		{
+			Debug.Log("Room variable changed: " + varName);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+namespace TaldaRio
+{
+	/// <summary>
+	/// Button that toggles its checked state on each touch (before OnTouched runs); the child "Check"
+	/// shows the state.
+	/// </summary>
+	public class CheckBox : Button
+	{
+		public bool Checked;
+
+		protected override void OnStart()
+		{
+			base.OnStart();
+			ShowCheck();
+		}
+
+		public bool IsChecked()
+		{
+			return Checked;
+		}
+
+		/// <summary>Sets the state; with updateVisual the check mark follows at once.</summary>
+		public void SetChecked(bool check, bool updateVisual)
+		{
+			Checked = check;
+			if (updateVisual)
+			{
+				ShowCheck();
+			}
+		}
+
+		public void Check(bool updateVisual)
+		{
+			SetChecked(true, updateVisual);
+		}
+
+		public void Uncheck(bool updateVisual)
+		{
+			SetChecked(false, updateVisual);
+		}
+
+		public override void TouchEnd()
+		{
+			if (Selected && AcceptsTouch)
+			{
+				SetChecked(!Checked, true);
+			}
+			base.TouchEnd();
+		}
+
+		void ShowCheck()
+		{
+			UnityEngine.GameObject check = GetChildGameObject("Check");
+			if (check != null)
+			{
+				check.SetActive(Checked);
+			}
+		}
+	}
+}

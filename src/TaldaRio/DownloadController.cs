@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>
+	/// Fetches remote resources (images) from the content server, a folder under the resources root
+	/// (setting content_folder), into a cache: memory for this session or the cache folder under the
+	/// data folder (setting cache_folder). Version kinds fetch again when the content is newer.
+	/// GameController keeps one on its object; callers run the returned coroutines.
+	/// </summary>
+	public class DownloadController : MonoBehaviour
+	{
+		public enum CacheType
+		{
+			None,
+			Mem,
+			Disk,
+			VersionMem,
+			VersionDisk
+		}
+
+		private readonly Dictionary<string, DateTime> memory = new Dictionary<string, DateTime>();
+
+		public static string ContentFolder
+		{
+			get { return Path.Combine(Application.streamingAssetsPath, GameController.GetSetting("content_folder", "Content")); }
+		}
+
+		public static string CacheFolder
+		{
+			get { return Path.Combine(Application.persistentDataPath, GameController.GetSetting("cache_folder", "Cache")); }
+		}
+
+		// A resource is named without extension, e.g. "graphicsResources/rooms/room1/cover".
+		private static string FindFile(string folder, string resource)
+		{
+			string path = Path.Combine(folder, resource);
+			if (File.Exists(path))
+			{
+				return path;
+			}
+			string dir = Path.GetDirectoryName(path);
+			return Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+		}
+
+		private static bool IsMem(CacheType type)
+		{
+			return type == CacheType.Mem || type == CacheType.VersionMem;
+		}
+
+		public bool IsCached(string resource, CacheType type)
+		{
+			string source = FindFile(ContentFolder, resource);
+			DateTime stamp;
+			if (IsMem(type))
+			{
+				if (!memory.TryGetValue(resource, out stamp)) return false;
+			}
+			else
+			{
+				string cached = type == CacheType.None ? null : FindFile(CacheFolder, resource);
+				if (cached == null) return false;
+				stamp = File.GetLastWriteTimeUtc(cached);
+			}
+			bool versioned = type == CacheType.VersionMem || type == CacheType.VersionDisk;
+			return !versioned || source == null || stamp >= File.GetLastWriteTimeUtc(source);
+		}
+
+		/// <summary>Downloads one resource (unless cached); onDone gets success and the local path.</summary>
+		public IEnumerator Download(string resource, CacheType type, Action<bool, string> onDone)
+		{
+			yield return null;
+			string local = null;
+			if (IsCached(resource, type))
+			{
+				local = IsMem(type) ? FindFile(ContentFolder, resource) : FindFile(CacheFolder, resource);
+			}
+			else
+			{
+				string source = string.IsNullOrEmpty(resource) ? null : FindFile(ContentFolder, resource);
+				if (source != null && (IsMem(type) || type == CacheType.None))
+				{
+					if (type != CacheType.None) memory[resource] = File.GetLastWriteTimeUtc(source);
+					local = source;
+				}
+				else if (source != null)
+				{
+					local = Path.Combine(CacheFolder, Path.GetDirectoryName(resource), Path.GetFileName(source));
+					Directory.CreateDirectory(Path.GetDirectoryName(local));
+					File.Copy(source, local, true);
+				}
+			}
+			if (local == null)
+			{
+				Debug.LogWarning("DownloadController: resource not found " + resource);
+			}
+			onDone(local != null, local);
+		}
+
+		/// <summary>Downloads the images not cached yet; onCount first gets how many need it.</summary>
+		public IEnumerator PreloadImages(List<string> images, Action<int> onCount = null)
+		{
+			List<string> missing = images.Where(i => !IsCached(i, CacheType.VersionMem)).Distinct().ToList();
+			if (onCount != null)
+			{
+				onCount(missing.Count);
+			}
+			foreach (string image in missing)
+			{
+				yield return Download(image, CacheType.VersionMem, (ok, path) => { });
+			}
+		}
+	}
+}

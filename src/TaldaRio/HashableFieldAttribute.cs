@@ -1,0 +1,21 @@
+using System;
+
+namespace TaldaRio
+{
+	/// <summary>
+	/// Maps a field or property of a Hashable to a key of its Hashtable. A required key that is
+	/// missing makes Hashable.CreateOrNull answer null.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+	public class HashableFieldAttribute : Attribute
+	{
+		public string Key { get; private set; }
+		public bool Required { get; private set; }
+
+		public HashableFieldAttribute(string key, bool required = false)
+		{
+			Key = key;
+			Required = required;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>
+	/// A looping shout that is playing: its key, the bank it came from and its audio source.
+	/// </summary>
+	public class LoopSource
+	{
+		public string Key { get; private set; }
+		public ShouterBank Bank { get; private set; }
+		public AudioSource Audio { get; private set; }
+
+		public LoopSource(string key, ShouterBank bank, AudioSource audio)
+		{
+			Key = key;
+			Bank = bank;
+			Audio = audio;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace TaldaRio
+{
+	/// <summary>Waits the given seconds.</summary>
+	public class NodeActionDelay : NodeAction
+	{
+		public NodeActionDelay(float time) : base(time)
+		{
+		}
+
+		public override void Step(float dt)
+		{
+			Tween(dt);
+		}
+	}
+}

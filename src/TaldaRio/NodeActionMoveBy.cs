@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>Moves the local position by an offset.</summary>
+	public class NodeActionMoveBy : NodeAction
+	{
+		private readonly Vector2 delta;
+		private Vector3 from;
+
+		public NodeActionMoveBy(float time, Vector2 delta, Interpolator interpolator = null) : base(time, interpolator)
+		{
+			this.delta = delta;
+		}
+
+		public override void Start(Node target)
+		{
+			base.Start(target);
+			from = Subject.localPosition;
+		}
+
+		public override void Step(float dt)
+		{
+			Tween(dt);
+		}
+
+		protected override void Apply(float k)
+		{
+			Subject.localPosition = new Vector3(from.x + delta.x * k, from.y + delta.y * k, from.z);
+		}
+	}
+}

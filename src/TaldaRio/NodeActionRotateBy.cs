@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>Turns the local z angle by the given degrees (more than a turn allowed).</summary>
+	public class NodeActionRotateBy : NodeAction
+	{
+		private readonly float angle;
+		private Quaternion from;
+
+		public NodeActionRotateBy(float time, float angle, Interpolator interpolator = null) : base(time, interpolator)
+		{
+			this.angle = angle;
+		}
+
+		public override void Start(Node target)
+		{
+			base.Start(target);
+			from = Subject.localRotation;
+		}
+
+		public override void Step(float dt)
+		{
+			Tween(dt);
+		}
+
+		protected override void Apply(float k)
+		{
+			Subject.localRotation = from * Quaternion.Euler(0, 0, angle * k);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>Scales the local x and y uniformly to a factor; z is kept.</summary>
+	public class NodeActionScaleTo : NodeAction
+	{
+		private readonly float to;
+		private Vector3 from;
+
+		public NodeActionScaleTo(float time, float scale, Interpolator interpolator = null) : base(time, interpolator)
+		{
+			to = scale;
+		}
+
+		public override void Start(Node target)
+		{
+			base.Start(target);
+			from = Subject.localScale;
+		}
+
+		public override void Step(float dt)
+		{
+			Tween(dt);
+		}
+
+		protected override void Apply(float k)
+		{
+			Subject.localScale = new Vector3(from.x + (to - from.x) * k, from.y + (to - from.y) * k, from.z);
+		}
+	}
+}

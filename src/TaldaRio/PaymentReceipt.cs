@@ -1,0 +1,19 @@
+namespace TaldaRio
+{
+	/// <summary>
+	/// Proof of a paid purchase, as the store gave it; the server checks it before crediting.
+	/// </summary>
+	public class PaymentReceipt
+	{
+		public string ProductId { get; private set; }
+		public string PaymentMethod { get; private set; }
+		public string Data { get; private set; }
+
+		public PaymentReceipt(string productId, string paymentMethod, string data)
+		{
+			ProductId = productId;
+			PaymentMethod = paymentMethod;
+			Data = data;
+		}
+	}
+}

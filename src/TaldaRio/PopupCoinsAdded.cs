@@ -1,0 +1,16 @@
+using TaldaRio.Extensions;
+
+namespace TaldaRio
+{
+	/// <summary>Coins credited: LabelAmount shows the amount (hidden when the amount is not known, 0).</summary>
+	public class PopupCoinsAdded : Popup
+	{
+		public void Init(int amount)
+		{
+			tk2dTextMesh label = GetChildLabel("LabelAmount");
+			if (!label) return;
+			label.text = amount.ToStringLocale();
+			label.gameObject.SetActive(amount > 0);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using TaldaRio.Extensions;
+
+namespace TaldaRio
+{
+	/// <summary>Credits credited: LabelAmount shows the amount (hidden when the amount is not known, 0).</summary>
+	public class PopupCreditsAdded : Popup
+	{
+		public void Init(int amount)
+		{
+			tk2dTextMesh label = GetChildLabel("LabelAmount");
+			if (!label) return;
+			label.text = amount.ToStringLocale();
+			label.gameObject.SetActive(amount > 0);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace TaldaRio
+{
+	/// <summary>Base of the daily bonus popups: InitPopup takes the server's daily bonus.</summary>
+	public class PopupDailyBonus : Popup
+	{
+		/// <summary>Marks the daily bonus as shown for this session.</summary>
+		public virtual void InitPopup(DailyBonus bonus)
+		{
+			gameClient.dailyBonusShowed = true;
+		}
+	}
+}

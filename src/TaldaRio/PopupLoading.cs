@@ -1,0 +1,14 @@
+namespace TaldaRio
+{
+	/// <summary>Loading message popup: LabelMessage and LabelTitle.</summary>
+	public class PopupLoading : Popup
+	{
+		public void SetText(string message, string title)
+		{
+			tk2dTextMesh labelMessage = GetChildLabel("LabelMessage");
+			if (labelMessage) labelMessage.text = message ?? string.Empty;
+			tk2dTextMesh labelTitle = GetChildLabel("LabelTitle");
+			if (labelTitle) labelTitle.text = title ?? string.Empty;
+		}
+	}
+}

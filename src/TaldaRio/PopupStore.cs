@@ -1,0 +1,34 @@
+using Sfs2X.Entities.Data;
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>
+	/// Store popup: one BandPrefab row (a StoreBandWidget) per pack of the currency packs answer
+	/// ("packs" objects, "paymentMethods" strings; the first method is used), laid out downwards
+	/// under the child "Bands" and named Band1, Band2, ...
+	/// </summary>
+	public class PopupStore : Popup
+	{
+		public GameObject BandPrefab;
+		public float BandSpacing = 120f;
+
+		public virtual void Init(ISFSObject parameters)
+		{
+			ISFSArray methods = parameters.GetSFSArray("paymentMethods");
+			string method = methods != null && methods.Size() > 0 ? methods.GetUtfString(0) : null;
+			ISFSArray packs = parameters.GetSFSArray("packs");
+			if (packs == null || !BandPrefab) return;
+
+			Transform bands = GetChildTransform("Bands");
+			if (!bands) bands = transform;
+			for (int i = 0; i < packs.Size(); i++)
+			{
+				GameObject band = InstantiateObject(BandPrefab, bands);
+				band.name = "Band" + (i + 1);
+				band.transform.localPosition = new Vector3(0, -i * BandSpacing, 0);
+				band.GetComponent<StoreBandWidget>().Init(method, methods, packs.GetSFSObject(i), i + 1);
+			}
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace TaldaRio
+{
+	/// <summary>Shows the named sprite on this object's sprite, from the collection it uses.</summary>
+	public class SpriteLoader : MonoBehaviour
+	{
+		[SerializeField] private string spriteName;
+
+		public string SpriteName
+		{
+			get { return spriteName; }
+			set
+			{
+				spriteName = value;
+				Load();
+			}
+		}
+
+		void Awake()
+		{
+			Load();
+		}
+
+		void Load()
+		{
+			tk2dBaseSprite sprite = GetComponent<tk2dBaseSprite>();
+			if (sprite != null && !string.IsNullOrEmpty(spriteName))
+			{
+				sprite.SetSprite(spriteName);
+			}
+		}
+	}
+}

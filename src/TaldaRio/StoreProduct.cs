@@ -1,0 +1,17 @@
+namespace TaldaRio
+{
+	/// <summary>
+	/// A pack offered by the store, bought through the app store.
+	/// </summary>
+	public class StoreProduct : IProduct<AppStorePaymentSystem, StoreProduct>
+	{
+		public string ProductId { get; private set; }
+		public string PaymentMethod { get; private set; }
+
+		public StoreProduct(string productId, string paymentMethod)
+		{
+			ProductId = productId;
+			PaymentMethod = paymentMethod;
+		}
+	}
+}

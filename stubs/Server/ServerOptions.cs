@@ -1,0 +1,25 @@
+// Stand-in for the game's SmartFox server zone with the slots extension: the settings a host or test can set.
+using System;
+
+namespace LocoSlots.Server
+{
+    public class ServerOptions
+    {
+        public string Host = "127.0.0.1";
+        public int Port = 9933;
+        public string Zone = "LocoSlots";
+        // Null: a random seed.
+        public int? Seed;
+        public TimeSpan HourlyBonusPeriod = TimeSpan.FromHours(1);
+        public long HourlyBonusCoins = 500;
+        public TimeSpan DailyBonusPeriod = TimeSpan.FromHours(24);
+        public TimeSpan TournamentLength = TimeSpan.FromMinutes(30);
+        public TimeSpan TournamentInfoPeriod = TimeSpan.FromSeconds(10);
+        // How often the server looks at its clocks (tournament ends, info pushes) on its own.
+        public TimeSpan TickPeriod = TimeSpan.FromMilliseconds(250);
+        public long PlayerTalsavikId = 1001;
+        public long StartCoins = 20000;
+        public int StartLevel = 1;
+        public int ConnectedFriends = 2;
+    }
+}

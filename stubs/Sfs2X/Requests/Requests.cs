@@ -1,0 +1,72 @@
+// Stand-in for the SmartFox 2X client's requests: each carries its data, readable by the in-process server.
+using System.Collections.Generic;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+using Sfs2X.Entities.Variables;
+
+namespace Sfs2X.Requests
+{
+    public interface IRequest { }
+
+    public class LoginRequest : IRequest
+    {
+        public LoginRequest(string userName, string password = "", string zoneName = null, ISFSObject parameters = null)
+        {
+            UserName = userName;
+            Password = password;
+            ZoneName = zoneName;
+            Params = parameters;
+        }
+
+        public string UserName { get; private set; }
+        public string Password { get; private set; }
+        public string ZoneName { get; private set; }
+        public ISFSObject Params { get; private set; }
+    }
+
+    public class LogoutRequest : IRequest { }
+
+    public class ExtensionRequest : IRequest
+    {
+        public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
+        {
+            Command = extCmd;
+            Params = parameters ?? new SFSObject();
+            Room = room;
+        }
+
+        public string Command { get; private set; }
+        public ISFSObject Params { get; private set; }
+        public Room Room { get; private set; }
+    }
+
+    public class JoinRoomRequest : IRequest
+    {
+        public JoinRoomRequest(object idOrName)
+        {
+            IdOrName = idOrName;
+        }
+
+        public object IdOrName { get; private set; }
+    }
+
+    public class LeaveRoomRequest : IRequest
+    {
+        public LeaveRoomRequest(Room room = null)
+        {
+            Room = room;
+        }
+
+        public Room Room { get; internal set; }
+    }
+
+    public class SetUserVariablesRequest : IRequest
+    {
+        public SetUserVariablesRequest(ICollection<UserVariable> userVariables)
+        {
+            UserVariables = new List<UserVariable>(userVariables);
+        }
+
+        public List<UserVariable> UserVariables { get; private set; }
+    }
+}

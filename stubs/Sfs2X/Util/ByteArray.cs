@@ -1,0 +1,38 @@
+// Stand-in for the SmartFox 2X client's Sfs2X.Util.ByteArray: a growable byte buffer with a read position.
+using System.Collections.Generic;
+
+namespace Sfs2X.Util
+{
+    public class ByteArray
+    {
+        private List<byte> buffer;
+
+        public ByteArray() : this(new byte[0]) { }
+
+        public ByteArray(byte[] buf)
+        {
+            Bytes = buf;
+        }
+
+        public byte[] Bytes
+        {
+            get { return buffer.ToArray(); }
+            set { buffer = new List<byte>(value); Position = 0; }
+        }
+
+        public int Length { get { return buffer.Count; } }
+        public int Position { get; set; }
+        public int BytesAvailable { get { return buffer.Count - Position; } }
+
+        // Writes append to the end, as the real client's do.
+        public void WriteByte(byte b)
+        {
+            buffer.Add(b);
+        }
+
+        public byte ReadByte()
+        {
+            return buffer[Position++];
+        }
+    }
+}

@@ -1,0 +1,225 @@
+// Stand-in for the Unity player loop: the host boots it over a resources folder and steps fixed frames.
+// Each Step: Start (new behaviours), Update, due Invokes, coroutines, LateUpdate, built-in components
+// (audio, animation, particles), the destroy queue, then a pending scene load.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class EngineLoop
+    {
+        public const float FrameTime = 1f / 30f;
+        public static string ResourcesRoot { get; private set; }
+        public static string DataFolder { get; private set; }
+        // Exceptions thrown by game code inside messages, coroutines and invokes (logged, as Unity does, and kept here).
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        static readonly List<GameObject> roots = new List<GameObject>();
+        static readonly HashSet<GameObject> rootSet = new HashSet<GameObject>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        class Invocation { public MonoBehaviour owner; public string method; public double at; public float rate; }
+
+        internal static IReadOnlyList<GameObject> Roots => roots;
+        internal static bool IsRoot(GameObject g) => rootSet.Contains(g);
+        internal static void AddRoot(GameObject g) { if (rootSet.Add(g)) roots.Add(g); }
+        internal static void RemoveRoot(GameObject g) { if (rootSet.Remove(g)) roots.Remove(g); }
+
+        public static void Boot(string resourcesRoot, string dataFolder)
+        {
+            // Objects left by an earlier boot (no Shutdown) count as destroyed, as after a player restart.
+            foreach (GameObject g in roots.SelectMany(r => r.SelfAndDescendants()).ToList())
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
+            roots.Clear(); rootSet.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); Errors.Clear();
+            ResourcesRoot = Path.GetFullPath(resourcesRoot);
+            DataFolder = Path.GetFullPath(dataFolder);
+            Directory.CreateDirectory(DataFolder);
+            Time.Reset();
+            Application.Reset();
+            PlayerPrefs.Open(Path.Combine(DataFolder, "prefs.json"));
+            ViewLoader.ClearCache();
+            AssetBundle.UnloadAllAssetBundles(true);
+            SceneManager.Reset();
+        }
+
+        public static void Shutdown()
+        {
+            foreach (Component c in LiveComponents()) if (c is MonoBehaviour mb) CallMessage(mb, "OnApplicationQuit");
+            foreach (GameObject g in roots.ToList()) DestroyNow(g);
+            PlayerPrefs.Save();
+            Application.isPlaying = false;
+        }
+
+        public static void Step()
+        {
+            Time.Advance();
+            List<Component> live = LiveComponents();
+            foreach (Component c in live)
+                if (c is MonoBehaviour mb && !mb.started && IsLive(mb)) { mb.started = true; CallMessage(mb, "Start"); }
+            foreach (Component c in live)
+                if (c is MonoBehaviour mb && mb.started && IsLive(mb)) CallMessage(mb, "Update");
+            RunInvokes();
+            foreach (Coroutine co in coroutines.ToList())
+                if (!co.done && co.lastFrame != Time.frameCount) co.Advance();
+            coroutines.RemoveAll(co => co.done);
+            foreach (Component c in live)
+                if (c is MonoBehaviour mb && mb.started && IsLive(mb)) CallMessage(mb, "LateUpdate");
+            foreach (Component c in live)
+                if (!c.destroyed && c.enabledState) c.EngineUpdate(Time.deltaTime);
+            foreach (var pair in destroyQueue.ToList())
+                if (pair.Value <= Time.timeD + 1e-6) { destroyQueue.Remove(pair); DestroyNow(pair.Key); }
+            SceneManager.ProcessPending();
+        }
+
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
+            for (int i = 0; i < frames; i++) Step();
+        }
+
+        // Steps frames until cond() holds (checked before each frame) or maxSeconds pass; tells whether it held.
+        public static bool RunUntil(Func<bool> cond, float maxSeconds)
+        {
+            int frames = (int)Math.Ceiling(maxSeconds / FrameTime - 1e-4);
+            for (int i = 0; i < frames; i++)
+            {
+                if (cond()) return true;
+                Step();
+            }
+            return cond();
+        }
+
+        static bool IsLive(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+
+        static List<Component> LiveComponents()
+        {
+            var list = new List<Component>();
+            foreach (GameObject root in roots.ToList()) CollectLive(root, list);
+            return list;
+        }
+        static void CollectLive(GameObject g, List<Component> list)
+        {
+            if (!g.activeSelf || g.destroyed) return;
+            list.AddRange(g.components);
+            foreach (Transform child in g.transform.children.ToList()) CollectLive(child.gameObject, list);
+        }
+
+        internal static void Report(Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            Errors.Add(e);
+            Debug.LogException(e);
+        }
+
+        internal static MethodInfo FindMethod(Type type, string name, int paramCount)
+        {
+            var key = (type, name, paramCount);
+            if (methods.TryGetValue(key, out MethodInfo found)) return found;
+            for (Type t = type; t != null && found == null; t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == paramCount && !m.IsGenericMethod);
+            return methods[key] = found;
+        }
+
+        // Calls a message method (any visibility, base classes too); an IEnumerator result runs as a coroutine.
+        internal static void CallMessage(MonoBehaviour mb, string name, object arg = null)
+        {
+            MethodInfo m = (arg != null ? FindMethod(mb.GetType(), name, 1) : null) ?? FindMethod(mb.GetType(), name, 0);
+            if (m == null) return;
+            try
+            {
+                object result = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                if (result is IEnumerator routine) StartCoroutine(mb, routine, name);
+            }
+            catch (Exception e) { Report(e); }
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            co.stack.Push(routine);
+            coroutines.Add(co);
+            co.Advance();
+            return co;
+        }
+
+        internal static void StopCoroutines(Component owner, Func<Coroutine, bool> which)
+        {
+            foreach (Coroutine co in coroutines)
+                if (co.owner == (object)owner && (which == null || which(co))) co.Stop();
+        }
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        {
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeD + time, rate = rate });
+        }
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+        }
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+        }
+
+        static void RunInvokes()
+        {
+            foreach (Invocation inv in invokes.OrderBy(i => i.at).ToList())
+            {
+                if (!invokes.Contains(inv)) continue;
+                if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
+                if (inv.at > Time.timeD + 1e-6) continue;
+                if (inv.rate > 0) inv.at += inv.rate; else invokes.Remove(inv);
+                MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, 0);
+                if (m == null) { Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
+                try { m.Invoke(inv.owner, null); } catch (Exception e) { Report(e); }
+            }
+        }
+
+        internal static void QueueDestroy(Object obj, float delay)
+        {
+            destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + delay));
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed) return;
+            if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
+            List<Component> parts;
+            if (obj is GameObject g) parts = g.SelfAndDescendants().SelectMany(x => x.components).ToList();
+            else if (obj is Component c) parts = new List<Component> { c };
+            else { obj.destroyed = true; return; }
+            foreach (Component c in parts)
+                if (c.enabledState) { c.enabledState = false; if (c is MonoBehaviour mb) CallMessage(mb, "OnDisable"); }
+            foreach (Component c in parts)
+                if (c.awoken && c is MonoBehaviour mb) CallMessage(mb, "OnDestroy");
+            if (obj is GameObject go)
+            {
+                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+                else RemoveRoot(go);
+                foreach (GameObject x in go.SelfAndDescendants()) x.destroyed = true;
+            }
+            else ((Component)obj).gameObject.components.Remove((Component)obj);
+            foreach (Component c in parts) c.destroyed = true;
+            foreach (Coroutine co in coroutines) if (co.owner.destroyed) co.Stop();
+            invokes.RemoveAll(i => i.owner.destroyed);
+        }
+    }
+}

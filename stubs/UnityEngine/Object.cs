@@ -1,0 +1,162 @@
+// Stand-in for Unity's Object: name, Unity-like null checks, Instantiate (deep clone of a GameObject tree), Destroy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        readonly int id = ++nextId;
+        string objName = "";
+        internal bool destroyed;
+
+        public virtual string name { get => objName; set => objName = value; }
+        public int GetInstanceID() => id;
+        public override string ToString() => name + " (" + GetType().Name + ")";
+
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
+        public override int GetHashCode() => id;
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            T copy = (T)Clone(original, parent, false, false);
+            Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            if (t != null) t.gameObject.Wake();
+            return copy;
+        }
+        public static Object Instantiate(Object original) => Clone(original, null, true);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation, null);
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t) { if (obj) EngineLoop.QueueDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (obj) EngineLoop.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject g = target as GameObject ?? (target as Component)?.gameObject;
+            if (g != null) g.transform.root.gameObject.keepOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (GameObject root in EngineLoop.Roots)
+                foreach (GameObject g in root.SelfAndDescendants())
+                {
+                    if (!g.activeInHierarchy) continue;
+                    if (type.IsInstanceOfType(g)) found.Add(g);
+                    found.AddRange(g.components.Where(type.IsInstanceOfType));
+                }
+            return found.ToArray();
+        }
+
+        // Clones a GameObject tree (or the tree of a component, returning the matching component), or copies a plain asset.
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool wake = true, bool rename = true)
+        {
+            if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+            if (source == null)
+            {
+                var asset = (Object)original.MemberwiseClone();
+                asset.name = original.name + "(Clone)";
+                return asset;
+            }
+            var map = new Dictionary<Object, Object>();
+            GameObject copy = CloneTree(source, map);
+            if (rename) copy.name = source.name + "(Clone)";
+            foreach (var pair in map)
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+            if (parent != null) copy.transform.SetParent(parent, worldPositionStays, false);
+            else EngineLoop.AddRoot(copy);
+            if (wake) copy.Wake();
+            return map[original];
+        }
+
+        internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(source.name, false);
+            copy.activeSelfValue = source.activeSelf;
+            map[source] = copy;
+            Transform st = source.transform, ct = copy.transform;
+            ct.localPosition = st.localPosition; ct.localRotation = st.localRotation; ct.localScale = st.localScale;
+            map[st] = ct;
+            foreach (Component c in source.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                cc.Attach(copy);
+                if (c is Behaviour b) ((Behaviour)cc).enabledValue = b.enabled;
+                map[c] = cc;
+            }
+            foreach (Transform child in st.children)
+                if (!child.destroyed) CloneTree(child.gameObject, map).transform.SetParent(ct, false, false);
+            return copy;
+        }
+
+        static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
+
+        // What Instantiate copies, as Unity serializes: public or [SerializeField] fields, plus auto-property backing fields
+        // (views may set properties); other private fields keep the clone's own initial values, as in Unity.
+        internal static FieldInfo[] SerializedFields(Type type)
+        {
+            if (fieldCache.TryGetValue(type, out FieldInfo[] cached)) return cached;
+            var list = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+                        && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.Name.EndsWith(">k__BackingField")))
+                        list.Add(f);
+            return fieldCache[type] = list.ToArray();
+        }
+
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in SerializedFields(from.GetType()))
+                if (TryCopy(f.GetValue(from), map, out object v)) f.SetValue(to, v);
+        }
+
+        // Unity semantics: references into the cloned tree are remapped, arrays/lists/[Serializable] classes are copied.
+        static bool TryCopy(object value, Dictionary<Object, Object> map, out object result)
+        {
+            result = value;
+            if (value == null || value is string || value.GetType().IsValueType) return true;
+            if (value is Object o) { if (map.TryGetValue(o, out Object m)) result = m; return true; }
+            if (value is Array a)
+            {
+                var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) arr.SetValue(TryCopy(a.GetValue(i), map, out object e) ? e : a.GetValue(i), i);
+                result = arr;
+                return true;
+            }
+            Type type = value.GetType();
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (object item in (IList)value) list.Add(TryCopy(item, map, out object e) ? e : item);
+                result = list;
+                return true;
+            }
+            if (!type.IsDefined(typeof(SerializableAttribute), false) || (type.Namespace ?? "").StartsWith("System")) return false;
+            result = Activator.CreateInstance(type, true);
+            CopyFields(value, result, map);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for Unity's PlayerPrefs: typed key/value store saved as JSON to <dataFolder>/prefs.json on every change.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        class Store
+        {
+            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+        }
+
+        static string file;
+        static Store store = new Store();
+
+        internal static void Open(string path)
+        {
+            file = path;
+            store = File.Exists(path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) : new Store();
+        }
+
+        public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(store)); }
+
+        public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out int v) ? v : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => store.floats.TryGetValue(key, out float v) ? v : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
+        public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; Save(); }
+        public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; Save(); }
+        public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
+        public static void DeleteKey(string key) { if (Remove(key)) Save(); }
+        static bool Remove(string key) => store.ints.Remove(key) | store.floats.Remove(key) | store.strings.Remove(key);
+        public static void DeleteAll() { store = new Store(); Save(); }
+    }
+}
