@@ -108,10 +108,6 @@ public class LocoSlotsGameScene : Scene
         bottom.Init(spinMachine, slotMachine);
         freeSpinsBottom.SetActive(false);
         bonusManager.SetActive(false);
-        // Only rooms with slots_machine.tab_special_scatter show the pieces tab.
-        bool hasTab = LocoSlotsGameClient.GetCurrentRoomFlag("slots_machine.tab_special_scatter");
-        tabSpecialScatter.SetActive(hasTab);
-        if (hasTab) tabSpecialScatter.Init(LocoSlotsGameClient.GetCurrentRoomInt("slots_machine.tab_special_scatter_pieces", 5));
         freeSpins.OnCloseStart = (w) => { w.ShowStart(false, 0, false); Invoke("NextFreeSpin", 0.5f); };
         freeSpins.OnCloseEnd = (w) => { w.ShowEnd(false, 0, false); EndFreeSpins(); };
 
@@ -122,6 +118,11 @@ public class LocoSlotsGameScene : Scene
         gameClient.Shouter.ShoutMusic(CommonShouterKeys.BackgroundMusicGame);
         locoSlotsGameClient.RequestSlotTournamentSubscribe();
         locoSlotsGameClient.RequestSlotWelcome();
+
+        // Only rooms with slots_machine.tab_special_scatter show the pieces tab.
+        bool hasTab = LocoSlotsGameClient.GetCurrentRoomFlag("slots_machine.tab_special_scatter");
+        tabSpecialScatter.SetActive(hasTab);
+        if (hasTab) tabSpecialScatter.Init(LocoSlotsGameClient.GetCurrentRoomInt("slots_machine.tab_special_scatter_pieces", 5));
     }
 
     protected override void OnDie()

@@ -58,12 +58,6 @@ namespace TaldaRio
 
 		private readonly Dictionary<AdminCommandType, Action<AdminCommand>> adminHandlers = new Dictionary<AdminCommandType, Action<AdminCommand>>();
 
-		public virtual void RegisterServerCommands()
-		{
-			Subscribe(this, CMD_ADMIN_COMMAND, OnAdminCommand);
-			Subscribe(this, CMD_PURCHASE, c => StoreController.Instance.OnServerPurchase(c.Params));
-		}
-
 		public void RegisterAdminCommand(AdminCommandType type, Action<AdminCommand> handler)
 		{
 			adminHandlers[type] = handler;

@@ -77,6 +77,14 @@ namespace TaldaRio
 			smartfox.Disconnect();
 		}
 
+		/// <summary>The framework's own handlers; games add theirs after calling this.</summary>
+		public virtual void RegisterServerCommands()
+		{
+			Subscribe(this, CMD_ADMIN_COMMAND, OnAdminCommand);
+			Subscribe(this, CMD_PURCHASE, c => StoreController.Instance.OnServerPurchase(c.Params));
+			Subscribe(this, CMD_DAILY_BONUS_COLLECT, c => Player.UserVariables.OnCoinsAnswer(c.Params));
+		}
+
 		#region Dispatch
 
 		public void Subscribe(object owner, string command, Action<ServerCommand> handler)

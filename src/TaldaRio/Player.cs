@@ -36,6 +36,13 @@ namespace TaldaRio
 				owner.client.smartfox.Send(owner.client.CreateExtensionRequest(GameClient.CMD_DAILY_BONUS_COLLECT, data));
 				owner.NotifyChanged();
 			}
+
+			/// <summary>The server's collect answer holds the coins it keeps (a refused credit is undone).</summary>
+			internal void OnCoinsAnswer(ISFSObject answer)
+			{
+				Coins = answer.GetLong("coins");
+				owner.NotifyChanged();
+			}
 		}
 
 		public class LoyaltyInfo

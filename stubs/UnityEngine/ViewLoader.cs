@@ -1,6 +1,7 @@
 // Stand-in for Unity's scene/prefab serialization: builds GameObject trees from the text views of DESIGN.md.
 // One line per GameObject, two spaces of indent per level:
 //   Name : ComponentType ComponentType field=value field="with spaces" field=@Path/Of/Prefab
+//   (without a colon the name is the first word: `Name pos=0,1,0`)
 // - component types are found by simple (or full) class name in every loaded assembly;
 // - field=value sets a public field or property (or a [SerializeField] field) of the LAST listed component that has it;
 //   values convert to int/long/float/double/bool/string/enum/Color ("r,g,b[,a]")/Vector3 ("x,y,z")/Vector2 ("x,y"),
@@ -59,17 +60,17 @@ namespace UnityEngine
                 int indent = line.Length - content.Length;
                 if (indent % 2 != 0 || indent / 2 > stack.Count) throw new FormatException(where + "bad indentation");
                 int colon = content.IndexOf(':');
-                string name = (colon < 0 ? content : content.Substring(0, colon)).Trim();
+                if (colon < 0) colon = content.Contains(' ') ? content.IndexOf(' ') : content.Length;
+                string name = content.Substring(0, colon).Trim();
                 if (name.Length == 0 || name.Contains("/")) throw new FormatException(where + "bad object name '" + name + "'");
                 var go = new GameObject(name, false);
                 int depth = indent / 2;
                 stack.RemoveRange(depth, stack.Count - depth);
                 if (depth == 0) roots.Add(go); else go.transform.SetParent(stack[depth - 1].transform, false, false);
                 stack.Add(go);
-                if (colon < 0) continue;
                 var sets = new List<string>();
                 var comps = new List<Component>();
-                foreach (string token in Tokenize(content.Substring(colon + 1)))
+                foreach (string token in Tokenize(content.Substring(Math.Min(colon + 1, content.Length))))
                 {
                     if (token.Contains("=")) { sets.Add(token); continue; }
                     Type type = FindType(token);

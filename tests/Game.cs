@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using LocoSlots.Example;
+using LocoSlots.Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LocoSlots.Tests
+{
+    /// <summary>Boots the game as the start does, over a fresh data folder and a seeded server.</summary>
+    public sealed class Game : IDisposable
+    {
+        public readonly GameHost Host;
+        readonly string data = Path.Combine(Path.GetTempPath(), "locoslots-test-" + Guid.NewGuid().ToString("N"));
+
+        public Game(string lobbyScene = null, ServerOptions options = null)
+        {
+            Host = new GameHost(data, lobbyScene, options ?? new ServerOptions { Seed = 7 });
+        }
+
+        public SlotsServer Server { get { return Host.Server; } }
+
+        public void Dispose()
+        {
+            Host.Stop();
+            if (Directory.Exists(data)) Directory.Delete(data, true);
+        }
+    }
+}
