@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using LocoSlots.Server;
 using TaldaRio;
+using TaldaRio.Extensions;
 using UnityEngine;
 
 namespace LocoSlots.Example
@@ -28,6 +29,8 @@ namespace LocoSlots.Example
             EngineLoop.Boot(resources, dataFolder ?? Path.Combine(AppContext.BaseDirectory, GameController.GetSetting("data_folder", "Data")));
 
             options = options ?? new ServerOptions();
+            DateTime boot = DateTime.UtcNow;
+            options.Clock = TimeUtils.Clock = () => boot + TimeSpan.FromSeconds(Time.time);
             options.Host = GameController.GetSetting("server_host", options.Host);
             options.Port = GameController.GetSetting("server_port", options.Port);
             Server = new SlotsServer(options);
@@ -37,11 +40,31 @@ namespace LocoSlots.Example
             Wait(1f);
         }
 
-        public void Wait(float seconds) { EngineLoop.Run(seconds); }
+        // Steps frames; the server follows the engine's clock and ticks each frame.
+        public void Wait(float seconds)
+        {
+            for (int i = (int)Math.Ceiling(seconds / EngineLoop.FrameTime - 1e-4); i > 0; i--) Step();
+        }
 
+        void Step()
+        {
+            EngineLoop.Step();
+            Server.Tick();
+        }
+
+        /// <summary>A name or path; a path part may pick among same-named active children by index, e.g.
+        /// RowContainer/Content/WidgetLobbyRoom[2] (0-based, in the order <see cref="Show"/> prints them).</summary>
         public GameObject Find(string nameOrPath)
         {
-            GameObject found = GameObject.Find(nameOrPath);
+            int cut = nameOrPath.IndexOf('[');
+            string head = cut < 0 ? nameOrPath : nameOrPath.Substring(0, Math.Max(0, nameOrPath.LastIndexOf('/', cut)));
+            GameObject found = GameObject.Find(head);
+            foreach (string part in cut < 0 ? new string[0] : nameOrPath.Substring(head.Length + 1).Split('/'))
+            {
+                string[] name = part.Split('[', ']');
+                found = found == null ? null : found.transform.Cast<Transform>().Select(t => t.gameObject)
+                    .Where(g => g.activeSelf && g.name == name[0]).ElementAtOrDefault(name.Length > 1 ? int.Parse(name[1]) : 0);
+            }
             if (found == null) throw new ArgumentException("no active object " + nameOrPath);
             return found;
         }
@@ -54,10 +77,10 @@ namespace LocoSlots.Example
             Button button = Find(nameOrPath).GetComponent<Button>();
             if (button == null) throw new ArgumentException(nameOrPath + " is not a button");
             button.TouchBegin();
-            EngineLoop.Step();
-            if (seconds > 0f) EngineLoop.Run(seconds);
+            Step();
+            Wait(seconds);
             button.TouchEnd();
-            EngineLoop.Step();
+            Step();
         }
 
         /// <summary>Each active object of the current scene and open popups, with its label text,
@@ -65,6 +88,8 @@ namespace LocoSlots.Example
         public string Show()
         {
             StringBuilder text = new StringBuilder();
+            Player player = GameClient.Instance ? GameClient.Instance.Player : null;
+            if (player != null) text.AppendLine("Player: coins " + player.UserVariables.Coins + ", level " + player.UserVariables.Level);
             foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.gameObject.activeInHierarchy).Select(t => t.gameObject))
             {
                 if (root.GetComponent<GameController>() || root.GetComponent<GameClient>()) continue;

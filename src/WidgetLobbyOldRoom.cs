@@ -239,6 +239,7 @@ public class WidgetLobbyOldRoom : Node
 	/// </summary>
 	public void SnapTo(int curve, bool first = false)
 	{
+		curve = Mathf.Clamp(curve, 0, spline.CurveCount);
 		Pair<float, float> curveTime = spline.GetCurveTime(curve);
 		float time = !first ? curveTime.Second : curveTime.First;
 		Vector3 localPoint = spline.GetPoint(time);

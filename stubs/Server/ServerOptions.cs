@@ -1,5 +1,6 @@
 // Stand-in for the game's SmartFox server zone with the slots extension: the settings a host or test can set.
 using System;
+using System.Collections.Generic;
 
 namespace LocoSlots.Server
 {
@@ -15,11 +16,13 @@ namespace LocoSlots.Server
         public TimeSpan DailyBonusPeriod = TimeSpan.FromHours(24);
         public TimeSpan TournamentLength = TimeSpan.FromMinutes(30);
         public TimeSpan TournamentInfoPeriod = TimeSpan.FromSeconds(10);
-        // How often the server looks at its clocks (tournament ends, info pushes) on its own.
-        public TimeSpan TickPeriod = TimeSpan.FromMilliseconds(250);
+        // The server's clock; the host sets it to follow the engine's time.
+        public Func<DateTime> Clock = () => DateTime.UtcNow;
         public long PlayerTalsavikId = 1001;
         public long StartCoins = 20000;
         public int StartLevel = 1;
+        public long StartLoyaltyPoints;
+        public List<RoomDef> Rooms = RoomDef.CreateRooms();
         public int ConnectedFriends = 2;
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Sfs2X.Core;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
@@ -29,15 +28,12 @@ namespace LocoSlots.Server
         readonly object sync = new object();
         readonly List<Session> sessions = new List<Session>();
         readonly Dictionary<string, Action<Session, ISFSObject>> commands;
-        Timer timer;
 
         public ServerOptions Options { get; private set; }
         public PlayerData Player { get; private set; }
         public List<RoomDef> Rooms { get; private set; }
         public ISFSObject LastAdminResponse { get; private set; }
-        // The server clock is DateTime.UtcNow + Offset; tests move it forward.
-        public TimeSpan Offset { get; set; }
-        public DateTime Now { get { return DateTime.UtcNow + Offset; } }
+        public DateTime Now { get { return Options.Clock(); } }
         public long NowMillis { get { return ToMillis(Now); } }
         public Random Rng { get; private set; }
 
@@ -45,8 +41,8 @@ namespace LocoSlots.Server
         {
             Options = options ?? new ServerOptions();
             Rng = Options.Seed.HasValue ? new Random(Options.Seed.Value) : new Random();
-            Rooms = RoomDef.CreateRooms();
-            Player = new PlayerData { TalsavikId = Options.PlayerTalsavikId, Coins = Options.StartCoins, Level = Options.StartLevel };
+            Rooms = Options.Rooms;
+            Player = new PlayerData { TalsavikId = Options.PlayerTalsavikId, Coins = Options.StartCoins, Level = Options.StartLevel, LoyaltyPoints = Options.StartLoyaltyPoints };
             Player.Exp = Player.Level > 1 ? PlayerData.ExpToLeave(Player.Level - 1) : 0;
             Player.NextHourly = Now + Options.HourlyBonusPeriod;
             Player.NextDaily = Now;
@@ -73,14 +69,11 @@ namespace LocoSlots.Server
         public void Start()
         {
             ServerDirectory.Register(Options.Host, Options.Port, this);
-            timer = new Timer(_ => Tick(), null, Options.TickPeriod, Options.TickPeriod);
         }
 
         public void Stop()
         {
             ServerDirectory.Unregister(Options.Host, Options.Port);
-            if (timer != null) timer.Dispose();
-            timer = null;
         }
 
         public IServerConnection Accept(Action<BaseEvent> push)
@@ -90,7 +83,7 @@ namespace LocoSlots.Server
             return session;
         }
 
-        // Runs the clock-driven work: tournament bots, ends and info pushes.
+        // Runs the clock-driven work: tournament bots, ends and info pushes (the host calls it each frame).
         public void Tick()
         {
             lock (sync) TickTournaments();

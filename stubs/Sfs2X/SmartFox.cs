@@ -25,15 +25,12 @@ namespace Sfs2X
         }
 
         public bool ThreadSafeMode { get; set; }
-        public bool IsConnected { get { return connection != null; } }
         public User MySelf { get; set; }
         public Room LastJoinedRoom { get; set; }
-        public string CurrentZone { get; private set; }
         public List<Room> JoinedRooms { get; private set; }
         public List<Room> RoomList { get; private set; }
 
         public Room GetRoomById(int id) { return RoomList.FirstOrDefault(r => r.Id == id); }
-        public Room GetRoomByName(string name) { return RoomList.FirstOrDefault(r => r.Name == name); }
 
         public void Connect(string host, int port)
         {
@@ -69,12 +66,6 @@ namespace Sfs2X
             listeners[eventType] = current + listener;
         }
 
-        public void RemoveEventListener(string eventType, EventListenerDelegate listener)
-        {
-            EventListenerDelegate current;
-            if (listeners.TryGetValue(eventType, out current)) listeners[eventType] = current - listener;
-        }
-
         public void RemoveAllEventListeners()
         {
             listeners.Clear();
@@ -103,7 +94,6 @@ namespace Sfs2X
         private void Dispatch(BaseEvent evt)
         {
             Apply(evt);
-            evt.Target = this;
             EventListenerDelegate listener;
             if (listeners.TryGetValue(evt.Type, out listener) && listener != null) listener(evt);
         }
@@ -119,7 +109,6 @@ namespace Sfs2X
                 case SFSEvent.LOGIN:
                     MySelf = user;
                     if (user is SFSUser) ((SFSUser)user).IsItMe = true;
-                    CurrentZone = evt.Params.TryGetValue("zone", out val) ? val as string : null;
                     break;
                 case SFSEvent.LOGOUT:
                     Reset();
@@ -162,7 +151,6 @@ namespace Sfs2X
         {
             MySelf = null;
             LastJoinedRoom = null;
-            CurrentZone = null;
             JoinedRooms.Clear();
             RoomList.Clear();
         }

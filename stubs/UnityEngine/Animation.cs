@@ -2,26 +2,16 @@
 // playback time advances with frames (nothing is animated). The default clip is `clip`, else the first of `clips`.
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+    public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
         public float length = 1f;
-        public float frameRate = 30f;
         public WrapMode wrapMode;
-        public bool legacy = true;
-
-        // View value: "name" or "name:seconds".
-        static AnimationClip Parse(string s)
-        {
-            string[] p = s.Split(':');
-            return new AnimationClip { name = p[0], length = p.Length > 1 ? float.Parse(p[1], CultureInfo.InvariantCulture) : 1f };
-        }
     }
 
     public class AnimationState
@@ -33,7 +23,6 @@ namespace UnityEngine
         public bool enabled;
         public WrapMode wrapMode;
         public float length => clip.length;
-        public float normalizedTime { get => length > 0 ? time / length : 1f; set => time = value * length; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -57,8 +46,6 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] => States.FirstOrDefault(s => s.name == name);
-        public int GetClipCount() => States.Count;
-        public AnimationClip GetClip(string name) => this[name]?.clip;
         public IEnumerator GetEnumerator() => States.ToList().GetEnumerator();
 
         public void AddClip(AnimationClip c, string newName)
@@ -67,9 +54,6 @@ namespace UnityEngine
             States.Add(new AnimationState { clip = c, name = newName, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode });
         }
         public void RemoveClip(string name) => States.RemoveAll(s => s.name == name);
-
-        public bool isPlaying => States.Any(s => s.enabled);
-        public bool IsPlaying(string name) => this[name]?.enabled == true;
 
         public bool Play() => States.Count > 0 && clip != null && Play(clip.name);
         public bool Play(string animation)
@@ -82,7 +66,6 @@ namespace UnityEngine
             return true;
         }
         public void Stop() { foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; } }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 
         internal override void OnEngineAwake() { if (playAutomatically) Play(); }
 

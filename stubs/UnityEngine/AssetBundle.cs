@@ -24,13 +24,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var request = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-            request.Complete();
-            return request;
-        }
-
         public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => loaded.ToList();
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in loaded.ToList()) b.Unload(unloadAllObjects); }
 
@@ -48,10 +41,6 @@ namespace UnityEngine
                 .Any(n => string.Equals(n, assetName, StringComparison.OrdinalIgnoreCase)));
         }
 
-        public string[] GetAllAssetNames() => Files().Select(f => f.ToLowerInvariant()).ToArray();
-        public bool Contains(string assetName) => Find(assetName) != null;
-
-        public Object LoadAsset(string assetName) => LoadAsset(assetName, typeof(Object));
         public T LoadAsset<T>(string assetName) where T : Object { return (T)LoadAsset(assetName, typeof(T)); }
         public Object LoadAsset(string assetName, Type type)
         {
@@ -61,15 +50,6 @@ namespace UnityEngine
             return Resources.LoadFrom(folder, Path.Combine(folder, Path.ChangeExtension(file, null)), Path.GetFileNameWithoutExtension(file), type);
         }
 
-        public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object { return LoadAssetAsync(assetName, typeof(T)); }
-        public AssetBundleRequest LoadAssetAsync(string assetName, Type type)
-        {
-            var request = new AssetBundleRequest { asset = LoadAsset(assetName, type) };
-            request.Complete();
-            return request;
-        }
-
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
         public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
         public Object[] LoadAllAssets(Type type) => Files().Select(f => LoadAsset(f, type)).Where(o => o != null).ToArray();
 
@@ -79,7 +59,4 @@ namespace UnityEngine
             ViewLoader.ClearCache(folder);
         }
     }
-
-    public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
-    public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
 }

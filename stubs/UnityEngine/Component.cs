@@ -1,7 +1,4 @@
 // Stand-in for Unity's Component and Behaviour: a part of a GameObject; Behaviour adds `enabled`.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -12,7 +9,6 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
-        public string tag { get => owner.tag; set => owner.tag = value; }
 
         internal void Attach(GameObject g)
         {
@@ -34,7 +30,7 @@ namespace UnityEngine
                 if (destroyed) return;
             }
             bool live = owner.activeInHierarchy;
-            if (!live) EngineLoop.StopCoroutines(this, null);
+            if (!live) EngineLoop.StopCoroutines(this);
             bool on = awoken && live && enabledForMessages;
             if (on == enabledState) return;
             enabledState = on;
@@ -46,23 +42,16 @@ namespace UnityEngine
         internal virtual void EngineUpdate(float deltaTime) { }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public Component[] GetComponents(Type type) => owner.GetComponents(type);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public bool CompareTag(string tag) => owner.tag == tag;
-        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
         internal bool enabledValue = true;
-        public bool enabled { get => enabledValue; set { if (enabledValue == value) return; enabledValue = value; RefreshState(); } }
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
+        public bool enabled => enabledValue;
         internal override bool enabledForMessages => enabledValue;
     }
 }

@@ -24,9 +24,9 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        class Invocation { public MonoBehaviour owner; public string method; public double at; public float rate; }
+        class Invocation { public MonoBehaviour owner; public string method; public double at; }
 
         internal static IReadOnlyList<GameObject> Roots => roots;
         internal static bool IsRoot(GameObject g) => rootSet.Contains(g);
@@ -82,24 +82,6 @@ namespace UnityEngine
             SceneManager.ProcessPending();
         }
 
-        public static void Run(float seconds)
-        {
-            int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
-            for (int i = 0; i < frames; i++) Step();
-        }
-
-        // Steps frames until cond() holds (checked before each frame) or maxSeconds pass; tells whether it held.
-        public static bool RunUntil(Func<bool> cond, float maxSeconds)
-        {
-            int frames = (int)Math.Ceiling(maxSeconds / FrameTime - 1e-4);
-            for (int i = 0; i < frames; i++)
-            {
-                if (cond()) return true;
-                Step();
-            }
-            return cond();
-        }
-
         static bool IsLive(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 
         static List<Component> LiveComponents()
@@ -122,30 +104,30 @@ namespace UnityEngine
             Debug.LogException(e);
         }
 
-        internal static MethodInfo FindMethod(Type type, string name, int paramCount)
+        static MethodInfo FindMethod(Type type, string name)
         {
-            var key = (type, name, paramCount);
+            var key = (type, name);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == paramCount && !m.IsGenericMethod);
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethod);
             return methods[key] = found;
         }
 
         // Calls a message method (any visibility, base classes too); an IEnumerator result runs as a coroutine.
-        internal static void CallMessage(MonoBehaviour mb, string name, object arg = null)
+        internal static void CallMessage(MonoBehaviour mb, string name)
         {
-            MethodInfo m = (arg != null ? FindMethod(mb.GetType(), name, 1) : null) ?? FindMethod(mb.GetType(), name, 0);
+            MethodInfo m = FindMethod(mb.GetType(), name);
             if (m == null) return;
             try
             {
-                object result = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
-                if (result is IEnumerator routine) StartCoroutine(mb, routine, name);
+                object result = m.Invoke(mb, null);
+                if (result is IEnumerator routine) StartCoroutine(mb, routine);
             }
             catch (Exception e) { Report(e); }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.gameObject.activeInHierarchy)
@@ -153,30 +135,22 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             co.Advance();
             return co;
         }
 
-        internal static void StopCoroutines(Component owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(Component owner)
         {
             foreach (Coroutine co in coroutines)
-                if (co.owner == (object)owner && (which == null || which(co))) co.Stop();
+                if (co.owner == (object)owner) co.Stop();
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeD + time, rate = rate });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeD + time });
         }
 
         static void RunInvokes()
@@ -186,8 +160,8 @@ namespace UnityEngine
                 if (!invokes.Contains(inv)) continue;
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (inv.at > Time.timeD + 1e-6) continue;
-                if (inv.rate > 0) inv.at += inv.rate; else invokes.Remove(inv);
-                MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, 0);
+                invokes.Remove(inv);
+                MethodInfo m = FindMethod(inv.owner.GetType(), inv.method);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
                 try { m.Invoke(inv.owner, null); } catch (Exception e) { Report(e); }
             }

@@ -12,15 +12,8 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool keepOnLoad;
         public Transform transform { get; private set; }
-        public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -60,8 +53,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             c.RefreshState();
@@ -70,13 +62,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
@@ -90,25 +79,6 @@ namespace UnityEngine
             if (!includeInactive && !g.activeChain) return;
             found.AddRange(g.GetComponents(type));
             foreach (Transform child in g.transform.children) Collect(child.gameObject, type, includeInactive, found);
-        }
-
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public bool CompareTag(string tag) => this.tag == tag;
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in components.ToList())
-                if (c is MonoBehaviour mb) EngineLoop.CallMessage(mb, methodName, value);
         }
 
         // A path "A/B/C" or a plain name, over active objects, depth first.

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -25,26 +24,10 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => id;
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = (T)Clone(original, parent, false, false);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            if (t != null) t.gameObject.Wake();
-            return copy;
-        }
-        public static Object Instantiate(Object original) => Clone(original, null, true);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (obj) EngineLoop.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (obj) EngineLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;
@@ -53,7 +36,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -68,7 +50,7 @@ namespace UnityEngine
         }
 
         // Clones a GameObject tree (or the tree of a component, returning the matching component), or copies a plain asset.
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool wake = true, bool rename = true)
+        internal static Object Clone(Object original, Transform parent, bool rename = true)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -83,9 +65,9 @@ namespace UnityEngine
             if (rename) copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent, worldPositionStays, false);
+            if (parent != null) copy.transform.SetParent(parent, false, false);
             else EngineLoop.AddRoot(copy);
-            if (wake) copy.Wake();
+            copy.Wake();
             return map[original];
         }
 

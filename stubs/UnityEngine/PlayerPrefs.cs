@@ -10,7 +10,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -26,14 +25,8 @@ namespace UnityEngine
         public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(store)); }
 
         public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => store.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
         public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; Save(); }
-        public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; Save(); }
-        public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Remove(key)) Save(); }
-        static bool Remove(string key) => store.ints.Remove(key) | store.floats.Remove(key) | store.strings.Remove(key);
-        public static void DeleteAll() { store = new Store(); Save(); }
+        static bool Remove(string key) => store.ints.Remove(key) | store.strings.Remove(key);
     }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
                 double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
-            set => this = Euler(value);
         }
         static float Wrap(double rad) => Mathf.Repeat((float)(rad * Mathf.Rad2Deg), 360f);
 
@@ -43,8 +42,6 @@ namespace UnityEngine
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         // Normalized linear interpolation stands for both Lerp and Slerp.
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Lerp(a, b, t);
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, t);
         public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
         {
@@ -68,8 +65,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
         public override bool Equals(object o) => o is Quaternion q && Equals(q);

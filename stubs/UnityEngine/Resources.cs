@@ -7,16 +7,13 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string content;
-        public TextAsset() : this("") { }
         public TextAsset(string text) => content = text;
         public string text => content;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
         public override string ToString() => content;
     }
 
     public static class Resources
     {
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         // GameObject (or a component type): the prefab view <path>.txt; TextAsset: <path>.json or .txt; art and audio: a blank asset.
@@ -54,7 +51,5 @@ namespace UnityEngine
             op.Complete();
             return op;
         }
-
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -52,16 +50,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : 0;
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
-        }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         public Vector3 position
         {
             get => parentT == null ? localPosition : parentT.TransformPoint(localPosition);
@@ -86,8 +74,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotation) * ((parentT == null ? p : parentT.InverseTransformPoint(p)) - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
 
         // Rotation by Euler angles in local space.
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);

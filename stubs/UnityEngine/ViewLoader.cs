@@ -5,7 +5,7 @@
 // - component types are found by simple (or full) class name in every loaded assembly;
 // - field=value sets a public field or property (or a [SerializeField] field) of the LAST listed component that has it;
 //   values convert to int/long/float/double/bool/string/enum/Color ("r,g,b[,a]")/Vector3 ("x,y,z")/Vector2 ("x,y"),
-//   arrays split on ';', other types through their static Parse(string) (e.g. AudioClip/AnimationClip "name:length");
+//   arrays split on ';', other types through their static Parse(string);
 // - @Path (relative to the view's own folder, then to the resources root; ".txt" implied) loads that prefab view:
 //   the GameObject, or its component of the field's type;
 // - two keys belong to the object itself: active=false (starts inactive) and pos=x,y,z (localPosition);

@@ -13,11 +13,10 @@ public class tk2dBaseSprite : MonoBehaviour
     // Size in pixels of the placeholder art (what GetBounds measures); views may set it.
     public Vector2 placeholderSize = new Vector2(100f, 100f);
 
-    public tk2dSpriteCollectionData Collection { get => collection; set => collection = value; }
-    public string spriteName { get => currentName; set => SetSprite(value); }
+    public tk2dSpriteCollectionData Collection => collection;
+    public string spriteName => currentName;
     // Short form for views: sprite=Name.
     public string sprite { get => currentName; set => SetSprite(value); }
-    public int spriteId { get => currentId; set => SetSprite(value); }
     public tk2dSpriteDefinition CurrentSprite
     {
         get { return collection != null && collection.IsValidSpriteId(currentId) ? collection.spriteDefinitions[currentId] : new tk2dSpriteDefinition { name = currentName }; }
@@ -25,8 +24,6 @@ public class tk2dBaseSprite : MonoBehaviour
 
     public Color color { get => _color; set => _color = value; }
     public Vector3 scale { get => _scale; set => _scale = value; }
-    public bool FlipX { get => _scale.x < 0; set { if (value != FlipX) _scale.x = -_scale.x; } }
-    public bool FlipY { get => _scale.y < 0; set { if (value != FlipY) _scale.y = -_scale.y; } }
     public int SortingOrder { get => GetComponent<Renderer>().sortingOrder; set => GetComponent<Renderer>().sortingOrder = value; }
 
     // A collection that lists its sprites refuses other names, as tk2d does; without a list any name is placeholder art.
@@ -43,14 +40,6 @@ public class tk2dBaseSprite : MonoBehaviour
         return true;
     }
     public bool SetSprite(tk2dSpriteCollectionData newCollection, string name) { collection = newCollection; return SetSprite(name); }
-    public bool SetSprite(int newSpriteId)
-    {
-        if (collection == null || !collection.IsValidSpriteId(newSpriteId)) return false;
-        currentId = newSpriteId;
-        currentName = collection.spriteDefinitions[newSpriteId].name;
-        return true;
-    }
-    public bool SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId) { collection = newCollection; return SetSprite(newSpriteId); }
 
     protected virtual Vector2 ArtSize => placeholderSize;
 
@@ -63,6 +52,5 @@ public class tk2dSprite : tk2dBaseSprite { }
 public class tk2dSlicedSprite : tk2dBaseSprite
 {
     [SerializeField] Vector2 _dimensions = new Vector2(50f, 50f);
-    public Vector2 dimensions { get => _dimensions; set => _dimensions = value; }
     protected override Vector2 ArtSize => _dimensions;
 }

@@ -15,7 +15,6 @@ namespace Sfs2X.Core
 
         public string Type { get; set; }
         public IDictionary<string, object> Params { get; set; }
-        public object Target { get; set; }
 
         public override string ToString()
         {

@@ -9,16 +9,10 @@ namespace Sfs2X.Entities
     {
         int Id { get; }
         string Name { get; }
-        string GroupId { get; }
         bool IsGame { get; set; }
-        int MaxUsers { get; set; }
-        List<User> UserList { get; }
-        int UserCount { get; }
         List<RoomVariable> GetVariables();
         RoomVariable GetVariable(string name);
-        bool ContainsVariable(string name);
         void SetVariable(RoomVariable roomVariable);
-        void SetVariables(ICollection<RoomVariable> roomVariables);
     }
 
     public class SFSRoom : Room
@@ -39,10 +33,8 @@ namespace Sfs2X.Entities
         public bool IsGame { get; set; }
         public int MaxUsers { get; set; }
         public List<User> UserList { get; private set; }
-        public int UserCount { get { return UserList.Count; } }
 
         public List<RoomVariable> GetVariables() { return variables.Values.ToList(); }
-        public bool ContainsVariable(string name) { return variables.ContainsKey(name); }
 
         public RoomVariable GetVariable(string name)
         {
@@ -55,11 +47,6 @@ namespace Sfs2X.Entities
         {
             if (roomVariable.IsNull()) variables.Remove(roomVariable.Name);
             else variables[roomVariable.Name] = roomVariable;
-        }
-
-        public void SetVariables(ICollection<RoomVariable> roomVariables)
-        {
-            foreach (RoomVariable v in roomVariables) SetVariable(v);
         }
 
         public override string ToString()

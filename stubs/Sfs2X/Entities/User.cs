@@ -9,13 +9,9 @@ namespace Sfs2X.Entities
     {
         int Id { get; }
         string Name { get; }
-        int PlayerId { get; set; }
-        bool IsItMe { get; }
         List<UserVariable> GetVariables();
         UserVariable GetVariable(string name);
-        bool ContainsVariable(string name);
         void SetVariable(UserVariable userVariable);
-        void SetVariables(ICollection<UserVariable> userVariables);
     }
 
     public class SFSUser : User
@@ -31,11 +27,9 @@ namespace Sfs2X.Entities
 
         public int Id { get; private set; }
         public string Name { get; private set; }
-        public int PlayerId { get; set; }
         public bool IsItMe { get; internal set; }
 
         public List<UserVariable> GetVariables() { return variables.Values.ToList(); }
-        public bool ContainsVariable(string name) { return variables.ContainsKey(name); }
 
         public UserVariable GetVariable(string name)
         {
@@ -48,11 +42,6 @@ namespace Sfs2X.Entities
         {
             if (userVariable.IsNull()) variables.Remove(userVariable.Name);
             else variables[userVariable.Name] = userVariable;
-        }
-
-        public void SetVariables(ICollection<UserVariable> userVariables)
-        {
-            foreach (UserVariable v in userVariables) SetVariable(v);
         }
 
         public override string ToString()

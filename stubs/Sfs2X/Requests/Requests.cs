@@ -13,15 +13,11 @@ namespace Sfs2X.Requests
         public LoginRequest(string userName, string password = "", string zoneName = null, ISFSObject parameters = null)
         {
             UserName = userName;
-            Password = password;
             ZoneName = zoneName;
-            Params = parameters;
         }
 
         public string UserName { get; private set; }
-        public string Password { get; private set; }
         public string ZoneName { get; private set; }
-        public ISFSObject Params { get; private set; }
     }
 
     public class LogoutRequest : IRequest { }
@@ -32,21 +28,14 @@ namespace Sfs2X.Requests
         {
             Command = extCmd;
             Params = parameters ?? new SFSObject();
-            Room = room;
         }
 
         public string Command { get; private set; }
         public ISFSObject Params { get; private set; }
-        public Room Room { get; private set; }
     }
 
     public class JoinRoomRequest : IRequest
     {
-        public JoinRoomRequest(object idOrName)
-        {
-            IdOrName = idOrName;
-        }
-
         public object IdOrName { get; private set; }
     }
 
@@ -62,11 +51,6 @@ namespace Sfs2X.Requests
 
     public class SetUserVariablesRequest : IRequest
     {
-        public SetUserVariablesRequest(ICollection<UserVariable> userVariables)
-        {
-            UserVariables = new List<UserVariable>(userVariables);
-        }
-
         public List<UserVariable> UserVariables { get; private set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the SmartFox 2X client's Sfs2X.Util.ByteArray: a growable byte buffer with a read position.
+// Stand-in for the SmartFox 2X client's Sfs2X.Util.ByteArray: a growable byte buffer.
 using System.Collections.Generic;
 
 namespace Sfs2X.Util
@@ -17,22 +17,15 @@ namespace Sfs2X.Util
         public byte[] Bytes
         {
             get { return buffer.ToArray(); }
-            set { buffer = new List<byte>(value); Position = 0; }
+            set { buffer = new List<byte>(value); }
         }
 
         public int Length { get { return buffer.Count; } }
-        public int Position { get; set; }
-        public int BytesAvailable { get { return buffer.Count - Position; } }
 
         // Writes append to the end, as the real client's do.
         public void WriteByte(byte b)
         {
             buffer.Add(b);
-        }
-
-        public byte ReadByte()
-        {
-            return buffer[Position++];
         }
     }
 }

@@ -60,11 +60,8 @@ namespace Sfs2X.Entities.Data
             switch (name)
             {
                 case "Boolean": name = "bool"; break;
-                case "Int16": name = "short"; break;
                 case "Int32": name = "int"; break;
                 case "Int64": name = "long"; break;
-                case "Single": name = "float"; break;
-                case "String": name = "utf_string"; break;
                 default: name = name.ToLowerInvariant(); break;
             }
             return val is Array ? name + "_array" : name;

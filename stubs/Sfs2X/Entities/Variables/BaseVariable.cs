@@ -17,12 +17,8 @@ namespace Sfs2X.Entities.Variables
         public VariableType Type { get; private set; }
         public object Value { get; private set; }
 
-        public bool GetBoolValue() { return (bool)Value; }
-        public int GetIntValue() { return (int)Value; }
-        public double GetDoubleValue() { return (double)Value; }
         public string GetStringValue() { return (string)Value; }
         public ISFSObject GetSFSObjectValue() { return (ISFSObject)Value; }
-        public ISFSArray GetSFSArrayValue() { return (ISFSArray)Value; }
         public bool IsNull() { return Type == VariableType.NULL; }
 
         // Only the types a SmartFox variable can carry; anything else is refused like the real client does.

@@ -8,14 +8,9 @@ namespace Sfs2X.Entities.Variables
     public interface Variable
     {
         string Name { get; }
-        VariableType Type { get; }
         object Value { get; }
-        bool GetBoolValue();
-        int GetIntValue();
-        double GetDoubleValue();
         string GetStringValue();
         ISFSObject GetSFSObjectValue();
-        ISFSArray GetSFSArrayValue();
         bool IsNull();
     }
 
