@@ -2,13 +2,9 @@ using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
 
-/// <summary>
-/// A player's picture inside this frame: the image of the talsavik id is fetched as a remote sprite
-/// on the child "AvatarImage", scaled, offset and sorted as asked, and faded in when it arrives.
-/// </summary>
+/// <summary>A player's picture (remote sprite of the talsavik id) on the child "AvatarImage", faded in when it arrives.</summary>
 public class Avatar : Node
 {
-    /// <summary>Remote resource of a player's picture, by talsavik id.</summary>
     public const string IMAGE_RESOURCE = "graphicsResources/mobile/avatars/{0}";
 
     public void InitImage(long talsavikId, float scaleX, float scaleY, float fadeTime, Vector3 offset, string sortingLayer, int sortingOrder)

@@ -1,9 +1,6 @@
 using Sfs2X.Util;
 
-/// <summary>
-/// One pick of a bonus game: the touched position, the option revealed there, the option ids it won
-/// and the line (page) it was made on.
-/// </summary>
+/// <summary>One pick of a bonus game: position, option revealed, option ids won and the line (page) it was made on.</summary>
 public class BonusGamePrize : SFSObjectWrapper<BonusGamePrize>
 {
     public int Position { get; private set; }

@@ -1,8 +1,6 @@
 using TaldaRio;
 
-/// <summary>
-/// One hidden reward of a bonus game; Selected is also set by the widgets once it is revealed.
-/// </summary>
+/// <summary>One hidden reward of a bonus game; the widgets also set Selected once it is revealed.</summary>
 public class BonusGamePrizeOption : SFSObjectWrapper<BonusGamePrizeOption>
 {
     public byte Id { get; private set; }

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using TaldaRio;
-using UnityEngine;
 
-/// <summary>
-/// The game's animation manager: the registered animation banks by key (a look-up goes through
-/// every bank) and the frame cache that keeps clips of the same symbol on the same frame.
-/// </summary>
+/// <summary>The game's animation banks by key and the frame cache that keeps clips of the same symbol in step.</summary>
 public class LocoSlotsAnimationManager : PersistentSingleton<LocoSlotsAnimationManager, ReuseGameObject>, IAnimationManager
 {
     private readonly Dictionary<string, AnimationBank> banks = new Dictionary<string, AnimationBank>();

@@ -109,7 +109,7 @@ public class LocoSlotsGameScene : Scene
         freeSpinsBottom.SetActive(false);
         bonusManager.SetActive(false);
         freeSpins.OnCloseStart = (w) => { w.ShowStart(false, 0, false); Invoke("NextFreeSpin", 0.5f); };
-        freeSpins.OnCloseEnd = (w) => { w.ShowEnd(false, 0, false); EndFreeSpins(); };
+        freeSpins.OnCloseEnd = (w) => { EndFreeSpins(); w.ShowEnd(false, 0, false); };
 
         GetChildButton("ButtonExitGame").OnTouched = (b) => ExitGame();
         gameClient.Player.Changed += OnPlayerChanged;
@@ -179,6 +179,7 @@ public class LocoSlotsGameScene : Scene
         {
             welcomed = true;
             bottom.ProcessSlotWelcome(obj);
+            if (obj.ContainsKey("specialScatter") && tabSpecialScatter.gameObject.activeSelf) StartCoroutine(UpdateTab(obj, true));
             // Entering a room with free spins or a bonus pending goes on with them.
             if (status.State == PlayerStatus.STATE_SCATTER) StartFreeSpins(status);
             else if (status.State == PlayerStatus.STATE_BONUS) StartCoroutine(PlayBonus(bottom.GetBetValue()));
@@ -196,11 +197,7 @@ public class LocoSlotsGameScene : Scene
             freeSpinsBottom.UpdateTotalWin(status.rawObj.GetLong("scatterWin", 0L));
         }
 
-        if (answer.ContainsKey("specialScatter") && tabSpecialScatter.gameObject.activeSelf)
-        {
-            ISFSObject special = answer.GetSFSObject("specialScatter");
-            yield return StartCoroutine(tabSpecialScatter.UpdateActualPieces(special.GetInt("pieces"), special.GetLong("prize")));
-        }
+        if (answer.ContainsKey("specialScatter") && tabSpecialScatter.gameObject.activeSelf) yield return StartCoroutine(UpdateTab(answer, false));
 
         yield return StartCoroutine(ShowWinAnimation(answer, totalWin));
 
@@ -209,7 +206,8 @@ public class LocoSlotsGameScene : Scene
             yield return StartCoroutine(PlayBonus(spinMachine.FreeSpinsMode ? status.ScatterBet : bottom.GetBetValue()));
         }
 
-        if (status.State == PlayerStatus.STATE_SCATTER)
+        // Free spins left go on, also after a bonus that this spin started.
+        if (status.ScatterAmount > 0)
         {
             if (spinMachine.FreeSpinsMode) Invoke("NextFreeSpin", bottom.IsCheckBoxTurboSpinChecked() ? 0.5f : 1f);
             else StartFreeSpins(status);
@@ -220,6 +218,12 @@ public class LocoSlotsGameScene : Scene
         }
 
         if (paramsLevelUp != null) OpenPopupLevelUp();
+    }
+
+    private IEnumerator UpdateTab(ISFSObject answer, bool init)
+    {
+        ISFSObject special = answer.GetSFSObject("specialScatter");
+        return tabSpecialScatter.UpdateActualPieces(special.GetInt("pieces"), special.GetLong("prize"), init);
     }
 
     /// <summary>Big, mega or ultimate win past the room's bet multiples (win_animations.*), or five of a kind; waits for its close.</summary>

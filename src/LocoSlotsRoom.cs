@@ -1,8 +1,4 @@
-using Sfs2X.Entities.Data;
-
-/// <summary>
-/// One room as the server lists it (room.list entries and the room variable "r").
-/// </summary>
+/// <summary>One room as the server lists it (room.list entries and the room variable "r").</summary>
 public class LocoSlotsRoom : SFSObjectWrapper<LocoSlotsRoom>
 {
     public enum RoomType
@@ -21,9 +17,7 @@ public class LocoSlotsRoom : SFSObjectWrapper<LocoSlotsRoom>
     public bool IsBaseRoom { get; private set; }
     public string RoomImageResource { get; private set; }
 
-    /// <summary>
-    /// Set by the lobby from the player's level; not sent by the server.
-    /// </summary>
+    /// <summary>Set by the lobby from the player's level; not sent by the server.</summary>
     public bool IsEnabled { get; set; }
 
     public LocoSlotsRoom(object obj) : base(obj) { }

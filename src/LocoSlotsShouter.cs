@@ -5,14 +5,10 @@ using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
 
-/// <summary>
-/// The game's sound player: one bank per LSSoundKeys (and CommonShouterKeys) name, one-shot shouts on
-/// pooled AudioSources, looping shouts kept by key, a queue of shouts played one after another and
-/// the background music.
-/// </summary>
+/// <summary>The game's sound player: one bank per key, pooled one-shot sources, loops by key, a shout queue and the music.</summary>
 public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>, IShouter
 {
-    /// <summary>Resources folder of the clips: one clip per key, e.g. "LocoSlots/Sounds/Slot".</summary>
+    /// <summary>Resources folder of the clips: one clip per key.</summary>
     public const string CLIP_FOLDER = "LocoSlots/Sounds";
 
     public enum LSSoundKeys
@@ -72,7 +68,6 @@ public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>
 
     private void Update()
     {
-        // Queued shouts play one after another.
         if (queue.Count > 0 && !queuedSource.isPlayingSafe())
         {
             queuedSource = Shout(queue.Dequeue());
@@ -170,7 +165,7 @@ public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>
         }
     }
 
-    /// <summary>Stops the loop of the key, at once or fading its volume out over fateTime seconds.</summary>
+    /// <summary>Stops the loop of the key, at once or fading out over fateTime seconds.</summary>
     public void StopShoutLoop(string shout, bool fade = true, float fateTime = 0.25f)
     {
         LoopSource loop = GetActiveShoutLoop(shout);
@@ -191,7 +186,7 @@ public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>
         StopShoutLoop(shout, false);
     }
 
-    /// <summary>An AudioSource with the shout's clip, ready to play (loop or not); null without clips.</summary>
+    /// <summary>An AudioSource with the shout's clip, ready to play; null without clips.</summary>
     public AudioSource LoadShout(string shout, bool loop)
     {
         return Prepare(shout, -1, loop, NewSource());
@@ -266,7 +261,6 @@ public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>
         return Instance ? Instance.Shout(shout) : null;
     }
 
-    /// <summary>The bonus explanation voice of the given step (page or line).</summary>
     public static AudioSource ShoutExplainBonusStatic(int index)
     {
         return ShoutStatic(LSSoundKeys.ExplainBonus0 + Mathf.Clamp(index, 0, LSSoundKeys.ExplainBonus4 - LSSoundKeys.ExplainBonus0));
@@ -284,7 +278,6 @@ public class LocoSlotsShouter : Singleton<LocoSlotsShouter, SingletonNoFeatures>
         Instance.Shout(LSSoundKeys.WagonStop);
     }
 
-    /// <summary>Fades out the reels' running sound.</summary>
     public static void StopShoutWheelStatic()
     {
         if (Instance) Instance.StopShoutLoop(LSSoundKeys.Wheel);

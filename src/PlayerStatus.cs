@@ -1,6 +1,4 @@
-/// <summary>
-/// The player's slot state in the room, sent under "status" with every spin and welcome answer.
-/// </summary>
+/// <summary>The player's slot state in the room, sent under "status" with every spin and welcome answer.</summary>
 public class PlayerStatus : SFSObjectWrapper<PlayerStatus>
 {
     public const int STATE_IDLE = 0;

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using TaldaRio;
 using TaldaRio.Extensions;
 
-/// <summary>
-/// End of a slot tournament: its name and pot, the player's position and prize, and the
-/// winners on the rows Winner1..WinnerN (name, coins won, prize).
-/// </summary>
+/// <summary>End of a slot tournament: name, pot, the player's position and prize, and the winners on rows Winner1..WinnerN.</summary>
 public class PopupGameTournamentEnd : Popup
 {
     public void Init(Tournament tournament, List<TournamentPlayer> winners, List<TournamentPlayer> ranking)

@@ -2,10 +2,7 @@ using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
 
-/// <summary>
-/// Coins won by a bonus pick: LabelWinCoins counts up to the coins, then the popup flies to the
-/// total-win label and closes once the given time has run.
-/// </summary>
+/// <summary>Coins won by a bonus pick: counts up, flies to the total-win label and closes once the time has run.</summary>
 public class PopupGameWinCoins : Popup
 {
     public void Init(long coins, float time, Vector3 targetPosition)

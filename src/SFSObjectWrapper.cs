@@ -1,9 +1,6 @@
 using Sfs2X.Entities.Data;
 
-/// <summary>
-/// Base of the game's read-only views over a server SFSObject; subclasses refill their fields from
-/// rawObj in UpdateObject.
-/// </summary>
+/// <summary>Base of the game's read-only views over a server SFSObject; subclasses refill their fields in UpdateObject.</summary>
 public class SFSObjectWrapper<T> where T : SFSObjectWrapper<T>
 {
     public ISFSObject rawObj { get; private set; }

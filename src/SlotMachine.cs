@@ -1,8 +1,6 @@
 using Sfs2X.Entities.Data;
 
-/// <summary>
-/// The room's slot machine (room variable "sm"): its symbols, ordered by id.
-/// </summary>
+/// <summary>The room's slot machine (room variable "sm"): its symbols, ordered by id.</summary>
 public class SlotMachine : SFSObjectWrapper<SlotMachine>
 {
     public SlotObject[] SlotObjects { get; private set; }
@@ -21,9 +19,7 @@ public class SlotMachine : SFSObjectWrapper<SlotMachine>
         }
     }
 
-    /// <summary>
-    /// Null when no symbol has that id.
-    /// </summary>
+    /// <summary>Null when no symbol has that id.</summary>
     public SlotObject GetSlotObject(int id)
     {
         foreach (SlotObject slotObject in SlotObjects)

@@ -1,9 +1,6 @@
 using TaldaRio;
 
-/// <summary>
-/// One symbol of a slot machine: its id (the reel sprite "slot" + id), type and payouts by count
-/// (Pt[count - 1]).
-/// </summary>
+/// <summary>One symbol of a slot machine: id (reel sprite "slot" + id), type and payouts by count (Pt[count - 1]).</summary>
 public class SlotObject : SFSObjectWrapper<SlotObject>
 {
     public int Id { get; private set; }

@@ -1,10 +1,7 @@
 using Sfs2X.Entities.Data;
 using TaldaRio;
 
-/// <summary>
-/// One pack row of the store popup: keeps the row's payment method and position, buys the pack
-/// through the StoreController and gives the pack's price text. Games lay the row out in Init.
-/// </summary>
+/// <summary>One pack row of the store popup; games lay the row out in Init.</summary>
 public abstract class StoreBandWidget : WidgetContainer
 {
     public string PaymentMethod { get; private set; }
@@ -18,7 +15,7 @@ public abstract class StoreBandWidget : WidgetContainer
         Position = pos;
     }
 
-    /// <summary>Buys the pack with the given method, or the first the server offers when none is given.</summary>
+    /// <summary>Buys with the given method, or the first the server offers when none is given.</summary>
     protected void BeginPurchase(string paymentMethod, ISFSArray paymentMethods, ISFSObject pack)
     {
         if (string.IsNullOrEmpty(paymentMethod) && paymentMethods != null && paymentMethods.Size() > 0)

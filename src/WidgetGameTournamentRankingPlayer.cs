@@ -10,13 +10,9 @@ public class WidgetGameTournamentRankingPlayer : TaldaRio.WidgetContainer
 	private tk2dTextMesh labelPosition;
 	private tk2dTextMesh labelPoints;
 
-	/// <summary>
-	/// Children are looked up in OnStart, so UpdateRanking must not run before this widget has
-	/// started.
-	/// </summary>
-	protected override void OnStart ()
+	protected override void OnAwake ()
 	{
-		base.OnStart ();
+		base.OnAwake ();
 		avatar = GetChildAvatar ("Avatar");
 		avatarBotImage = GetChildSprite ("AvatarBotImage");
 		spritePositionBg = GetChildSprite ("SpriteBgPosition");

@@ -7,9 +7,7 @@ using UnityEngine;
 
 namespace AssetBundleNamespace
 {
-	/// <summary>
-	/// The screen shown while a room's bundles are fetched and loaded before entering it.
-	/// </summary>
+	/// <summary>Screen shown while a room's bundles are fetched and loaded before entering it.</summary>
 	public class LoadingSreenManager : MonoBehaviour
 	{
 		private static LoadingSreenManager instance;
@@ -38,10 +36,7 @@ namespace AssetBundleNamespace
 			Style = style;
 		}
 
-		/// <summary>
-		/// show: puts the screen up, fetches and loads the entered room's bundles and reports success
-		/// (the screen stays until the next scene replaces it; on failure it goes). !show: takes it down.
-		/// </summary>
+		/// <summary>show: loads the entered room's bundles under the screen and reports success (the screen stays until the next scene; on failure it goes). !show: takes it down.</summary>
 		public void Show(bool show, Action<bool> onDone)
 		{
 			if (!show)

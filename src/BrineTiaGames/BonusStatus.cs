@@ -2,18 +2,13 @@ using Sfs2X.Entities.Data;
 
 namespace BrineTiaGames
 {
-    /// <summary>
-    /// State of the running bonus game as the server sends it (bonus.status / bonus.select answers):
-    /// the triggering prize, the game's custom data and, after the first pick, its result.
-    /// </summary>
+    /// <summary>The running bonus game as the server sends it (bonus.status / bonus.select answers).</summary>
     public class BonusStatus : SFSObjectWrapper<BonusStatus>
     {
         public long InitialPot { get; private set; }
         public SpinPrize SlotPrize { get; private set; }
         public ISFSObject Custom { get; private set; }
-        /// <summary>
-        /// Null until the first pick.
-        /// </summary>
+        /// <summary>Null until the first pick.</summary>
         public BonusResult Result { get; private set; }
 
         public BonusStatus(object obj) : base(obj) { }

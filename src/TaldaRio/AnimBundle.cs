@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A set of animations: each child holding an AnimationInstance is one animation, keyed by the
-	/// child's name and played as a copy of that child.
-	/// </summary>
+	/// <summary>A set of animations: each child holding an AnimationInstance is one, keyed by the child's name and played as a copy.</summary>
 	public class AnimBundle : MonoBehaviour
 	{
 		public class AnimationDefinition

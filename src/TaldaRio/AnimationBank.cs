@@ -3,17 +3,14 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Named group of animations gathered from the AnimBundles under it, registered with the game's
-	/// animation manager.
-	/// </summary>
+	/// <summary>Named group of the animations of the AnimBundles under it.</summary>
 	public class AnimationBank : MonoBehaviour
 	{
 		public string Key;
 
 		private readonly Dictionary<string, AnimBundle.AnimationDefinition> animations = new Dictionary<string, AnimBundle.AnimationDefinition>();
 
-		/// <summary>Gathers the animations; false when there are none.</summary>
+		/// <summary>False when there are no animations.</summary>
 		public bool Init()
 		{
 			animations.Clear();
@@ -31,11 +28,6 @@ namespace TaldaRio
 		{
 			AnimBundle.AnimationDefinition def;
 			return animations.TryGetValue(key, out def) ? def : null;
-		}
-
-		public bool HasAnimation(string key)
-		{
-			return animations.ContainsKey(key);
 		}
 	}
 }

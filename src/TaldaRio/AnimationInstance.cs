@@ -3,11 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A played animation: shows the comma-separated sprite names of Frames on its sprite at Fps
-	/// (or just lasts Duration without frames), sends EventName at EventTime, and
-	/// AnimationConstants.MANAGER_NOTIFIES_ANIM_END_2D when it ends; Loop repeats it.
-	/// </summary>
+	/// <summary>Shows the comma-separated sprite names of Frames at Fps (or lasts Duration), sends EventName at EventTime and MANAGER_NOTIFIES_ANIM_END_2D at the end.</summary>
 	public class AnimationInstance : MonoBehaviour
 	{
 		public string Frames;
@@ -37,11 +33,6 @@ namespace TaldaRio
 			eventSent = false;
 			IsPlaying = true;
 			ShowFrame();
-		}
-
-		public void Stop()
-		{
-			IsPlaying = false;
 		}
 
 		void Update()

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Plays animations of the game's animation manager on this object: a copy of the animation is
-	/// made under it and its events are passed on through OnTriggerEvent.
-	/// </summary>
+	/// <summary>Plays a copy of a manager animation under this object and passes its events on through OnTriggerEvent.</summary>
 	public class AnimationPlayer : MonoBehaviour
 	{
 		public event Action<string, AnimationInstance> OnTriggerEvent;
@@ -16,7 +13,7 @@ namespace TaldaRio
 		public string CurrentAnimationKey { get; private set; }
 		public AnimationInstance CurrentAnimInstance { get; private set; }
 
-		/// <summary>Replaces the current animation; false if the manager has no such animation.</summary>
+		/// <summary>False if the manager has no such animation.</summary>
 		public bool PlayAnimation(string key)
 		{
 			if (!GameClient.Instance.AnimManager.HasAnimation(key))
@@ -48,7 +45,7 @@ namespace TaldaRio
 			return root != null && CurrentAnimationKey == key && CurrentAnimInstance.IsPlaying;
 		}
 
-		/// <summary>Removes the current animation; with notify its end event is sent first.</summary>
+		/// <summary>With notify the end event is sent first.</summary>
 		public void StopAnimation(bool notify = true)
 		{
 			if (root == null)

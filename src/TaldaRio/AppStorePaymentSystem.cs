@@ -2,9 +2,7 @@ using Billing;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Payment through the platform's app store: "paid" with a receipt, or "cancelled".
-	/// </summary>
+	/// <summary>Payment through the platform's app store: "paid" with a receipt, or "cancelled".</summary>
 	public class AppStorePaymentSystem : IPaymentSystem<AppStorePaymentSystem, StoreProduct>
 	{
 		public const string RESULT_PAID = "paid";

@@ -7,16 +7,10 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Asset bundles: each is a folder of views in the content folder; downloading copies it into the
-	/// cache folder, loading opens the cached copy with AssetBundle.LoadFromFile.
-	/// </summary>
+	/// <summary>Asset bundles: folders of views in the content folder, copied into the cache folder, loaded with AssetBundle.LoadFromFile.</summary>
 	public class AssetBundleManager
 	{
-		/// <summary>
-		/// A room's bundles by collection, from its "bundle_config" property:
-		/// { "Prefabs": ["SlotPrefabsRoom1"], "AudioBanks": [...], ... }.
-		/// </summary>
+		/// <summary>A room's bundles by collection, from its "bundle_config" property.</summary>
 		public class MasterBundleConfig : Hashable
 		{
 			public Dictionary<string, List<string>> Collections = new Dictionary<string, List<string>>();
@@ -84,7 +78,7 @@ namespace TaldaRio
 			return Directory.Exists(CachedPath(name));
 		}
 
-		/// <summary>Copies a bundle's folder from the content folder into the cache; false when the content has none.</summary>
+		/// <summary>False when the content folder has no such bundle.</summary>
 		public static bool DownloadBundle(string name)
 		{
 			string source = Path.Combine(DownloadController.ContentFolder, name);
@@ -102,7 +96,7 @@ namespace TaldaRio
 			return true;
 		}
 
-		/// <summary>Downloads the missing bundles of a config, one per frame; onDone tells whether all are cached.</summary>
+		/// <summary>One bundle per frame; onDone tells whether all are cached.</summary>
 		public static IEnumerator DownloadStatic(MasterBundleConfig config, Action<bool> onDone)
 		{
 			bool ok = true;
@@ -114,7 +108,7 @@ namespace TaldaRio
 			onDone(ok);
 		}
 
-		/// <summary>Loads a bundle from the cache (download: fetch it first when missing); shared by its users.</summary>
+		/// <summary>Shared by its users; download: fetch it first when missing.</summary>
 		public static BundleDescriptor LoadAssetBundleStatic(string name, bool download)
 		{
 			BundleDescriptor descriptor = Descriptor(name);
@@ -133,7 +127,7 @@ namespace TaldaRio
 			return descriptor;
 		}
 
-		/// <summary>Releases one use; the last one unloads the bundle.</summary>
+		/// <summary>The last use unloads the bundle.</summary>
 		public static void UnLoadAssetBundleStatic(BundleDescriptor descriptor, bool unloadAllLoadedObjects)
 		{
 			if (descriptor == null || !descriptor.IsLoaded || --descriptor.Users > 0)

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Uniform cubic B-spline through the local positions of its child objects (the control points).
-	/// Time runs 0..1 over the whole path; curve c ends at time c / CurveCount (curve 0 is the start).
-	/// </summary>
+	/// <summary>Uniform cubic B-spline through its children's local positions; time runs 0..1, curve c ends at c / CurveCount.</summary>
 	public class BSpline : MonoBehaviour
 	{
 		private readonly List<Vector3> points = new List<Vector3>();
@@ -20,7 +17,6 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Number of segments: control points minus 3.</summary>
 		public int CurveCount
 		{
 			get { return Mathf.Max(1, points.Count - 3); }
@@ -47,7 +43,6 @@ namespace TaldaRio
 				+ points[i + 2] * (-3 * f * f * f + 3 * f * f + 3 * f + 1) + points[i + 3] * (f * f * f)) / 6f;
 		}
 
-		/// <summary>Unit tangent at a time.</summary>
 		public Vector3 GetDirection(float time)
 		{
 			float f;

@@ -7,10 +7,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Lobby with the shared server handling: the level-up event (kept in paramsLevelUp, then
-	/// OpenPopupLevelUp), the currency packs answer (the store) and room variable changes.
-	/// </summary>
+	/// <summary>Lobby with the shared server handling: level-up, currency packs (the store) and room variable changes.</summary>
 	public abstract class BaseLobbyScene : LobbyScene
 	{
 		public const string CMD_LEVEL_UP = "user.levelUp";
@@ -31,10 +28,9 @@ namespace TaldaRio
 			OpenPopupLevelUp();
 		}
 
-		/// <summary>Shows the level-up popup for paramsLevelUp.</summary>
 		protected abstract void OpenPopupLevelUp();
 
-		/// <summary>Opens the store with the packs (answers for the mall plugin carry "zone").</summary>
+		/// <summary>Answers for the mall plugin carry "zone".</summary>
 		protected virtual void OnReceivedCurrencyPacks(ServerCommand command)
 		{
 			if (command.Params == null || command.Params.ContainsKey("zone")) return;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A bundle by name and, once loaded, its AssetBundle; counts its users.
-	/// </summary>
 	public class BundleDescriptor
 	{
 		public string Name { get; private set; }

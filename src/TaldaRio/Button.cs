@@ -2,24 +2,18 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Touchable node. Input drives it through TouchBegin/TouchEnd; it ignores touches while
-	/// disabled or BlockInput, and a disabled button is tinted DisabledColor.
-	/// </summary>
+	/// <summary>Touchable node driven by TouchBegin/TouchEnd; ignores touches while disabled or BlockInput.</summary>
 	public class Button : Node
 	{
 		public delegate void OnTouchedDelegate(Button button);
 
-		/// <summary>Fired when a touch ends on the button.</summary>
 		public OnTouchedDelegate OnTouched;
-		/// <summary>Fired when a touch starts on the button.</summary>
 		public OnTouchedDelegate OnBeginTouch;
 
 		public bool BlockInput;
 		/// <summary>Touches count even while the button is hidden (inactive).</summary>
 		public bool ContainsEvenIfNotVisible;
 		public Color DisabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-		/// <summary>Fade time of ShowNode.</summary>
 		public float ShowTime = 0.2f;
 		/// <summary>Base sprite name that UpdateSpriteCollection restores.</summary>
 		public string SpriteName;
@@ -92,7 +86,6 @@ namespace TaldaRio
 			Enable(false);
 		}
 
-		/// <summary>Tints every sprite of the button.</summary>
 		public void SetColor(Color color)
 		{
 			foreach (tk2dBaseSprite sprite in GetComponentsInChildren<tk2dBaseSprite>(true))
@@ -101,7 +94,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Shows the button fading in, or fades it out and then hides it.</summary>
+		/// <summary>Fades in, or fades out and then hides.</summary>
 		public void ShowNode(bool show)
 		{
 			StopAllActions();
@@ -116,7 +109,6 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Sets the base sprite and shows it.</summary>
 		public void UpdateSprite(string spriteName)
 		{
 			SpriteName = spriteName;

@@ -1,9 +1,6 @@
 namespace TaldaRio
 {
-	/// <summary>
-	/// Button that toggles its checked state on each touch (before OnTouched runs); the child "Check"
-	/// shows the state.
-	/// </summary>
+	/// <summary>Toggles on each touch (before OnTouched runs); the child "Check" shows the state.</summary>
 	public class CheckBox : Button
 	{
 		public bool Checked;
@@ -19,7 +16,6 @@ namespace TaldaRio
 			return Checked;
 		}
 
-		/// <summary>Sets the state; with updateVisual the check mark follows at once.</summary>
 		public void SetChecked(bool check, bool updateVisual)
 		{
 			Checked = check;

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Named shader parameters for this object's material: set values are applied to the renderer's
-	/// material at the end of the frame, or at once when asked.
-	/// </summary>
+	/// <summary>Named shader parameters, applied to the renderer's material at the end of the frame or at once when asked.</summary>
 	public class CustomShader : MonoBehaviour
 	{
 		public enum ParamType { Color }

@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Daily bonus wheel slice: its label shows the prize and its sprite takes the slice colour.</summary>
 	public abstract class DailyBonuRouletteSlice : RouletteSlice
 	{
 		protected tk2dTextMesh labelSlice;

@@ -3,9 +3,7 @@ using Sfs2X.Entities.Data;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// The server's "lobby.dailybonus" answer: state, the wheel and its prize, the days with friends.
-	/// </summary>
+	/// <summary>The server's "lobby.dailybonus" answer.</summary>
 	public class DailyBonus
 	{
 		/// <summary>True when the server already granted today's bonus (no popup).</summary>
@@ -13,7 +11,6 @@ namespace TaldaRio
 		/// <summary>Time (ms) from which the bonus can be collected.</summary>
 		public long NextCollectedCoins { get; private set; }
 		public int WheelPrize { get; private set; }
-		/// <summary>The wheel's slice prizes, slice 0 first.</summary>
 		public List<int> WheelData { get; private set; }
 		public List<DailyBonusDayInfo> DayInfo { get; private set; }
 

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Daily bonus wheel: Init lays out the prizes and spins SpinDelay seconds later, asking the
-	/// server for the bonus; StopAtPrize stops it on the slice of the prize the server gave.
-	/// </summary>
+	/// <summary>Init lays out the prizes and spins SpinDelay seconds later, asking the server for the bonus.</summary>
 	public class DailyBonusRoulette : Roulette
 	{
 		public float SpinDelay = 1.5f;

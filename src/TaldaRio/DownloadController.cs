@@ -7,19 +7,13 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Fetches remote resources (images) from the content server, a folder under the resources root
-	/// (setting content_folder), into a cache: memory for this session or the cache folder under the
-	/// data folder (setting cache_folder). Version kinds fetch again when the content is newer.
-	/// GameController keeps one on its object; callers run the returned coroutines.
-	/// </summary>
+	/// <summary>Fetches remote resources from the content folder into a cache: memory for the session or the cache folder. Version kinds fetch again when the content is newer.</summary>
 	public class DownloadController : MonoBehaviour
 	{
 		public enum CacheType
 		{
 			None,
 			Mem,
-			Disk,
 			VersionMem,
 			VersionDisk
 		}
@@ -71,7 +65,7 @@ namespace TaldaRio
 			return !versioned || source == null || stamp >= File.GetLastWriteTimeUtc(source);
 		}
 
-		/// <summary>Downloads one resource (unless cached); onDone gets success and the local path.</summary>
+		/// <summary>onDone gets success and the local path.</summary>
 		public IEnumerator Download(string resource, CacheType type, Action<bool, string> onDone)
 		{
 			yield return null;
@@ -102,7 +96,7 @@ namespace TaldaRio
 			onDone(local != null, local);
 		}
 
-		/// <summary>Downloads the images not cached yet; onCount first gets how many need it.</summary>
+		/// <summary>onCount first gets how many need it.</summary>
 		public IEnumerator PreloadImages(List<string> images, Action<int> onCount = null)
 		{
 			List<string> missing = images.Where(i => !IsCached(i, CacheType.VersionMem)).Distinct().ToList();

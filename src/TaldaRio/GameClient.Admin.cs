@@ -15,9 +15,7 @@ namespace TaldaRio
 		public enum AdminCommandType
 		{
 			GameCommand1 = 1,
-			GameCommand2,
-			GameCommand3,
-			GameCommand4
+			GameCommand2
 		}
 
 		public enum AdminCommandResponseType

@@ -11,10 +11,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Connection to the game server: login, the player, extension requests and the dispatch of
-	/// server answers to the subscribed handlers. The game derives its own client from it.
-	/// </summary>
+	/// <summary>Connection to the game server: login, the player, requests and the dispatch of answers to subscribed handlers.</summary>
 	public abstract partial class GameClient : MonoBehaviour
 	{
 		public const string CMD_CURRENCY_PACKS = "store.currencyPacks";
@@ -77,7 +74,7 @@ namespace TaldaRio
 			smartfox.Disconnect();
 		}
 
-		/// <summary>The framework's own handlers; games add theirs after calling this.</summary>
+		/// <summary>Games add their handlers after calling this.</summary>
 		public virtual void RegisterServerCommands()
 		{
 			Subscribe(this, CMD_ADMIN_COMMAND, OnAdminCommand);
@@ -142,7 +139,7 @@ namespace TaldaRio
 			{
 				return;
 			}
-			ServerCommand serverCommand = new ServerCommand(evt, command, parameters);
+			ServerCommand serverCommand = new ServerCommand(evt, parameters);
 			foreach (Subscription s in list.ToArray())
 			{
 				if (list.Contains(s))
@@ -205,7 +202,6 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Leaves the joined game room.</summary>
 		public void LeaveRoom()
 		{
 			if (smartfox.LastJoinedRoom != null)
@@ -228,7 +224,6 @@ namespace TaldaRio
 			return smartfox.LastJoinedRoom != null ? smartfox.LastJoinedRoom.Name : null;
 		}
 
-		/// <summary>The last joined room's variable as an object, or null.</summary>
 		public ISFSObject GetGameRoomVariables(string key)
 		{
 			Room room = smartfox.LastJoinedRoom;

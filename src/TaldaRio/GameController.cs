@@ -6,12 +6,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// The game's root: placed by the host, it keeps itself across scenes, reads the client
-	/// settings (`Settings/client.json` plus SettingsOverrides), creates the GameClient named by
-	/// `game_client`, tracks the current scene and answers the global properties of named sources
-	/// (`Properties/&lt;source&gt;.json`) by dotted path.
-	/// </summary>
+	/// <summary>The game's root: reads the client settings, creates the GameClient named by `game_client`, tracks the current scene and answers global properties by dotted path.</summary>
 	public class GameController : PersistentSingleton<GameController, ShowInHierarchyNoSpawn>
 	{
 		/// <summary>Settings the host sets before boot; they win over client.json.</summary>
@@ -50,7 +45,6 @@ namespace TaldaRio
 			clientObject.AddComponent(clientType);
 		}
 
-		/// <summary>The client settings: client.json merged with SettingsOverrides.</summary>
 		public static Hashtable Settings
 		{
 			get
@@ -75,9 +69,8 @@ namespace TaldaRio
 			return controller ? controller.CurrentScene : null;
 		}
 
-		// ### Global properties
 
-		/// <summary>Value at a dotted path, first in localDict, then in the source's properties.</summary>
+		/// <summary>First in localDict, then in the source's properties.</summary>
 		private static object GetGlobal(string path, string source, Hashtable localDict = null)
 		{
 			object value;
@@ -129,7 +122,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>The source's properties; no source means the setting default_properties.</summary>
+		/// <summary>No source means the setting default_properties.</summary>
 		private static Hashtable GetSource(string source)
 		{
 			source = source ?? GetSetting("default_properties", "global");

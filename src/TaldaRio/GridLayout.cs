@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Lays its active children out in rows of Columns cells of CellSize, centred on itself.
-	/// </summary>
+	/// <summary>Lays its active children out in rows of Columns cells of CellSize, centred on itself.</summary>
 	public class GridLayout : MonoBehaviour
 	{
 		public int Columns = 2;
@@ -13,7 +11,6 @@ namespace TaldaRio
 
 		private bool pending;
 
-		/// <summary>Lays out at the end of the frame, after the children have changed.</summary>
 		public void LayoutLater()
 		{
 			pending = true;

@@ -5,10 +5,8 @@ using System.Reflection;
 namespace TaldaRio
 {
 	/// <summary>
-	/// Base of configuration objects filled from a Hashtable. Each field or property with
-	/// [HashableField("key")] (or [Name("key")], or of a Hashable type carrying [Name("key")]) takes
-	/// the value of that key, converted to its type: numbers, flags, strings, enums (by name or
-	/// value), colours, lists/arrays and nested Hashables. Missing keys keep the member's default.
+	/// Filled from a Hashtable: each member with [HashableField("key")] or [Name("key")] (also on a Hashable
+	/// member's type) takes that key's value converted to its type; missing keys keep the default.
 	/// </summary>
 	[Serializable]
 	public abstract class Hashable
@@ -25,7 +23,7 @@ namespace TaldaRio
 			return result.Load(hash) ? result : null;
 		}
 
-		/// <summary>Fills the members from the hash; false when a required key is missing.</summary>
+		/// <summary>False when a required key is missing.</summary>
 		bool Load(Hashtable hash)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

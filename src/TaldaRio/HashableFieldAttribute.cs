@@ -2,10 +2,7 @@ using System;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Maps a field or property of a Hashable to a key of its Hashtable. A required key that is
-	/// missing makes Hashable.CreateOrNull answer null.
-	/// </summary>
+	/// <summary>A required key that is missing makes Hashable.CreateOrNull answer null.</summary>
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public class HashableFieldAttribute : Attribute
 	{

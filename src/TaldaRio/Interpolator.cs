@@ -2,9 +2,7 @@ using System;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Easing function mapping linear progress t (0..1) to eased progress.
-	/// </summary>
+	/// <summary>Easing: maps linear progress t (0..1) to eased progress.</summary>
 	public class Interpolator
 	{
 		public static readonly Interpolator Exp10In = new Interpolator(t => t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1)));
@@ -41,19 +39,16 @@ namespace TaldaRio
 			public BounceIn() : base(t => 1 - Bounce(1 - t)) { }
 		}
 
-		/// <summary>Overshoots the end by an amount set by s, then settles.</summary>
 		public class BackOut : Interpolator
 		{
 			public BackOut(float s = 1.70158f) : base(t => { t -= 1; return t * t * ((s + 1) * t + s) + 1; }) { }
 		}
 
-		/// <summary>Pulls back before the start by an amount set by s, then moves.</summary>
 		public class BackIn : Interpolator
 		{
 			public BackIn(float s = 1.70158f) : base(t => t * t * ((s + 1) * t - s)) { }
 		}
 
-		/// <summary>Sine ease in and out.</summary>
 		public class Sin : Interpolator
 		{
 			public Sin() : base(t => 0.5f * (1 - (float)Math.Cos(Math.PI * t))) { }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Counts its label's number from the shown value up (or down) to the next value.</summary>
+	/// <summary>Counts its label's number from the shown value to the next value.</summary>
 	public class LabelAnimatedNumber : MonoBehaviour
 	{
 		public float Duration = 1.5f;

@@ -1,6 +1,6 @@
 namespace TaldaRio
 {
-	/// <summary>A lobby scene: shows its MenuMetroButton only when the game wants one.</summary>
+	/// <summary>Shows its MenuMetroButton only when the game wants one.</summary>
 	public class LobbyScene : Scene
 	{
 		protected override void OnStart()

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Locale strings, a flat key -> text table read from `Locales/&lt;language&gt;.json` (language from
-	/// the client settings, default "en"). Get formats with its arguments; an unknown key answers itself.
-	/// </summary>
+	/// <summary>Flat key -> text table from `Locales/&lt;language&gt;.json`; an unknown key answers itself.</summary>
 	public class Locales : Singleton<Locales, SingletonNoFeatures>
 	{
 		private Hashtable strings;
@@ -30,7 +27,7 @@ namespace TaldaRio
 			return args != null && args.Length > 0 ? string.Format(text, args) : text;
 		}
 
-		/// <summary>The strings of every key matching the wildcard, in key order.</summary>
+		/// <summary>In key order.</summary>
 		public List<string> GetMatching(Wildcard wildcard)
 		{
 			List<string> keys = new List<string>();

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A looping shout that is playing: its key, the bank it came from and its audio source.
-	/// </summary>
 	public class LoopSource
 	{
 		public string Key { get; private set; }

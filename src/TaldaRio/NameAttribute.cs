@@ -2,10 +2,7 @@ using System;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// The key under which a Hashable type (or a member without HashableField) is stored in its
-	/// parent Hashtable, e.g. [Name("slots_machine")].
-	/// </summary>
+	/// <summary>The key of a Hashable type (or of a member without HashableField) in its parent Hashtable.</summary>
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Field | AttributeTargets.Property)]
 	public class NameAttribute : Attribute
 	{

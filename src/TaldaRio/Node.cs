@@ -6,11 +6,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Base of every widget: life-cycle hooks (OnAwake, RegisterServerCommands + OnStart, OnUpdate,
-	/// OnDie), server subscriptions through the GameClient (dropped on destroy), look-ups of
-	/// descendants by name, node actions stepped each frame, and popups of the current scene.
-	/// </summary>
+	/// <summary>Base of every widget: life-cycle hooks, server subscriptions (dropped on destroy), look-ups by name, node actions and popups.</summary>
 	public class Node : MonoBehaviour
 	{
 		public const string DEFAULT_POPUP_FOLDER = "Prefabs/Popups";
@@ -70,11 +66,6 @@ namespace TaldaRio
 			else Debug.LogWarning(name + ": no GameClient to subscribe " + command);
 		}
 
-		protected void SubscribeToServerEvent(string command, Action<ISFSObject> handler)
-		{
-			SubscribeToServerExtension(command, handler);
-		}
-
 		protected void SubscribeToServerEvent(string command, Action<ServerCommand> handler)
 		{
 			SubscribeToServerExtension(command, handler);
@@ -84,7 +75,7 @@ namespace TaldaRio
 
 		#region Look-ups
 
-		/// <summary>The nearest descendant (breadth first, inactive included) with that name.</summary>
+		/// <summary>Breadth first, inactive included.</summary>
 		public static Transform FindDescendant(Transform root, string childName)
 		{
 			if (root == null) return null;
@@ -153,7 +144,7 @@ namespace TaldaRio
 			return GetComponent<T>() != null;
 		}
 
-		/// <summary>Instantiates a prefab under parent, keeping the prefab's name (look-ups go by name).</summary>
+		/// <summary>Keeps the prefab's name (look-ups go by name).</summary>
 		public GameObject InstantiateObject(GameObject prefab, Transform parent)
 		{
 			GameObject instance = Instantiate(prefab, parent);
@@ -175,7 +166,7 @@ namespace TaldaRio
 
 		#region Actions
 
-		/// <summary>Runs the action on target (this node when null; a plain object gets a Node) until done.</summary>
+		/// <summary>Runs on target (this node when null; a plain object gets a Node) until done.</summary>
 		public void RunAction(NodeAction action, Component target = null)
 		{
 			Node node = target == null ? this : target as Node ?? target.gameObject.GetOrAddComponent<Node>();
@@ -212,7 +203,6 @@ namespace TaldaRio
 			return OpenPopup(DEFAULT_POPUP_FOLDER, init, uid);
 		}
 
-		/// <summary>Opens the popup prefab `folder/T` on the current scene.</summary>
 		public T OpenPopup<T>(string folder, Action<T> init = null, string uid = null) where T : Popup
 		{
 			Scene scene = CurrentScene;
@@ -224,7 +214,7 @@ namespace TaldaRio
 			return scene.ShowPopup(folder, init, uid);
 		}
 
-		/// <summary>Opens a popup from the game's own popup folder (setting game_popups_folder).</summary>
+		/// <summary>From the setting game_popups_folder.</summary>
 		public T OpenPopupGame<T>(Action<T> init = null, string uid = null) where T : Popup
 		{
 			return OpenPopup(GameController.GetSetting("game_popups_folder", DEFAULT_POPUP_FOLDER), init, uid);
@@ -236,10 +226,7 @@ namespace TaldaRio
 			if (scene) scene.HidePopups(typeof(T), uid);
 		}
 
-		/// <summary>
-		/// Runs action at once when the reminder key was dismissed for good; otherwise asks with a
-		/// PopupReminder first: accept runs action, close runs onCancel.
-		/// </summary>
+		/// <summary>Runs action at once when the reminder key was dismissed for good; otherwise asks with a PopupReminder first.</summary>
 		public void CheckReminderAndRun(string message, string key, Action action, string title = null, Action onCancel = null)
 		{
 			if (PlayerPrefs.GetInt(key, 0) == 1)

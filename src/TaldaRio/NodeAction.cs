@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A timed change run on a Node: Node.RunAction calls Start, then Step every frame until IsDone.
-	/// </summary>
+	/// <summary>A timed change run on a Node: Node.RunAction calls Start, then Step every frame until IsDone.</summary>
 	public abstract class NodeAction
 	{
 		public Node Target;
@@ -14,7 +12,6 @@ namespace TaldaRio
 		public GameObject GameObject;
 		public Interpolator Interpolator;
 		public float Duration;
-		/// <summary>Seconds run since Start.</summary>
 		public float Elapsed;
 
 		private Action<NodeAction> onFinish;
@@ -52,7 +49,6 @@ namespace TaldaRio
 
 		public abstract void Step(float dt);
 
-		/// <summary>Advances time and applies the eased progress; finishes when Duration is reached.</summary>
 		protected void Tween(float dt)
 		{
 			Elapsed += dt;
@@ -68,7 +64,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Sets the subject's state at eased progress k (0 at start, 1 at end).</summary>
+		/// <summary>k: eased progress (0 at start, 1 at end).</summary>
 		protected virtual void Apply(float k)
 		{
 		}

@@ -1,6 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>Waits the given seconds.</summary>
 	public class NodeActionDelay : NodeAction
 	{
 		public NodeActionDelay(float time) : base(time)

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Fades the colour alpha of every sprite, text mesh and sprite renderer under the subject from
-	/// its current value to 1.
-	/// </summary>
+	/// <summary>Fades the alpha of every sprite, text mesh and sprite renderer under the subject to 1.</summary>
 	public class NodeActionFadeIn : NodeAction
 	{
 		private readonly float alpha;

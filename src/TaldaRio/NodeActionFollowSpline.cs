@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Moves the local position along a spline between two spline times, turning to face along it
-	/// when orient is set.
-	/// </summary>
+	/// <summary>Moves along a spline between two spline times, facing along it when orient is set.</summary>
 	public class NodeActionFollowSpline : NodeAction
 	{
 		private readonly BSpline spline;

@@ -2,7 +2,6 @@ using System;
 
 namespace TaldaRio
 {
-	/// <summary>Calls a method once and finishes.</summary>
 	public class NodeActionInvoke : NodeAction
 	{
 		private readonly Action action;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Moves the local position by an offset.</summary>
 	public class NodeActionMoveBy : NodeAction
 	{
 		private readonly Vector2 delta;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Moves x and y to a position (world when global, else local); z is kept.</summary>
+	/// <summary>World when global, else local; z is kept.</summary>
 	public class NodeActionMoveTo : NodeAction
 	{
 		private readonly Vector2 to;

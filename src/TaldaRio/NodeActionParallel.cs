@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace TaldaRio
 {
-	/// <summary>Runs its actions together; done when all are done.</summary>
 	public class NodeActionParallel : NodeAction
 	{
 		private readonly List<NodeAction> actions = new List<NodeAction>();

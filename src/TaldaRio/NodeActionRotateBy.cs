@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Turns the local z angle by the given degrees (more than a turn allowed).</summary>
+	/// <summary>More than a turn allowed.</summary>
 	public class NodeActionRotateBy : NodeAction
 	{
 		private readonly float angle;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Turns the z angle (world when global, else local) to an angle by the shorter way.</summary>
+	/// <summary>World when global, else local; by the shorter way.</summary>
 	public class NodeActionRotateTo : NodeAction
 	{
 		private readonly float to;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Turns to a rotation (world when global, else local), spherically when slerp.</summary>
+	/// <summary>World when global, else local; spherically when slerp.</summary>
 	public class NodeActionRotateToQuat : NodeAction
 	{
 		private readonly Quaternion to;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Scales the local x and y uniformly to a factor; z is kept.</summary>
+	/// <summary>Scales x and y uniformly; z is kept.</summary>
 	public class NodeActionScaleTo : NodeAction
 	{
 		private readonly float to;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace TaldaRio
 {
-	/// <summary>Runs its actions one after another on the same node.</summary>
 	public class NodeActionSequence : NodeAction
 	{
 		private readonly List<NodeAction> actions = new List<NodeAction>();

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Category logger: D(category, enabled) answers the debug writer for that category (a no-op
-	/// when disabled); Format prefixes a message with its category.
-	/// </summary>
+	/// <summary>D(category, enabled) answers the debug writer for that category (a no-op when disabled).</summary>
 	public static class PSLog
 	{
 		public static Action<string> D(CommonLogCategories category, bool enabled)

@@ -1,6 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>Two values kept together.</summary>
 	public class Pair<TFirst, TSecond>
 	{
 		public TFirst First;

@@ -1,8 +1,6 @@
 namespace TaldaRio
 {
-	/// <summary>
-	/// Proof of a paid purchase, as the store gave it; the server checks it before crediting.
-	/// </summary>
+	/// <summary>The server checks the receipt before crediting.</summary>
 	public class PaymentReceipt
 	{
 		public string ProductId { get; private set; }

@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>A Singleton whose GameObject survives scene loads.</summary>
 	public class PersistentSingleton<T, F> : Singleton<T, F> where T : MonoBehaviour where F : SingletonNoFeatures, new()
 	{
 		public static new T Instance { get { return GetInstance(); } }

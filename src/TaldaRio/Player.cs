@@ -5,10 +5,7 @@ using Sfs2X.Entities.Variables;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// The logged player, read from the user variables that the server keeps on MySelf.
-	/// Changes are announced through Changed unless notifications are disabled; then they wait.
-	/// </summary>
+	/// <summary>The logged player, read from MySelf's user variables; Changed waits while notifications are disabled.</summary>
 	public class Player
 	{
 		public class Variables
@@ -37,7 +34,7 @@ namespace TaldaRio
 				owner.NotifyChanged();
 			}
 
-			/// <summary>The server's collect answer holds the coins it keeps (a refused credit is undone).</summary>
+			/// <summary>The server's answer holds the coins it keeps (a refused credit is undone).</summary>
 			internal void OnCoinsAnswer(ISFSObject answer)
 			{
 				Coins = answer.GetLong("coins");
@@ -69,7 +66,6 @@ namespace TaldaRio
 			Refresh();
 		}
 
-		/// <summary>Reads the user variables again (after a variables update).</summary>
 		public void Refresh()
 		{
 			UserVariables.TalsavikId = Number("tid", UserVariables.TalsavikId);

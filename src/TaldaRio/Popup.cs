@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// A popup view opened by the scene (Node.OpenPopup): on show it wires its close buttons, adds a
-	/// dim behind itself and plays its intro; Close plays the outro and destroys it.
-	/// </summary>
+	/// <summary>A popup opened by the scene: on show it wires its close buttons, adds a dim and plays its intro; Close plays the outro and destroys it.</summary>
 	public class Popup : Node
 	{
 		public const string BUTTON_CLOSE = "ButtonClose";
@@ -14,14 +11,13 @@ namespace TaldaRio
 		/// <summary>Sorting order of the popup's own layer; the dim sits one below.</summary>
 		public int defaultZ = 100;
 		public float OutroAnimationDuration = 0.3f;
-		/// <summary>Sorting offset given by the scene for the popup's stack position.</summary>
 		[System.NonSerialized] public int popupZ;
 		[System.NonSerialized] public bool isOpening;
 
 		protected GameObject Dim;
 		private bool closing;
 
-		/// <summary>The scene's camera (one is added to the scene when it has none).</summary>
+		/// <summary>One is added to the scene when it has none.</summary>
 		protected tk2dCamera Cam
 		{
 			get
@@ -35,7 +31,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Called by the scene after init: buttons, sorting, dim and intro.</summary>
+		/// <summary>Called by the scene after init.</summary>
 		internal void Show()
 		{
 			InitButtons();

@@ -2,7 +2,7 @@ using TaldaRio.Extensions;
 
 namespace TaldaRio
 {
-	/// <summary>Coins credited: LabelAmount shows the amount (hidden when the amount is not known, 0).</summary>
+	/// <summary>LabelAmount is hidden when the amount is not known (0).</summary>
 	public class PopupCoinsAdded : Popup
 	{
 		public void Init(int amount)

@@ -2,7 +2,7 @@ using TaldaRio.Extensions;
 
 namespace TaldaRio
 {
-	/// <summary>Credits credited: LabelAmount shows the amount (hidden when the amount is not known, 0).</summary>
+	/// <summary>LabelAmount is hidden when the amount is not known (0).</summary>
 	public class PopupCreditsAdded : Popup
 	{
 		public void Init(int amount)

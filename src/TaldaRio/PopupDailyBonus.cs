@@ -1,6 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>Base of the daily bonus popups: InitPopup takes the server's daily bonus.</summary>
 	public class PopupDailyBonus : Popup
 	{
 		/// <summary>Marks the daily bonus as shown for this session.</summary>

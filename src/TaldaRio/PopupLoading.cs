@@ -1,6 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>Loading message popup: LabelMessage and LabelTitle.</summary>
 	public class PopupLoading : Popup
 	{
 		public void SetText(string message, string title)

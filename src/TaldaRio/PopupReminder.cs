@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Asks before an action (Node.CheckReminderAndRun): ButtonAccept runs it, ButtonClose cancels (onCancel);
-	/// a checked CheckBoxDontRemind stores the key so the question is not asked again.
-	/// </summary>
+	/// <summary>Asks before an action: ButtonAccept runs it; a checked CheckBoxDontRemind stores the key so it is not asked again.</summary>
 	public class PopupReminder : Popup
 	{
 		public void Init(string title, string message, string key, Action onAccept, Action onCancel)

@@ -3,11 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Store popup: one BandPrefab row (a StoreBandWidget) per pack of the currency packs answer
-	/// ("packs" objects, "paymentMethods" strings; the first method is used), laid out downwards
-	/// under the child "Bands" and named Band1, Band2, ...
-	/// </summary>
+	/// <summary>One BandPrefab row per pack of the currency packs answer (the first payment method is used), under "Bands".</summary>
 	public class PopupStore : Popup
 	{
 		public GameObject BandPrefab;

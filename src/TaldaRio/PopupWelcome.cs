@@ -1,6 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>Welcome popup; its ButtonPlayNow asks the client to play now (which closes it).</summary>
 	public class PopupWelcome : Popup
 	{
 		protected override void OnAwake()

@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Image fetched from the content server through the DownloadController and shown by a child
-	/// "RenderSprite"; the child "Spinner", scaled by SpinnerScale, shows while it downloads.
-	/// </summary>
+	/// <summary>Image fetched from the content server and shown by the child "RenderSprite"; "Spinner" shows meanwhile.</summary>
 	public class RemoteSprite : MonoBehaviour
 	{
 		public DownloadController.CacheType CacheType = DownloadController.CacheType.VersionMem;
@@ -15,7 +12,7 @@ namespace TaldaRio
 
 		private string resource;
 
-		/// <summary>Fetches and shows the resource; onDone gets whether it was found.</summary>
+		/// <summary>onDone gets whether it was found.</summary>
 		public void SetSprite(string resource, Action<bool> onDone = null)
 		{
 			this.resource = resource;

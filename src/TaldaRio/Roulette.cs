@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Wheel of slices made from SlicePrefab under the child "Wheel" (or itself), slice i turned by
-	/// i/n of a turn. Spin turns it until StopAt eases it onto a slice under the top pointer.
-	/// </summary>
+	/// <summary>Wheel of slices from SlicePrefab, slice i turned by i/n of a turn; Spin turns it until StopAt eases it onto a slice.</summary>
 	public class Roulette : Node
 	{
 		public event Action OnSpined;
@@ -75,7 +72,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Slows the wheel down (quadratic ease-out from Speed) so the slice stops under the pointer.</summary>
+		/// <summary>Quadratic ease-out from Speed so the slice stops under the pointer.</summary>
 		public void StopAt(int index)
 		{
 			if (stopping)

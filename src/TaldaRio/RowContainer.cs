@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Grid of cells made from CellPrefab, filled column by column, that scrolls by whole columns.
-	/// Cells live under the child "Content", which is what scrolls.
-	/// </summary>
+	/// <summary>Grid of cells from CellPrefab under "Content", filled column by column, that scrolls by whole columns.</summary>
 	public class RowContainer : Node
 	{
 		public delegate void CellInitDelegate(GameObject cell, int col, int row, int pos);
@@ -27,7 +24,7 @@ namespace TaldaRio
 		private int firstColumn;
 		private NodeAction scroll;
 
-		public List<GameObject> Cells { get; private set; } = new List<GameObject>();
+		public List<GameObject> Cells { get; } = new List<GameObject>();
 
 		Transform Content
 		{
@@ -93,7 +90,7 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Scrolls so that the given column is the first visible one (clamped to the ends).</summary>
+		/// <summary>Clamped to the ends.</summary>
 		public void ScrollTo(int column)
 		{
 			firstColumn = Mathf.Clamp(column, 0, Mathf.Max(0, columns - VisibleColumns));

@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Root of a scene view: becomes GameController.CurrentScene on awake, keeps its open popups
-	/// (by type and uid), travels to other scenes, shows errors and blocks input for a while.
-	/// </summary>
+	/// <summary>Root of a scene view: the current scene once awake; keeps its open popups (by type and uid), travels, shows errors.</summary>
 	public class Scene : Node
 	{
 		private class OpenPopupEntry
@@ -36,7 +33,7 @@ namespace TaldaRio
 
 		#region Popups
 
-		/// <summary>Loads `folder/T`, instantiates it under the scene, runs init and shows it.</summary>
+		/// <summary>Loads `folder/T` under the scene, runs init and shows it.</summary>
 		public T ShowPopup<T>(string folder, Action<T> init, string uid) where T : Popup
 		{
 			GameObject prefab = Resources.Load<GameObject>(folder + "/" + typeof(T).Name);
@@ -58,7 +55,6 @@ namespace TaldaRio
 			return popup;
 		}
 
-		/// <summary>Closes every open popup of that type and uid.</summary>
 		public void HidePopups(Type type, string uid)
 		{
 			foreach (OpenPopupEntry entry in popups.ToArray())
@@ -71,7 +67,6 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Forgets a popup that closed itself.</summary>
 		public void RemovePopup(Popup popup)
 		{
 			popups.RemoveAll(e => e.Popup == popup);
@@ -86,7 +81,7 @@ namespace TaldaRio
 			FinishTravelToScene(sceneName, loadingMessage, messageArgs);
 		}
 
-		/// <summary>Does the travel itself; scenes may choose another travel style.</summary>
+		/// <summary>Scenes may choose another travel style.</summary>
 		public virtual void FinishTravelToScene(string sceneName, string loadingMessage = null, params object[] messageArgs)
 		{
 			Traveler.TravelToScene(Traveler.TravelConfig.Transparent(sceneName).SetMessage(loadingMessage, messageArgs));
@@ -105,14 +100,13 @@ namespace TaldaRio
 
 		#endregion
 
-		/// <summary>Opens the error popup with the message (a locale key when localize).</summary>
+		/// <summary>message is a locale key when localize.</summary>
 		public void ShowErrorMessage(string message, PopupError.FeedbackType type, bool localize)
 		{
 			string text = localize ? Locales.Instance.Get(message) : message;
 			OpenPopup<PopupError>(p => p.Init(text, type));
 		}
 
-		/// <summary>Every button of the scene ignores touches for the given seconds.</summary>
 		public void BlockInput(float seconds)
 		{
 			List<Button> blocked = new List<Button>();

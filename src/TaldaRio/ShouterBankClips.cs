@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// The clips of one shout key (the interfaces beside it are in ShouterBank.cs).
-	/// </summary>
+	/// <summary>The clips of one shout key (the interfaces beside it are in ShouterBank.cs).</summary>
 	public class ShouterBank
 	{
 		public string Key;
@@ -23,7 +21,7 @@ namespace TaldaRio
 			get { return Clips.Count > 0; }
 		}
 
-		/// <summary>The clip at index, or a random one when index is negative; null when out of range.</summary>
+		/// <summary>A random clip when index is negative; null when out of range.</summary>
 		public AudioClip GetClip(int index = -1)
 		{
 			if (index < 0 && HasClips)

@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// One instance of a component T: the live one registered on Awake, else one found in the
-	/// scene, else (when the features F allow) one spawned on a new or shared GameObject.
-	/// </summary>
+	/// <summary>The live instance of T, else one found in the scene, else (when F allows) one spawned.</summary>
 	public class Singleton<T, F> : MonoBehaviour where T : MonoBehaviour where F : SingletonNoFeatures, new()
 	{
 		private static T instance;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Shows the named sprite on this object's sprite, from the collection it uses.</summary>
 	public class SpriteLoader : MonoBehaviour
 	{
 		[SerializeField] private string spriteName;

@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Runs a purchase: the payment system first, then the server, which checks the receipt and
-	/// credits the pack. OnStorePurchase tells the result ("completed", "failed", "cancelled").
-	/// </summary>
+	/// <summary>Runs a purchase: the payment system, then the server, which checks the receipt and credits the pack.</summary>
 	public class StoreController : MonoBehaviour
 	{
 		private static StoreController instance;
@@ -31,7 +28,6 @@ namespace TaldaRio
 		private readonly AppStorePaymentSystem paymentSystem = new AppStorePaymentSystem();
 		private readonly Dictionary<string, PaymentReceipt> pending = new Dictionary<string, PaymentReceipt>();
 
-		/// <summary>Buys a pack of the "store.currencyPacks" answer.</summary>
 		public void BeginPurchase(string paymentMethod, ISFSObject pack)
 		{
 			paymentSystem.BeginPurchase(new StoreProduct(pack.GetUtfString("productId"), paymentMethod), (result, receipt) =>
@@ -50,7 +46,6 @@ namespace TaldaRio
 			});
 		}
 
-		/// <summary>The server's "store.purchase" answer.</summary>
 		public void OnServerPurchase(ISFSObject answer)
 		{
 			string productId = answer.GetUtfString("productId");

@@ -1,8 +1,5 @@
 namespace TaldaRio
 {
-	/// <summary>
-	/// A pack offered by the store, bought through the app store.
-	/// </summary>
 	public class StoreProduct : IProduct<AppStorePaymentSystem, StoreProduct>
 	{
 		public string ProductId { get; private set; }

@@ -4,10 +4,7 @@ using UnityEngine.SceneManagement;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// Scene travel: loads the target scene, then runs the arriving scene's travel-complete tasks
-	/// one after another, with the travel message (a locale key) shown meanwhile when one is set.
-	/// </summary>
+	/// <summary>Loads the target scene, then runs the arriving scene's travel tasks, showing the travel message meanwhile.</summary>
 	public static class Traveler
 	{
 		public const string LOADING_POPUP_UID = "TravelerLoading";
@@ -18,7 +15,6 @@ namespace TaldaRio
 			public string Message { get; private set; }
 			public object[] MessageArgs { get; private set; }
 
-			/// <summary>A travel without a loading screen over the scenes.</summary>
 			public static TravelConfig Transparent(string sceneName)
 			{
 				return new TravelConfig { SceneName = sceneName };

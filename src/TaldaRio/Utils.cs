@@ -6,9 +6,6 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>
-	/// General helpers (and the colour/sprite extensions that files importing only TaldaRio use): JSON into Hashtable/ArrayList, value conversion, type lookup by name.
-	/// </summary>
 	public static class Utils
 	{
 		public static Color ColorWithAlpha(this Color color, float alpha)
@@ -17,13 +14,13 @@ namespace TaldaRio
 			return color;
 		}
 
-		/// <summary>Shows or hides the sprite's object (here so files importing only TaldaRio reach it).</summary>
+		/// <summary>Here so files importing only TaldaRio reach it.</summary>
 		public static void SetActive(this tk2dBaseSprite sprite, bool active)
 		{
 			sprite.gameObject.SetActive(active);
 		}
 
-		/// <summary>Parses JSON text: objects become Hashtable, arrays ArrayList, numbers int/long/double.</summary>
+		/// <summary>Objects become Hashtable, arrays ArrayList, numbers int/long/double.</summary>
 		public static object ParseJson(string json)
 		{
 			using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
@@ -55,14 +52,13 @@ namespace TaldaRio
 			}
 		}
 
-		/// <summary>Loads a JSON resource (TextAsset) as a Hashtable, or null when missing.</summary>
+		/// <summary>Null when missing.</summary>
 		public static Hashtable LoadJsonResource(string path)
 		{
 			TextAsset asset = Resources.Load<TextAsset>(path);
 			return asset != null ? ParseJson(asset.text) as Hashtable : null;
 		}
 
-		/// <summary>Converts a loosely typed value (from JSON or a Hashtable) to the given type.</summary>
 		public static object ConvertTo(object value, Type type)
 		{
 			if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
@@ -93,7 +89,7 @@ namespace TaldaRio
 			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>Colour from "#RRGGBB[AA]" or a list of 3-4 components (0-1, or 0-255 when any is above 1).</summary>
+		/// <summary>From "#RRGGBB[AA]" or 3-4 components (0-1, or 0-255 when any is above 1).</summary>
 		public static Color ParseColor(object value, Color defaultValue)
 		{
 			if (value is Color c) return c;
@@ -119,7 +115,7 @@ namespace TaldaRio
 			return defaultValue;
 		}
 
-		/// <summary>Finds a type by simple or full name in every loaded assembly.</summary>
+		/// <summary>By simple or full name in every loaded assembly.</summary>
 		public static Type FindType(string name)
 		{
 			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())

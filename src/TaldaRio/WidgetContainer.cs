@@ -3,10 +3,9 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>A Node that groups child widgets and measures what they draw.</summary>
 	public class WidgetContainer : Node
 	{
-		/// <summary>World bounds covering everything the container and its descendants draw (hidden ones too).</summary>
+		/// <summary>Covers the container and its descendants (hidden ones too).</summary>
 		public Bounds GetMaxBounds()
 		{
 			Vector3 min = Vector3.zero, max = Vector3.zero;

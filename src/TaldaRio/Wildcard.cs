@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace TaldaRio
 {
-	/// <summary>A key pattern where * matches any run of characters and ? one character.</summary>
+	/// <summary>* matches any run of characters and ? one character.</summary>
 	public class Wildcard
 	{
 		private readonly Regex regex;

@@ -14,7 +14,7 @@ namespace LocoSlots.Server
         public TimeSpan HourlyBonusPeriod = TimeSpan.FromHours(1);
         public long HourlyBonusCoins = 500;
         public TimeSpan DailyBonusPeriod = TimeSpan.FromHours(24);
-        public TimeSpan TournamentLength = TimeSpan.FromMinutes(30);
+        public TimeSpan TournamentLength = TimeSpan.FromMinutes(5);
         public TimeSpan TournamentInfoPeriod = TimeSpan.FromSeconds(10);
         // The server's clock; the host sets it to follow the engine's time.
         public Func<DateTime> Clock = () => DateTime.UtcNow;

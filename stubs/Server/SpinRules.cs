@@ -26,7 +26,7 @@ namespace LocoSlots.Server
             if (s.Room == null) { Answer(s, cmd, Error(new SFSObject(), "NotInRoom")); return; }
             RoomDef room = s.Room;
             RoomState st = Player.Room(room.Name);
-            if (free && st.State != RoomState.Scatter) { Answer(s, cmd, Obj("status", Status(room, st))); return; }
+            if (free && st.State != RoomState.Scatter) { Answer(s, cmd, Special(Obj("status", Status(room, st)), room, st)); return; }
             int lines = free ? st.ScatterLines : p.GetInt("lines"), bet = free ? st.ScatterBet : p.GetInt("bet");
             string refusal = free ? null : st.State != RoomState.Idle ? "NotIdle"
                 : lines < 1 || lines > room.MaxLines || !room.Bets.Contains(bet) ? "BadRequest"
@@ -76,12 +76,17 @@ namespace LocoSlots.Server
             var answer = Obj("status", Status(room, st), "grid", grid, "prizes", prizes, "win", win, "coins", Player.Coins,
                 "level", Player.Level, "exp", Player.Exp, "freeSpins", freeSpins, "bonus", bonus, "expanded", expanded.ToArray());
             if (room.StickyWilds) answer.PutIntArray("stuck", (int[])st.Stuck.Clone());
-            if (room.SpecialPieces > 0)
-                answer.PutSFSObject("specialScatter", Obj("pieces", st.Pieces, "maxPieces", room.SpecialPieces, "prize", st.SpecialPrize));
-            Answer(s, cmd, answer);
+            Answer(s, cmd, Special(answer, room, st));
             FlushLevelUps();
             PushUserVariables();
             PushTournamentInfo(room);
+        }
+
+        static SFSObject Special(SFSObject answer, RoomDef room, RoomState st)
+        {
+            if (room.SpecialPieces > 0)
+                answer.PutSFSObject("specialScatter", Obj("pieces", st.Pieces, "maxPieces", room.SpecialPieces, "prize", st.SpecialPrize));
+            return answer;
         }
 
         ISFSObject Status(RoomDef room, RoomState st)

@@ -1,9 +1,6 @@
 namespace TaldaRio.Async
 {
-	/// <summary>
-	/// Button that acts while held: callers read Selected to repeat; it shows PressedSprite while
-	/// the touch lasts.
-	/// </summary>
+	/// <summary>Button that acts while held: callers read Selected to repeat; it shows PressedSprite meanwhile.</summary>
 	public class PressedButton : Button
 	{
 		public string PressedSprite;

@@ -1,13 +1,8 @@
-using System;
 using TaldaRio.Extensions;
 
 namespace TaldaRio.DataTypes
 {
-	/// <summary>
-	/// Picks one of a list of values with left/right buttons ("ButtonLeft", "ButtonRight") and shows it
-	/// in "LabelValue". A value is taken only if every NewValueValidator accepts it; the ends wrap when
-	/// CycleLeft/CycleRight allow.
-	/// </summary>
+	/// <summary>Picks a value with left/right buttons; a value is taken only if every NewValueValidator accepts it.</summary>
 	public class RangeSpinnerWidget : Node
 	{
 		public delegate void ValueChangedDelegate(long newValue);
@@ -84,7 +79,6 @@ namespace TaldaRio.DataTypes
 			return true;
 		}
 
-		/// <summary>Takes the highest value the validators accept.</summary>
 		public bool TryUpdateMaxPossibleValue()
 		{
 			for (int i = values.Length - 1; i >= 0; i--)
@@ -97,7 +91,6 @@ namespace TaldaRio.DataTypes
 			return false;
 		}
 
-		/// <summary>Enables each arrow only if a move that way finds an accepted value.</summary>
 		public void TryEnableButtons()
 		{
 			Bind();
@@ -121,7 +114,7 @@ namespace TaldaRio.DataTypes
 			}
 		}
 
-		/// <summary>Next accepted index in a direction, wrapping when allowed; -1 if none.</summary>
+		/// <summary>-1 if none.</summary>
 		int FindNext(int direction)
 		{
 			bool cycle = direction < 0 ? CycleLeft : CycleRight;

@@ -6,13 +6,12 @@ namespace TaldaRio.Extensions
 {
 	public static class CollectionExtensions
 	{
-		/// <summary>A random item, or the default when the list is empty.</summary>
+		/// <summary>The default when the list is empty.</summary>
 		public static T PickRandom<T>(this IList<T> list)
 		{
 			return list == null || list.Count == 0 ? default(T) : list[UnityEngine.Random.Range(0, list.Count)];
 		}
 
-		/// <summary>Every pair of an item of first with an item of second (cartesian product).</summary>
 		public static IEnumerable<Pair<A, B>> Product<A, B>(this IEnumerable<A> first, IEnumerable<B> second)
 		{
 			return first.SelectMany(a => second.Select(b => new Pair<A, B>(a, b)));
@@ -28,14 +27,13 @@ namespace TaldaRio.Extensions
 			return items.Select(s => s == null ? null : s.ToLowerInvariant()).ToList();
 		}
 
-		/// <summary>Runs action on the object when it exists (a destroyed engine object counts as missing).</summary>
+		/// <summary>Runs action when the object exists (a destroyed engine object counts as missing).</summary>
 		public static void Map<T>(this T obj, Action<T> action) where T : class
 		{
 			UnityEngine.Object engineObject = obj as UnityEngine.Object;
 			if (engineObject is null ? obj != null : engineObject) action(obj);
 		}
 
-		/// <summary>The names of an enum type; distinct keeps one name per value, sorted orders by name.</summary>
 		public static List<string> EnumNames(this Type enumType, bool distinct = false, bool sorted = false)
 		{
 			IEnumerable<string> names = Enum.GetNames(enumType);

@@ -5,7 +5,6 @@ using UnityEngine;
 
 namespace TaldaRio.Extensions
 {
-	/// <summary>Typed reads of a Hashtable (JSON properties, admin data) with defaults.</summary>
 	public static class HashtableExtensions
 	{
 		public static T Get<T>(this Hashtable hash, string key, T defaultValue = default(T))
@@ -21,7 +20,7 @@ namespace TaldaRio.Extensions
 			}
 		}
 
-		/// <summary>The list at key converted to T items; an empty list (or defaultValue when given) if missing.</summary>
+		/// <summary>An empty list (or defaultValue when given) if missing.</summary>
 		public static List<T> GetList<T>(this Hashtable hash, string key, List<T> defaultValue = null)
 		{
 			return hash != null && hash[key] is IList ? hash.Get<List<T>>(key) : defaultValue ?? new List<T>();

@@ -2,7 +2,7 @@ using Sfs2X.Entities.Data;
 
 namespace TaldaRio.Extensions
 {
-	/// <summary>ISFSObject reads that answer a default when the key is missing or null.</summary>
+	/// <summary>Reads that answer a default when the key is missing or null.</summary>
 	public static class SFSExtensions
 	{
 		public static int GetInt(this ISFSObject obj, string key, int defaultValue)

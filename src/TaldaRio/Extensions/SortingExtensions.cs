@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio.Extensions
 {
-	/// <summary>
-	/// Sorting layer/order (of the object's Renderer, which 2D Toolkit sprites and texts use) and
-	/// drawn size.
-	/// </summary>
+	/// <summary>Sorting layer/order of the object's Renderer, and drawn size.</summary>
 	public static class SortingExtensions
 	{
 		public static int GetSortingOrder(this GameObject go)
@@ -42,7 +39,6 @@ namespace TaldaRio.Extensions
 			if (renderer) renderer.sortingLayerName = layerName;
 		}
 
-		/// <summary>Raises the sorting order of the object and all its descendants by inc.</summary>
 		public static void IncSortingOrderRecursively(this GameObject go, int inc)
 		{
 			go.SetSortingOrder(go.GetSortingOrder() + inc);
@@ -57,7 +53,7 @@ namespace TaldaRio.Extensions
 			c.gameObject.IncSortingOrderRecursively(inc);
 		}
 
-		/// <summary>Local bounds of what the object draws (its sprite, else its renderer's size); empty if nothing.</summary>
+		/// <summary>Local bounds of what the object draws (its sprite, else its renderer's size).</summary>
 		public static Bounds GetBounds(this Transform t)
 		{
 			tk2dBaseSprite sprite = t.GetComponent<tk2dBaseSprite>();

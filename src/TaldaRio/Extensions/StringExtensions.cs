@@ -5,7 +5,6 @@ namespace TaldaRio.Extensions
 {
 	public static class StringExtensions
 	{
-		/// <summary>Each word capitalised ("wild west" -> "Wild West").</summary>
 		public static string ToTitleCase(this string text)
 		{
 			return CultureInfo.InvariantCulture.TextInfo.ToTitleCase(text);
@@ -16,7 +15,6 @@ namespace TaldaRio.Extensions
 			return string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
 		}
 
-		/// <summary>The number with group separators and the given decimals ("1,234", "1.5").</summary>
 		public static string ToStringLocale<T>(this T number, int decimals = 0) where T : IFormattable
 		{
 			return number.ToString("N" + decimals, CultureInfo.InvariantCulture);

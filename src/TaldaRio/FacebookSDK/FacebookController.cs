@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace TaldaRio.FacebookSDK
 {
-	/// <summary>
-	/// Posts to the player's Facebook feed.
-	/// </summary>
 	public static class FacebookController
 	{
 		public const string PUBLISH_PERMISSION = "publish_actions";
@@ -33,7 +30,6 @@ namespace TaldaRio.FacebookSDK
 			});
 		}
 
-		/// <summary>Asks for the publish permission first, then posts.</summary>
 		public static void PostFeedWithPermission(string name, string description)
 		{
 			if (!FB.IsInitialized)

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using TaldaRio;
 using UnityEngine;
 
 namespace TaldaRio.RSG
 {
-	/// <summary>
-	/// Names the shouts a game needs and builds their banks from the clips under a resources folder
-	/// (clip "&lt;folder&gt;/&lt;key&gt;").
-	/// </summary>
+	/// <summary>Builds the banks of the keys from the clips under a resources folder (clip "&lt;folder&gt;/&lt;key&gt;").</summary>
 	public abstract class ShouterBankDefinition : IShouterBankDefinition
 	{
 		public abstract List<string> GetKeys();

@@ -1,11 +1,6 @@
-using TaldaRio;
-
 namespace TaldaRio.Webservices
 {
-	/// <summary>
-	/// How a room's loading screen looks (the room's "style.loading"): a sprite of a collection, or a
-	/// remote image fetched from the content server.
-	/// </summary>
+	/// <summary>A room's "style.loading": a sprite of a collection, or a remote image.</summary>
 	public class LoadingStyleConfig : Hashable
 	{
 		[HashableField("collection")]

@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace TaldaRio.UI.Shaders
 {
-	/// <summary>
-	/// Content drawn inside a stencil mask: takes the shader and parameters of the nearest
-	/// CustomShader among its parents (the mask) into its own CustomShader.
-	/// </summary>
+	/// <summary>Takes the shader and parameters of the nearest parent CustomShader (the mask) into its own CustomShader.</summary>
 	public class StencilContent : MonoBehaviour
 	{
 		public void RefreshCustomParams()
