@@ -40,13 +40,17 @@ namespace LocoSlots.Tests
             game.Host.Wait(2f);
             Assert.Equal("LocoSlotsLobbyScene", Scene());
             Assert.Null(GameClient.Instance.GetRoomName());
+            Assert.Empty(EngineLoop.Errors);
+        }
 
-            // Play now joins config.playnowroom (room1) the same way.
-            GameClient.Instance.RequestPlayNow();
+        [Fact]
+        public void PlayNowOnTheWelcomePopupJoinsThePlayNowRoom()
+        {
+            using var game = new Game();
+            game.Host.Tap("PopupWelcome/ButtonPlayNow");
             game.Host.Wait(3f);
             Assert.Equal("room1", GameClient.Instance.GetRoomName());
             Assert.Equal("LocoSlotsGameScene", Scene());
-            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]

@@ -22,6 +22,17 @@ namespace TaldaRio
 			SubscribeToServerEvent(SFSEvent.ROOM_VARIABLES_UPDATE, OnReceivedRoomVariablesUpdate);
 		}
 
+		protected override void OnStart()
+		{
+			base.OnStart();
+			// The welcome popup, with its play now, greets the player once a login.
+			if (!gameClient.welcomeShowed)
+			{
+				gameClient.welcomeShowed = true;
+				OpenPopup<PopupWelcome>();
+			}
+		}
+
 		private void OnReceivedLevelUp(ISFSObject parameters)
 		{
 			paramsLevelUp = parameters as SFSObject;

@@ -27,6 +27,7 @@ namespace TaldaRio
 		/// <summary>Local clock minus server clock, in milliseconds.</summary>
 		public long TimeOffset { get; private set; }
 		public bool dailyBonusShowed;
+		public bool welcomeShowed;
 		public IShouter Shouter { get; private set; }
 		public IAnimationManager AnimManager { get; private set; }
 
