@@ -23,7 +23,7 @@ namespace LocoSlots.Tests
         }
 
         [Fact]
-        public void EnteringANotCachedRoomAsksDownloadsAndJoinsExitReturnsAndPlayNowJoins()
+        public void EnteringANotCachedRoomAsksDownloadsAndJoinsAndExitReturns()
         {
             using var game = new Game();
             game.Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom");
