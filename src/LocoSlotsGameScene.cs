@@ -52,8 +52,6 @@ public class LocoSlotsGameScene : Scene
         }
     }
 
-    public const string POPUPS_FOLDER = "LocoSlots/Prefabs/Popups";
-
     public AssetBundleManager.MasterBundleConfig MasterBundle { get; private set; }
     public Style RoomStyle { get; private set; }
     public Config RoomConfig { get; private set; }
@@ -247,7 +245,7 @@ public class LocoSlotsGameScene : Scene
 
         // During auto or free spins the popup closes itself.
         float time = bottom.HasRemainingAutoSpins() || spinMachine.FreeSpinsMode ? 3f : 0f;
-        PopupWinAnimation popup = OpenPopup<PopupWinAnimation>(POPUPS_FOLDER, p => p.Init(selected, totalWin, roomName, time));
+        PopupWinAnimation popup = OpenPopupGame<PopupWinAnimation>(p => p.Init(selected, totalWin, roomName, time));
         while (popup) yield return null;
     }
 
@@ -361,7 +359,7 @@ public class LocoSlotsGameScene : Scene
     {
         if (obj.ContainsKey("zone")) return;
         ClosePopup<PopupStoreLocoSlots>();
-        OpenPopup<PopupStoreLocoSlots>(POPUPS_FOLDER, p => p.Init(obj));
+        OpenPopupGame<PopupStoreLocoSlots>(p => p.Init(obj));
     }
 
     private void OnReceivedLevelUp(ISFSObject obj)

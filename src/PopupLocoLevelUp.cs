@@ -46,7 +46,7 @@ public class PopupLocoLevelUp : TaldaRio.Popup
         for (int i = 0; i < locoSlotsRooms.Count; i++)
         {
             var room = locoSlotsRooms[i];
-            // The check enables every money room that has become reachable. If several qualify,
+            // The check enables every normal room that has become reachable. If several qualify,
             // only the last one in the list is announced.
             if (!room.IsEnabled && room.Active && room.Level <= gameClient.Player.UserVariables.Level &&
                 room.Type == LocoSlotsRoom.RoomType.Normal)

@@ -4,6 +4,8 @@ using Sfs2X.Entities.Data;
 public class SlotMachine : SFSObjectWrapper<SlotMachine>
 {
     public SlotObject[] SlotObjects { get; private set; }
+    /// <summary>Row of each column for every payline (index = line), as the server pays them.</summary>
+    public int[][] PayLines { get; private set; }
 
     public SlotMachine(object obj) : base(obj) { }
 
@@ -16,6 +18,14 @@ public class SlotMachine : SFSObjectWrapper<SlotMachine>
         for (int i = 0; i < SlotObjects.Length; i++)
         {
             SlotObjects[i] = new SlotObject(objects.GetSFSObject(i));
+        }
+
+        int[] rows = rawObj.GetIntArray("lines") ?? new int[0];
+        PayLines = new int[rows.Length / WidgetGameSpinMachine.NUM_COLUMNS][];
+        for (int l = 0; l < PayLines.Length; l++)
+        {
+            PayLines[l] = new int[WidgetGameSpinMachine.NUM_COLUMNS];
+            System.Array.Copy(rows, l * PayLines[l].Length, PayLines[l], 0, PayLines[l].Length);
         }
     }
 

@@ -15,15 +15,6 @@ public class WidgetGameSpinMachine : WidgetContainer
     public const int NUM_COLUMNS = 5;
     public const int NUM_ROWS = 3;
 
-    /// <summary>Row of each column for every payline (index = line), as the server pays them.</summary>
-    public static readonly int[][] PayLines =
-    {
-        new[] {1,1,1,1,1}, new[] {0,0,0,0,0}, new[] {2,2,2,2,2}, new[] {0,1,2,1,0}, new[] {2,1,0,1,2},
-        new[] {0,0,1,2,2}, new[] {2,2,1,0,0}, new[] {1,0,0,0,1}, new[] {1,2,2,2,1}, new[] {1,0,1,2,1},
-        new[] {1,2,1,0,1}, new[] {0,1,0,1,0}, new[] {2,1,2,1,2}, new[] {0,1,1,1,0}, new[] {2,1,1,1,2},
-        new[] {1,1,0,1,1}, new[] {1,1,2,1,1}, new[] {0,0,2,0,0}, new[] {2,2,0,2,2}, new[] {0,2,0,2,0},
-    };
-
     public GameObject WidgetLinePrefab;
     /// <summary>Least time the reels run before they may stop, and the pause between columns (halved in turbo).</summary>
     public float MinRunTime = 1.0f;
@@ -220,14 +211,14 @@ public class WidgetGameSpinMachine : WidgetContainer
         long bet = FreeSpinsMode ? new PlayerStatus(answer.GetSFSObject("status")).ScatterBet : bottom.GetBetValue();
         foreach (SpinPrize prize in prizes)
         {
-            if (prize.Line >= 0 && prize.Line < PayLines.Length)
+            if (prize.Line >= 0 && prize.Line < slotMachine.PayLines.Length)
             {
                 prize.ReplaceObject();
                 SlotObject paying = slotMachine.GetSlotObject(prize.Id);
                 int price = paying != null && prize.Amount >= 1 && prize.Amount <= paying.Pt.Length ? (int)(paying.Pt[prize.Amount - 1] * bet) : 0;
                 prize.UpdatePrice(price);
 
-                int[] rows = PayLines[prize.Line];
+                int[] rows = slotMachine.PayLines[prize.Line];
                 for (int c = 0; c < prize.Amount && c < NUM_COLUMNS; c++)
                 {
                     lit[c, rows[c]] = true;

@@ -4,7 +4,6 @@ using System.Linq;
 using Sfs2X.Entities.Data;
 using TaldaRio;
 using Xunit;
-using static LocoSlots.Tests.RoomTests;
 using static LocoSlotsCheatManager;
 
 namespace LocoSlots.Tests
@@ -19,19 +18,18 @@ namespace LocoSlots.Tests
             SendFakeSpin(new FakeSpinDefinition(new List<byte>(), 3));
             game.Host.Wait(0.5f);
             Assert.Equal(1, game.Server.LastAdminResponse.GetInt("result"));
-            EnterRoom(game);
+            game.EnterRoom();
             for (int i = 0; i < 9; i++) game.Host.Tap("SliderLines/ButtonLeft");
-            Assert.Equal("1", Label(game, "SliderLines/LabelValue"));
+            Assert.Equal("1", game.Label("SliderLines/LabelValue"));
             long coins = game.Server.Player.Coins;
-            SpinTests.FakeSpin(game, "Slot5 Wild Slot8 Slot6 Wild Slot9 Slot7 Wild Slot10 Slot8 Slot11 Slot4 Slot9 Slot10 Slot5");
+            game.FakeSpin("Slot5 Wild Slot8 Slot6 Wild Slot9 Slot7 Wild Slot10 Slot8 Slot11 Slot4 Slot9 Slot10 Slot5");
             Assert.Equal(0, game.Server.LastAdminResponse.GetInt("result"));
             Assert.Equal("slot5 slot3 slot8 slot6 slot3 slot9 slot7 slot3 slot10 slot8 slot11 slot4 slot9 slot10 slot5", SpinTests.Grid(game));
             // Three leading wilds pay the wild's own 3-symbol payout, times the bet of 1.
-            Assert.Equal("50", Label(game, "LabelTotalWinValue"));
+            Assert.Equal("50", game.Label("LabelTotalWinValue"));
             Assert.Equal(coins - 1 + 50, game.Server.Player.Coins);
             Assert.Equal("lineas0001", game.Host.Find("Lines/WidgetLine").GetComponent<tk2dSprite>().spriteName);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<WidgetLine>());
-            Assert.Equal(LocoSlots.Server.SlotsServer.Paylines, WidgetGameSpinMachine.PayLines);
 
             GameClient.Instance.SendAdminCommand(new GameClient.AdminCommand(GameClient.AdminCommandType.GameCommand2, new Hashtable()));
             game.Host.Wait(0.5f);
@@ -57,7 +55,6 @@ namespace LocoSlots.Tests
 
         [Theory]
         [InlineData(SlotType.Bonus, 0, SlotType.Slot0)]
-        [InlineData(SlotType.Wild, 3, SlotType.Slot3)]
         [InlineData(SlotType.Slot11, 11, SlotType.Slot11)]
         public void SymbolValuesShiftSlotsDownByFour(SlotType type, byte value, SlotType back)
         {

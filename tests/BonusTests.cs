@@ -1,30 +1,19 @@
 using System.Linq;
 using LocoSlots.Server;
-using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
 using Xunit;
-using static LocoSlots.Tests.RoomTests;
 
 namespace LocoSlots.Tests
 {
     public class BonusTests
     {
-        static Game Enter(int room, int seed, int level = 1)
-        {
-            var game = new Game(null, new ServerOptions { Seed = seed, StartLevel = level });
-            game.Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom[" + room + "]");
-            if (GameObject.Find("PopupReminder")) game.Host.Tap("PopupReminder/ButtonAccept");
-            game.Host.Wait(3f);
-            return game;
-        }
-
         static BonusGame Trigger(Game game, int room, int bonusSymbols = 3)
         {
             string[] grid = "Slot4 Slot5 Slot6 Slot7 Slot8 Slot9 Slot10 Slot11 Slot4 Slot5 Slot6 Slot7 Slot8 Slot9 Slot10".Split(' ');
             for (int i = 0; i < bonusSymbols; i++) grid[i * 3] = "Bonus";
-            SpinTests.FakeSpin(game, string.Join(" ", grid));
-            Assert.True(Enabled(game, "WidgetStart/ButtonPlay"));
+            game.FakeSpin(string.Join(" ", grid));
+            Assert.True(game.Enabled("WidgetStart/ButtonPlay"));
             BonusGame bonus = game.Server.Player.Room("room" + (room + 1)).Bonus;
             game.Host.Tap("ButtonPlay");
             game.Host.Wait(3f);
@@ -60,12 +49,12 @@ namespace LocoSlots.Tests
 
         static void CloseAndCheckCredit(Game game, string room, long coinsBefore, long total)
         {
-            Assert.Equal(total.ToStringLocale(), Label(game, "WidgetEnd/LabelTotalWinEnd"));
+            Assert.Equal(total.ToStringLocale(), game.Label("WidgetEnd/LabelTotalWinEnd"));
             game.Host.Tap("ButtonClose");
             game.Host.Wait(1f);
             Assert.Null(GameObject.Find("WidgetGameBonusManager"));
             Assert.Equal(coinsBefore + total, game.Server.Player.Coins);
-            Assert.Equal(game.Server.Player.Coins.ToStringLocale(), Label(game, "TopBar/LabelCoins"));
+            Assert.Equal(game.Server.Player.Coins.ToStringLocale(), game.Label("TopBar/LabelCoins"));
             Assert.Equal(RoomState.Idle, game.Server.Player.Room(room).State);
         }
 
@@ -75,11 +64,11 @@ namespace LocoSlots.Tests
         [InlineData(2, 8, "3")]  // room3, multi page: keys open pages 2 and 3
         public void ABonusPlayedToTheEndCreditsWhatItsPrizesSumTo(int room, int seed, string pages)
         {
-            using var game = Enter(room, seed, 3);
+            using var game = Game.InRoom(new ServerOptions { Seed = seed, StartLevel = 3 }, room);
             BonusGame bonus = Trigger(game, room);
             long coins = game.Server.Player.Coins;
             PlayToTheEnd(game, bonus);
-            Assert.Equal(pages, Label(game, "LabelTotalRoomsUnlocked"));
+            Assert.Equal(pages, game.Label("LabelTotalRoomsUnlocked"));
             CloseAndCheckCredit(game, "room" + (room + 1), coins, PrizesSum(bonus));
         }
 
@@ -90,14 +79,14 @@ namespace LocoSlots.Tests
         [InlineData(3, 3)]  // room4: choices
         public void ASinglePageCountsLivesOrChoicesAndRevealsTheRestByTheRules(int room, int seed)
         {
-            using var game = Enter(room, seed, 5);
+            using var game = Game.InRoom(new ServerOptions { Seed = seed, StartLevel = 5 }, room);
             game.Host.Tap("SliderBet/ButtonRight");
             BonusGame bonus = Trigger(game, room, 4);
             PlayToTheEnd(game, bonus, () =>
             {
                 if (bonus.Lives >= 0)
                     Assert.Equal(3 - bonus.Lives, Enumerable.Range(1, 3).Count(i => game.Host.Find("SpriteLive" + i).GetComponent<tk2dSprite>().color.a == 1f));
-                else Assert.Equal(bonus.Choices.ToString(), Label(game, "Choices/LabelChoicesValue"));
+                else Assert.Equal(bonus.Choices.ToString(), game.Label("Choices/LabelChoicesValue"));
             });
             var untouched = Object.FindObjectsOfType<WidgetGameBonusSinglePageObject>().Where(o => o.gameObject.activeInHierarchy).Select(o => o.GetComponentInChildren<tk2dTextMesh>().text);
             var expected = bonus.Pages[0].Where(o => !o.Selected).Select(o =>
@@ -119,10 +108,10 @@ namespace LocoSlots.Tests
             game.Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom[1]");
             game.Host.Tap("PopupReminder/ButtonAccept");
             game.Host.Wait(5f);
-            Assert.True(Enabled(game, "WidgetStart/ButtonPlay"));
+            Assert.True(game.Enabled("WidgetStart/ButtonPlay"));
             Assert.Null(GameObject.Find("PopupGameWinCoins"));
-            Assert.Equal(state.Bonus.TotalWin.ToStringLocale(), Label(game, "WidgetBonusMultiLineSimple/LabelTotalWinValue"));
-            string Shown(int line, int i) => Label(game, "Line" + line + "/WidgetGameBonusMultiLineSimpleLine/SimpleObject" + (line - 1) + "[" + i + "]/LabelValue");
+            Assert.Equal(state.Bonus.TotalWin.ToStringLocale(), game.Label("WidgetBonusMultiLineSimple/LabelTotalWinValue"));
+            string Shown(int line, int i) => game.Label("Line" + line + "/WidgetGameBonusMultiLineSimpleLine/SimpleObject" + (line - 1) + "[" + i + "]/LabelValue");
             Assert.Equal((state.Bonus.Pages[0][state.Bonus.Picks[0].GetByte("selection")].Reward).ToString(), Shown(1, 1));
             Assert.Equal((state.Bonus.Pages[1][state.Bonus.Picks[1].GetByte("selection")].Reward).ToString(), Shown(2, 2));
             game.Host.Tap("ButtonPlay");

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
+using Facebook.Unity;
 using LocoSlots.Example;
 using LocoSlots.Server;
+using TaldaRio;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,8 +34,47 @@ namespace LocoSlots.Tests
 
         public SlotsServer Server { get { return Host.Server; } }
 
+        public string Label(string path) => Host.Find(path).GetComponent<tk2dTextMesh>().text;
+
+        public string Sprite(string path) => Host.Find(path).GetComponent<tk2dBaseSprite>().spriteName;
+
+        public bool Enabled(string path) => Host.Find(path).GetComponent<Button>().IsEnabled;
+
+        public static Game InRoom(ServerOptions options = null, int index = 0)
+        {
+            var game = new Game(null, options);
+            game.EnterRoom(index);
+            return game;
+        }
+
+        // Taps the grid lobby's room cell at index, accepts the download reminder when it asks.
+        public void EnterRoom(int index = 0)
+        {
+            Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom[" + index + "]");
+            if (GameObject.Find("PopupReminder")) Host.Tap("PopupReminder/ButtonAccept");
+            Host.Wait(3f);
+        }
+
+        // Asks (admin fake spin) for the next spin's 15 symbols, column by column.
+        public void SendFakeSpin(string symbols)
+        {
+            var types = symbols.Split(' ').Select(Enum.Parse<LocoSlotsCheatManager.SlotType>).ToArray();
+            LocoSlotsCheatManager.SendFakeSpin(new LocoSlotsCheatManager.FakeSpinDefinition(types, 3));
+        }
+
+        public void FakeSpin(string symbols)
+        {
+            SendFakeSpin(symbols);
+            Host.Wait(0.5f);
+            Host.Tap("ButtonSpin");
+            Host.Wait(5f);
+        }
+
         public void Dispose()
         {
+            FB.IsLoggedIn = FB.IsInitialized = Billing.AppStore.AnswerPaid = false;
+            FB.PostedFeeds.Clear();
+            FB.RequestedPermissions.Clear();
             Host.Stop();
             if (Directory.Exists(data)) Directory.Delete(data, true);
         }

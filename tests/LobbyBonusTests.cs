@@ -9,25 +9,23 @@ namespace LocoSlots.Tests
 {
     public class LobbyBonusTests
     {
-        static string L(Game game, string path) { return RoomTests.Label(game, path); }
-
         static long ClientCoins { get { return GameClient.Instance.Player.UserVariables.Coins; } }
 
         [Fact]
         public void CollectAfterTheCountdownCreditsTheCoinsAndRestartsIt()
         {
             using var game = new Game(null, new ServerOptions { Seed = 7, HourlyBonusPeriod = TimeSpan.FromSeconds(10) });
-            Assert.False(LobbyTests.Enabled(game, "ButtonCollectBonus"));
+            Assert.False(game.Enabled("ButtonCollectBonus"));
             game.Host.Wait(10f);
-            Assert.True(LobbyTests.Enabled(game, "ButtonCollectBonus"));
+            Assert.True(game.Enabled("ButtonCollectBonus"));
             Assert.Null(GameObject.Find("LabelNextBonus"));
             long coins = game.Server.Player.Coins;
             game.Host.Tap("ButtonCollectBonus");
             Assert.Equal(coins + 500, game.Server.Player.Coins);
             Assert.Equal(coins + 500, ClientCoins);
             Assert.NotNull(GameObject.Find("PopupCoinsAdded"));
-            Assert.Equal("Next bonus in 00:00:09", L(game, "LabelNextBonus"));
-            Assert.False(LobbyTests.Enabled(game, "ButtonCollectBonus"));
+            Assert.Equal("Next bonus in 00:00:09", game.Label("LabelNextBonus"));
+            Assert.False(game.Enabled("ButtonCollectBonus"));
         }
 
         // 3725 s to wait shows 01:02:04 a second after start; the disabled button sends nothing and the server
@@ -36,7 +34,7 @@ namespace LocoSlots.Tests
         public void CountdownIsHhMmSsAndANotDueCollectIsRefused()
         {
             using var game = new Game(null, new ServerOptions { Seed = 7, HourlyBonusPeriod = TimeSpan.FromSeconds(3725) });
-            Assert.Equal("Next bonus in 01:02:04", L(game, "LabelNextBonus"));
+            Assert.Equal("Next bonus in 01:02:04", game.Label("LabelNextBonus"));
             long coins = game.Server.Player.Coins;
             DateTime next = game.Server.Player.NextHourly;
             game.Host.Tap("ButtonCollectBonus");
@@ -44,7 +42,7 @@ namespace LocoSlots.Tests
             game.Host.Wait(0.5f);
             Assert.Equal(coins, game.Server.Player.Coins);
             Assert.Equal(next, game.Server.Player.NextHourly);
-            Assert.Equal("Next bonus in 01:02:03", L(game, "LabelNextBonus"));
+            Assert.Equal("Next bonus in 01:02:03", game.Label("LabelNextBonus"));
         }
 
         // Gold loyalty (x1.5), day 1 with two friends at 100 coins each: friends 2 x (int)(100 / 1.5) = 132.
@@ -57,10 +55,10 @@ namespace LocoSlots.Tests
             int prize = game.Server.Player.DailyPrize, total = (int)((prize + 132) * 1.5);
             float stop = -Array.IndexOf(SlotsServer.DailyWheel, prize) * 360f / SlotsServer.DailyWheel.Length;
             Assert.True(Math.Abs(Math.IEEERemainder(game.Host.Find(popup + "Roulette/Wheel").transform.localEulerAngles.z - stop, 360)) < 0.5);
-            Assert.Equal(prize.ToStringLocale(), L(game, popup + "CollectPanel/LabelBonusAmount"));
-            Assert.Equal("132", L(game, popup + "DailyPanel/LabelFriendsAmount"));
-            Assert.Equal("1.5", L(game, popup + "DailyPanel/LabelLoyaltyAmount"));
-            Assert.Equal(total.ToStringLocale(), L(game, popup + "CollectPanel/LabelTotalAmount"));
+            Assert.Equal(prize.ToStringLocale(), game.Label(popup + "CollectPanel/LabelBonusAmount"));
+            Assert.Equal("132", game.Label(popup + "DailyPanel/LabelFriendsAmount"));
+            Assert.Equal("1.5", game.Label(popup + "DailyPanel/LabelLoyaltyAmount"));
+            Assert.Equal(total.ToStringLocale(), game.Label(popup + "CollectPanel/LabelTotalAmount"));
 
             long coins = game.Server.Player.Coins;
             game.Host.Tap(popup + "CollectPanel/ButtonAccept");

@@ -10,10 +10,6 @@ namespace LocoSlots.Tests
     {
         const string Cell = "RowContainer/Content/WidgetLobbyRoom", Wagon = "ListRooms/WidgetLobbyOldRoom";
 
-        internal static bool Enabled(Game game, string path) { return game.Host.Find(path).GetComponent<Button>().IsEnabled; }
-
-        static string L(Game game, string path) { return RoomTests.Label(game, path); }
-
         static bool Shown(string path) { return GameObject.Find(path) != null; }
 
         static string[] Listed() { return ((LocoSlotsGameClient)GameClient.Instance).ListRooms.Select(r => r.RoomName).ToArray(); }
@@ -22,8 +18,8 @@ namespace LocoSlots.Tests
         public void GridLobbyListsTheActiveRoomsWithTheirLockedState()
         {
             using var game = new Game();
-            Assert.Equal(new[] { true, true, false, false }, new[] { 0, 1, 2, 8 }.Select(i => Enabled(game, Cell + "[" + i + "]")));
-            Assert.Equal("Level 3", L(game, Cell + "[2]/LabelLevel"));
+            Assert.Equal(new[] { true, true, false, false }, new[] { 0, 1, 2, 8 }.Select(i => game.Enabled(Cell + "[" + i + "]")));
+            Assert.Equal("Level 3", game.Label(Cell + "[2]/LabelLevel"));
             Assert.False(Shown(Cell + "/LabelLevel"));
             Assert.Throws<System.ArgumentException>(() => game.Host.Find(Cell + "[8]/LabelLevel"));
         }
@@ -55,7 +51,7 @@ namespace LocoSlots.Tests
             game.Host.Tap("ButtonRight");
             game.Host.Wait(4f);
             Assert.Equal(new[] { "room4", "room5", "room6", "room7" }, OnTrack(game));
-            Assert.Equal("0/1", L(game, Wagon + "[3]/ListPoints3Level/LabelLevels"));
+            Assert.Equal("0/1", game.Label(Wagon + "[3]/ListPoints3Level/LabelLevels"));
             game.Host.Tap("ButtonRight");
             game.Host.Wait(4f);
             Assert.Equal(6, PlayerPrefs.GetInt("game.slots.lobby.lastroom"));
@@ -94,13 +90,13 @@ namespace LocoSlots.Tests
             options.Rooms[3].Level = 1;
             using (var grid = new Game(null, options))
             {
-                Assert.Equal(new[] { "Locked", "Locked", "Level 3" }, new[] { 0, 1, 2 }.Select(i => L(grid, Cell + "[" + i + "]/LabelLevel")));
-                Assert.Equal(new[] { false, false, false, true }, new[] { 0, 1, 2, 3 }.Select(i => Enabled(grid, Cell + "[" + i + "]")));
+                Assert.Equal(new[] { "Locked", "Locked", "Level 3" }, new[] { 0, 1, 2 }.Select(i => grid.Label(Cell + "[" + i + "]/LabelLevel")));
+                Assert.Equal(new[] { false, false, false, true }, new[] { 0, 1, 2, 3 }.Select(i => grid.Enabled(Cell + "[" + i + "]")));
             }
             using var spline = new Game("LobbyOldScene", options);
             Assert.False(Shown(Wagon + "/LabelLevel") || Shown(Wagon + "/ButtonPlay"));
-            Assert.Equal("Locked", L(spline, Wagon + "[1]/LabelLevel"));
-            Assert.Equal("Level 3", L(spline, Wagon + "[2]/LabelLevel"));
+            Assert.Equal("Locked", spline.Label(Wagon + "[1]/LabelLevel"));
+            Assert.Equal("Level 3", spline.Label(Wagon + "[2]/LabelLevel"));
             Assert.NotNull(spline.Host.Find(Wagon + "[3]/ButtonPlay"));
         }
     }

@@ -8,33 +8,21 @@ namespace LocoSlots.Tests
 {
     public class RoomTests
     {
-        internal static string Label(Game game, string path) => game.Host.Find(path).GetComponent<tk2dTextMesh>().text;
-
-        internal static bool Enabled(Game game, string path) => game.Host.Find(path).GetComponent<Button>().IsEnabled;
-
         internal static string Scene() => GameController.GetCurrentScene().GetType().Name;
-
-        // Taps room1's cell, accepts the download reminder when it asks.
-        internal static void EnterRoom(Game game)
-        {
-            game.Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom");
-            if (GameObject.Find("PopupReminder")) game.Host.Tap("PopupReminder/ButtonAccept");
-            game.Host.Wait(3f);
-        }
 
         [Fact]
         public void EnteringANotCachedRoomAsksDownloadsAndJoinsAndExitReturns()
         {
             using var game = new Game();
             game.Host.Tap("LobbyScene/RowContainer/Content/WidgetLobbyRoom");
-            Assert.Contains("download", Label(game, "PopupReminder/LabelMessage"));
+            Assert.Contains("download", game.Label("PopupReminder/LabelMessage"));
             Assert.False(AssetBundleManager.IsBundleDownloaded("SlotPrefabsRoom1"));
             game.Host.Tap("PopupReminder/ButtonAccept");
             game.Host.Wait(3f);
             Assert.True(AssetBundleManager.IsBundleDownloaded("SlotPrefabsRoom1"));
             Assert.Equal("LocoSlotsGameScene", Scene());
             Assert.Equal("room1", GameClient.Instance.GetRoomName());
-            Assert.Equal("10", Label(game, "SliderLines/LabelValue"));
+            Assert.Equal("10", game.Label("SliderLines/LabelValue"));
 
             game.Host.Tap("ButtonExitGame");
             game.Host.Wait(2f);
@@ -58,8 +46,8 @@ namespace LocoSlots.Tests
         {
             using var game = new Game();
             GameController.Settings["content_folder"] = "NoContent";
-            EnterRoom(game);
-            Assert.Equal(Locales.Instance.Get("SlotsErrors.FailedToLoadRoomBundles"), Label(game, "PopupError/LabelMessage"));
+            game.EnterRoom();
+            Assert.Equal(Locales.Instance.Get("SlotsErrors.FailedToLoadRoomBundles"), game.Label("PopupError/LabelMessage"));
             Assert.Equal("LocoSlotsLobbyScene", Scene());
             Assert.Null(GameClient.Instance.GetRoomName());
         }
@@ -68,7 +56,7 @@ namespace LocoSlots.Tests
         public void TheJackpotBannerShowsTheLargestPotAskedEveryTenSeconds()
         {
             using var game = new Game();
-            long Shown() => long.Parse(Label(game, "LabelJackpotValue").Replace(",", ""));
+            long Shown() => long.Parse(game.Label("LabelJackpotValue").Replace(",", ""));
             Assert.Equal(game.Server.Rooms.Where(r => r.Type == RoomType.Normal).Max(r => game.Server.GetTournament(r.Name).Pot), Shown(), 100.0);
             game.Server.GetTournament("room3").Pot = 5000000;
             game.Host.Wait(5f);

@@ -1,5 +1,6 @@
 using System.Linq;
 using LocoSlots.Server;
+using Sfs2X.Entities.Data;
 using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
@@ -19,25 +20,37 @@ namespace LocoSlots.Tests
             return game;
         }
 
-        static string L(Game game, string path) { return RoomTests.Label(game, path); }
-
-        static string Sprite(Game game, string path) { return game.Host.Find(path).GetComponent<tk2dBaseSprite>().spriteName; }
-
         [Fact]
-        public void StoreListsTheServersPacksAndAnUnpaidBuyLeavesCoinsUnchanged()
+        public void StoreListsTheServersPacksAndOnlyAPaidBuyCreditsThePackOnce()
         {
             using var game = OpenStore();
             Assert.Equal(SlotsServer.Packs.Length, game.Host.Find("PopupStoreLocoSlots/Bands").transform.Cast<Transform>().Count());
             for (int i = 0; i < SlotsServer.Packs.Length; i++)
             {
-                Assert.Equal(((int)SlotsServer.Packs[i][1]).ToStringLocale(), L(game, Band + (i + 1) + "/LabelValue"));
-                Assert.Equal(SlotsServer.Packs[i][4], L(game, Band + (i + 1) + "/ButtonBuy/LabelPrice"));
+                Assert.Equal(((int)SlotsServer.Packs[i][1]).ToStringLocale(), game.Label(Band + (i + 1) + "/LabelValue"));
+                Assert.Equal(SlotsServer.Packs[i][4], game.Label(Band + (i + 1) + "/ButtonBuy/LabelPrice"));
             }
             long coins = game.Server.Player.Coins;
             game.Host.Tap(Band + "1/ButtonBuy");
             game.Host.Wait(1f);
             Assert.Equal(coins, game.Server.Player.Coins);
             Assert.Equal(coins, GameClient.Instance.Player.UserVariables.Coins);
+
+            Billing.AppStore.AnswerPaid = true;
+            PaymentReceipt paid = null;
+            StoreController.Instance.OnStorePurchase += (result, receipt) => paid = receipt;
+            game.Host.Tap(Band + "1/ButtonBuy");
+            game.Host.Wait(1f);
+            coins += (int)SlotsServer.Packs[0][1];
+            Assert.Equal(coins, game.Server.Player.Coins);
+            Assert.Equal(coins, GameClient.Instance.Player.UserVariables.Coins);
+            // The same receipt sent again is refused.
+            var again = new SFSObject();
+            again.PutUtfString("productId", paid.ProductId);
+            again.PutUtfString("receipt", paid.Data);
+            GameClient.Instance.smartfox.Send(GameClient.Instance.CreateExtensionRequest(GameClient.CMD_PURCHASE, again));
+            game.Host.Wait(1f);
+            Assert.Equal(coins, game.Server.Player.Coins);
             game.Host.Tap("PopupStoreLocoSlots/ButtonClose");
             game.Host.Wait(1f);
             Assert.Null(GameObject.Find("PopupStoreLocoSlots"));
@@ -48,13 +61,13 @@ namespace LocoSlots.Tests
         public void BandShowsBadgeOldValueMultiplierAndLoyaltyPoints()
         {
             using var game = OpenStore();
-            Assert.Equal("BestValue", Sprite(game, Band + "1/SpriteBestValue"));
-            Assert.Equal("75,000", L(game, Band + "1/LabelOldValue"));
-            Assert.Equal("2X1", L(game, Band + "1/Sprite2x1/Label2x1"));
-            Assert.Equal("MostPopular", Sprite(game, Band + "3/SpriteBestValue"));
-            Assert.Equal("12,500", L(game, Band + "3/LabelOldValue"));
+            Assert.Equal("BestValue", game.Sprite(Band + "1/SpriteBestValue"));
+            Assert.Equal("75,000", game.Label(Band + "1/LabelOldValue"));
+            Assert.Equal("2X1", game.Label(Band + "1/Sprite2x1/Label2x1"));
+            Assert.Equal("MostPopular", game.Sprite(Band + "3/SpriteBestValue"));
+            Assert.Equal("12,500", game.Label(Band + "3/LabelOldValue"));
             Assert.All(new[] { "SpriteBestValue", "LabelOldValue", "Sprite2x1" }, name => Assert.Null(GameObject.Find(Band + "2/" + name)));
-            Assert.Equal("+200 Loyalty Points", L(game, Band + "2/LabelLoyaltyPoints"));
+            Assert.Equal("+200 Loyalty Points", game.Label(Band + "2/LabelLoyaltyPoints"));
         }
 
         [Theory]
@@ -64,7 +77,7 @@ namespace LocoSlots.Tests
         public void VipBadgeFollowsTheLoyaltyRange(long loyaltyPoints, string badge)
         {
             using var game = OpenStore(new ServerOptions { Seed = 7, StartLoyaltyPoints = loyaltyPoints });
-            Assert.Equal(badge, Sprite(game, "PopupStoreLocoSlots/ButtonVIP"));
+            Assert.Equal(badge, game.Sprite("PopupStoreLocoSlots/ButtonVIP"));
         }
     }
 }

@@ -41,13 +41,8 @@ namespace TaldaRio
 
 		protected abstract void OpenPopupLevelUp();
 
-		/// <summary>Answers for the mall plugin carry "zone".</summary>
-		protected virtual void OnReceivedCurrencyPacks(ServerCommand command)
-		{
-			if (command.Params == null || command.Params.ContainsKey("zone")) return;
-			ClosePopup<PopupStore>();
-			OpenPopup<PopupStore>(p => p.Init(command.Params));
-		}
+		/// <summary>Each lobby opens its own store from the currency packs.</summary>
+		protected abstract void OnReceivedCurrencyPacks(ServerCommand command);
 
 		private void OnReceivedRoomVariablesUpdate(ServerCommand command)
 		{

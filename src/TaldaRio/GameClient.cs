@@ -56,7 +56,7 @@ namespace TaldaRio
 			Shouter = SpawnShouter();
 			AnimManager = SpawnAnimationManager();
 			RegisterServerCommands();
-			smartfox.Connect(GameController.GetSetting("server_host", "127.0.0.1"),
+			smartfox.Connect(GameController.GetSetting<string>("server_host", null),
 				GameController.GetSetting("server_port", 9933));
 		}
 

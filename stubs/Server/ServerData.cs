@@ -1,6 +1,7 @@
 // Stand-in for the game's SmartFox server zone with the slots extension: its player and room tables.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Sfs2X.Entities.Data;
 
 namespace LocoSlots.Server
@@ -64,6 +65,7 @@ namespace LocoSlots.Server
             }
             var sm = new SFSObject();
             sm.PutSFSArray("objects", objects);
+            sm.PutIntArray("lines", SlotsServer.Paylines.SelectMany(l => l).ToArray());
             return sm;
         }
 

@@ -6,7 +6,7 @@ namespace LocoSlots.Server
 {
     public class ServerOptions
     {
-        public string Host = "127.0.0.1";
+        public string Host;
         public int Port = 9933;
         public string Zone = "LocoSlots";
         // Null: a random seed.

@@ -19,12 +19,10 @@ namespace Sfs2X
 
         public SmartFox()
         {
-            ThreadSafeMode = true;
             JoinedRooms = new List<Room>();
             RoomList = new List<Room>();
         }
 
-        public bool ThreadSafeMode { get; set; }
         public User MySelf { get; set; }
         public Room LastJoinedRoom { get; set; }
         public List<Room> JoinedRooms { get; private set; }
@@ -74,7 +72,6 @@ namespace Sfs2X
         // Called by the server (any thread) for each event it sends to this client.
         private void Push(BaseEvent evt)
         {
-            if (!ThreadSafeMode) { Dispatch(evt); return; }
             lock (queue) queue.Enqueue(evt);
         }
 

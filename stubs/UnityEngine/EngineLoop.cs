@@ -46,6 +46,7 @@ namespace UnityEngine
             DataFolder = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(DataFolder);
             Time.Reset();
+            Random.Reset();
             Application.Reset();
             PlayerPrefs.Open(Path.Combine(DataFolder, "prefs.json"));
             ViewLoader.ClearCache();

@@ -16,7 +16,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static System.Random rng;
+        // Reseeded at each boot, so a run's visuals repeat as its server's seed does.
+        internal static void Reset() { rng = new System.Random(0); }
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     }
 
