@@ -47,9 +47,8 @@ namespace TaldaRio
 			Elapsed = 0;
 		}
 
-		public abstract void Step(float dt);
-
-		protected void Tween(float dt)
+		/// <summary>Timed actions tween by default; the composite and instant ones step their own way.</summary>
+		public virtual void Step(float dt)
 		{
 			Elapsed += dt;
 			float t = Duration > 0 ? Mathf.Clamp01(Elapsed / Duration) : 1;

@@ -5,10 +5,5 @@ namespace TaldaRio
 		public NodeActionDelay(float time) : base(time)
 		{
 		}
-
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
 	}
 }

@@ -33,11 +33,6 @@ namespace TaldaRio
 			}
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			for (int i = 0; i < parts.Count; i++)

@@ -21,11 +21,6 @@ namespace TaldaRio
 			this.toTime = toTime;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			CurrentTime = fromTime + (toTime - fromTime) * k;

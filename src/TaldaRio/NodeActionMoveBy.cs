@@ -18,11 +18,6 @@ namespace TaldaRio
 			from = Subject.localPosition;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Subject.localPosition = new Vector3(from.x + delta.x * k, from.y + delta.y * k, from.z);

@@ -22,11 +22,6 @@ namespace TaldaRio
 			from = global ? Subject.position : Subject.localPosition;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Vector3 p = new Vector3(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k, from.z);

@@ -19,11 +19,6 @@ namespace TaldaRio
 			from = Subject.localRotation;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Subject.localRotation = from * Quaternion.Euler(0, 0, angle * k);

@@ -24,11 +24,6 @@ namespace TaldaRio
 			delta = ((to - from.z) % 360 + 540) % 360 - 180;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Vector3 e = new Vector3(from.x, from.y, from.z + delta * k);

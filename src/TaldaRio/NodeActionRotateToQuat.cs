@@ -24,11 +24,6 @@ namespace TaldaRio
 			from = global ? Subject.rotation : Subject.localRotation;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Quaternion q = slerp ? Quaternion.SlerpUnclamped(from, to, k) : Quaternion.LerpUnclamped(from, to, k);

@@ -19,11 +19,6 @@ namespace TaldaRio
 			from = Subject.localScale;
 		}
 
-		public override void Step(float dt)
-		{
-			Tween(dt);
-		}
-
 		protected override void Apply(float k)
 		{
 			Subject.localScale = new Vector3(from.x + (to - from.x) * k, from.y + (to - from.y) * k, from.z);
