@@ -24,9 +24,9 @@ namespace LocoSlots.Example
             string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
             GameController.SettingsOverrides = new Hashtable();
             if (lobbyScene != null) GameController.SettingsOverrides["lobby_scene"] = lobbyScene;
-            // The data folder is a client setting, read once the resources are known.
-            EngineLoop.Boot(resources, AppContext.BaseDirectory);
-            EngineLoop.Boot(resources, dataFolder ?? Path.Combine(AppContext.BaseDirectory, GameController.GetSetting("data_folder", "Data")));
+            // The data folder is a client setting, read from its file before the engine boots over that folder.
+            Hashtable settings = (Hashtable)Utils.ParseJson(File.ReadAllText(Path.Combine(resources, "Settings", "client.json")));
+            EngineLoop.Boot(resources, dataFolder ?? Path.Combine(AppContext.BaseDirectory, settings.Get("data_folder", "Data")));
 
             options = options ?? new ServerOptions();
             DateTime boot = DateTime.UtcNow;
@@ -107,7 +107,14 @@ namespace LocoSlots.Example
             if (sprite && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" [").Append(sprite.spriteName).Append(']');
             Button button = node.GetComponent<Button>();
             if (button) text.Append(button.IsEnabled ? " (button)" : " (button, disabled)");
+            RowContainer rows = node.GetComponent<RowContainer>();
+            if (rows) text.Append(" (columns ").Append(rows.FirstColumn + 1).Append('-').Append(Math.Min(rows.FirstColumn + rows.VisibleColumns, rows.Columns)).Append(" of ").Append(rows.Columns).Append(" in view)");
+            SpriteRenderer image = node.GetComponent<SpriteRenderer>();
+            if (image && image.sprite) text.Append(" [").Append(image.sprite.name).Append(']');
             text.AppendLine();
+            // What the shouter plays now: its clip (named for its key) and whether it loops.
+            foreach (AudioSource sound in node.gameObject.GetComponents(typeof(AudioSource)).Cast<AudioSource>().Where(s => s.isPlaying))
+                text.Append(' ', depth * 2 + 2).Append("sound ").Append(sound.clip.name).AppendLine(sound.loop ? " (loop)" : "");
             foreach (Transform child in node)
                 if (child.gameObject.activeSelf) Print(child, depth + 1, text);
         }

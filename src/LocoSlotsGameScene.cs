@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using TaldaRio;
 using TaldaRio.Extensions;
+using TaldaRio.FacebookSDK;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +16,6 @@ public class LocoSlotsGameScene : Scene
     /// <summary>The room's properties (rooms_properties.&lt;room&gt;).</summary>
     public class Config : Hashable
     {
-        public SlotMachineConfig SlotMachine = new SlotMachineConfig();
         [HashableField("bonus")] public BonusConfig Bonus = new BonusConfig();
     }
 
@@ -107,7 +107,14 @@ public class LocoSlotsGameScene : Scene
         freeSpinsBottom.SetActive(false);
         bonusManager.SetActive(false);
         freeSpins.OnCloseStart = (w) => { w.ShowStart(false, 0, false); Invoke("NextFreeSpin", 0.5f); };
-        freeSpins.OnCloseEnd = (w) => { EndFreeSpins(); w.ShowEnd(false, 0, false); };
+        freeSpins.OnCloseEnd = (w) =>
+        {
+            EndFreeSpins();
+            if (w.IsPublishChecked())
+                FacebookController.PostFeed(Locales.Instance.Get("GameScene.FreeSpins.ShareMessage", w.TotalPrice.ToStringLocale(),
+                    Locales.Instance.Get("LocoSlots.Rooms." + roomName)), string.Empty);
+            w.ShowEnd(false, 0, false);
+        };
 
         GetChildButton("ButtonExitGame").OnTouched = (b) => ExitGame();
         gameClient.Player.Changed += OnPlayerChanged;
@@ -323,6 +330,7 @@ public class LocoSlotsGameScene : Scene
         BrineTiaGames.BonusStatus status = new BrineTiaGames.BonusStatus(obj);
         if (status.Result != null && status.Result.Finished)
         {
+            bottom.UpdatePlayerStatus(new PlayerStatus(obj.GetSFSObject("status")), spinMachine.IsSpinning);
             yield return StartCoroutine(bonusManager.EndBonus());
         }
     }

@@ -469,9 +469,9 @@ public class LocoSlotsLobbyOldScene : BaseLobbyScene
 		if(nextTimeCollection == 0)
 		{
 			this.labelNextBonus.gameObject.SetActive(false);
-			// A zero collection time means the bonus is available now; the large positive value is
-			// then counted down like any other wait.
-			timeForNextBonus = 10000000;
+			// A zero collection time means the bonus is available now; with no wait left the next
+			// update enables the collect button.
+			timeForNextBonus = 0;
 		}
 		else
 		{

@@ -1,5 +1,6 @@
 using System.Linq;
 using LocoSlots.Server;
+using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
 using Xunit;
@@ -56,6 +57,9 @@ namespace LocoSlots.Tests
             Assert.Equal(coinsBefore + total, game.Server.Player.Coins);
             Assert.Equal(game.Server.Player.Coins.ToStringLocale(), game.Label("TopBar/LabelCoins"));
             Assert.Equal(RoomState.Idle, game.Server.Player.Room(room).State);
+            game.Host.Tap("ButtonExitGame");
+            game.Host.Wait(2f);
+            Assert.Null(GameClient.Instance.GetRoomName());
         }
 
         [Theory]
@@ -88,7 +92,7 @@ namespace LocoSlots.Tests
                     Assert.Equal(3 - bonus.Lives, Enumerable.Range(1, 3).Count(i => game.Host.Find("SpriteLive" + i).GetComponent<tk2dSprite>().color.a == 1f));
                 else Assert.Equal(bonus.Choices.ToString(), game.Label("Choices/LabelChoicesValue"));
             });
-            var untouched = Object.FindObjectsOfType<WidgetGameBonusSinglePageObject>().Where(o => o.gameObject.activeInHierarchy).Select(o => o.GetComponentInChildren<tk2dTextMesh>().text);
+            var untouched = Object.FindObjectsOfType<WidgetGameBonusSinglePageObject>().Where(o => o.gameObject.activeInHierarchy && o.GetComponent<TaldaRio.AnimationPlayer>().CurrentAnimationKey == null).Select(o => o.GetComponentInChildren<tk2dTextMesh>().text);
             var expected = bonus.Pages[0].Where(o => !o.Selected).Select(o =>
                 o.Type == BonusGame.Coins ? (o.Reward * bonus.WinMultiplier * 4).ToStringLocale() : o.Type == BonusGame.Dead ? ""
                 : o.Type == BonusGame.Empty ? "0" : o.Type == BonusGame.Special ? "+" + o.Reward + " picks" : o.Reward.ToString());

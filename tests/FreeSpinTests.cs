@@ -1,5 +1,7 @@
 using System.Linq;
+using Facebook.Unity;
 using LocoSlots.Server;
+using TaldaRio.Extensions;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +12,9 @@ namespace LocoSlots.Tests
         const string Scatters = "FreeSpins Slot5 Slot6 FreeSpins Slot7 Slot8 FreeSpins Slot9 Slot10 Slot4 Slot5 Slot6 Slot7 Slot8 Slot9";
 
         [Theory]
-        [InlineData(1, "End_Background")]
-        [InlineData(7, "End_No_coins_Background")]
-        public void ThreeScattersStartFiveFreeSpinsWithoutBetThatEndWithTheirTotal(int seed, string endSprite)
+        [InlineData(1, "End_Background", true)]
+        [InlineData(7, "End_No_coins_Background", false)]
+        public void ThreeScattersStartFiveFreeSpinsWithoutBetThatEndWithTheirTotalAndShareItWhenTicked(int seed, string endSprite, bool share)
         {
             using var game = Game.InRoom(new ServerOptions { Seed = seed });
             game.FakeSpin(Scatters);
@@ -31,7 +33,9 @@ namespace LocoSlots.Tests
             // A zero total hides the totals.
             Assert.Equal(room.ScatterWin > 0 ? room.ScatterWin.ToString() : null, GameObject.Find("WidgetFreeSpinsEnd/LabelTotalWinEnd")?.GetComponent<tk2dTextMesh>().text);
 
+            if (!share) game.Host.Tap("CheckBoxSendFreeSpins");
             game.Host.Tap("ButtonCloseFreeSpins");
+            Assert.Equal(share ? new[] { "I won " + room.ScatterWin.ToStringLocale() + " coins in Free Spins in Wild West!" } : new string[0], FB.PostedFeeds.Select(p => p.LinkName));
             Assert.Null(GameObject.Find("WidgetGameFreeSpinsMachineBottom"));
             Assert.Equal(room.ScatterWin.ToString(), game.Label("LabelTotalWinValue"));
             Assert.True(game.Enabled("ButtonSpin"));

@@ -72,9 +72,8 @@ namespace LocoSlots.Tests
 
         public void Dispose()
         {
-            FB.IsLoggedIn = FB.IsInitialized = Billing.AppStore.AnswerPaid = false;
+            FB.IsInitialized = Billing.AppStore.AnswerPaid = false;
             FB.PostedFeeds.Clear();
-            FB.RequestedPermissions.Clear();
             Host.Stop();
             if (Directory.Exists(data)) Directory.Delete(data, true);
         }

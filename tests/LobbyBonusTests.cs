@@ -12,7 +12,7 @@ namespace LocoSlots.Tests
         static long ClientCoins { get { return GameClient.Instance.Player.UserVariables.Coins; } }
 
         [Fact]
-        public void CollectAfterTheCountdownCreditsTheCoinsAndRestartsIt()
+        public void CollectAfterTheCountdownCreditsTheCoinsAndRestartsItAndADueBonusIsReadyBackFromARoom()
         {
             using var game = new Game(null, new ServerOptions { Seed = 7, HourlyBonusPeriod = TimeSpan.FromSeconds(10) });
             Assert.False(game.Enabled("ButtonCollectBonus"));
@@ -26,6 +26,14 @@ namespace LocoSlots.Tests
             Assert.NotNull(GameObject.Find("PopupCoinsAdded"));
             Assert.Equal("Next bonus in 00:00:09", game.Label("LabelNextBonus"));
             Assert.False(game.Enabled("ButtonCollectBonus"));
+
+            // Due while in a room: back in the lobby COLLECT is enabled at once.
+            game.EnterRoom();
+            game.Host.Wait(10f);
+            game.Host.Tap("ButtonExitGame");
+            game.Host.Wait(3f);
+            Assert.True(game.Enabled("ButtonCollectBonus"));
+            Assert.Null(GameObject.Find("LabelNextBonus"));
         }
 
         // 3725 s to wait shows 01:02:04 a second after start; the disabled button sends nothing and the server

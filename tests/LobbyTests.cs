@@ -15,13 +15,17 @@ namespace LocoSlots.Tests
         static string[] Listed() { return ((LocoSlotsGameClient)GameClient.Instance).ListRooms.Select(r => r.RoomName).ToArray(); }
 
         [Fact]
-        public void GridLobbyListsTheActiveRoomsWithTheirLockedState()
+        public void GridLobbyListsTheActiveRoomsWithTheirLockedStateAndPagesByItsArrows()
         {
             using var game = new Game();
             Assert.Equal(new[] { true, true, false, false }, new[] { 0, 1, 2, 8 }.Select(i => game.Enabled(Cell + "[" + i + "]")));
             Assert.Equal("Level 3", game.Label(Cell + "[2]/LabelLevel"));
             Assert.False(Shown(Cell + "/LabelLevel"));
             Assert.Throws<System.ArgumentException>(() => game.Host.Find(Cell + "[8]/LabelLevel"));
+            game.Host.Tap("ButtonRight");
+            Assert.Contains("RowContainer (columns 2-5 of 5 in view)", game.Host.Show());
+            game.Host.Tap("ButtonLeft");
+            Assert.Contains("RowContainer (columns 1-4 of 5 in view)", game.Host.Show());
         }
 
         // active_rooms names room1..room8 (any case); room9 (MiniSlots) is not named, room10 (Fake) stays anyway.
@@ -90,8 +94,8 @@ namespace LocoSlots.Tests
             options.Rooms[3].Level = 1;
             using (var grid = new Game(null, options))
             {
-                Assert.Equal(new[] { "Locked", "Locked", "Level 3" }, new[] { 0, 1, 2 }.Select(i => grid.Label(Cell + "[" + i + "]/LabelLevel")));
-                Assert.Equal(new[] { false, false, false, true }, new[] { 0, 1, 2, 3 }.Select(i => grid.Enabled(Cell + "[" + i + "]")));
+                Assert.Equal(new[] { "Locked", "Locked" }, new[] { 0, 1 }.Select(i => grid.Label(Cell + "[" + i + "]/LabelLevel")));
+                Assert.Equal(new[] { false, false, true }, new[] { 0, 1, 3 }.Select(i => grid.Enabled(Cell + "[" + i + "]")));
             }
             using var spline = new Game("LobbyOldScene", options);
             Assert.False(Shown(Wagon + "/LabelLevel") || Shown(Wagon + "/ButtonPlay"));

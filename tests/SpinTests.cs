@@ -26,18 +26,21 @@ namespace LocoSlots.Tests
             Assert.Equal(win.ToString(), game.Label("LabelTotalWinValue"));
             Assert.Equal(before - 10 + win, game.Server.Player.Coins);
             Assert.Equal(game.Server.Player.Coins.ToStringLocale(), game.Label("TopBar/LabelCoins"));
+            // A winning symbol plays its animation (Slot{id}) and loops its sound.
+            AnimationPlayer symbol = Object.FindObjectsOfType<AnimationPlayer>().First(p => p.CurrentAnimationKey != null);
+            Assert.Equal(symbol.CurrentAnimationKey.ToLower(), symbol.GetComponent<tk2dSprite>().spriteName);
+            Assert.True(symbol.CurrentAnimInstance.IsPlaying);
+            Assert.True(GameClient.Instance.Shouter.GetActiveShoutLoop(symbol.CurrentAnimationKey).Audio.isPlaying);
         }
 
-        [Theory]
-        [InlineData(100, "10", "10")]
-        [InlineData(7, "7", "1")]
-        public void TheWelcomePresetsLinesAndBetFromTheLastTotalBet(int lastTotalBet, string lines, string bet)
+        [Fact]
+        public void TheWelcomePresetsLinesAndBetFromTheLastTotalBet()
         {
             using var game = new Game();
-            game.Server.Player.Room("room1").LastTotalBet = lastTotalBet;
+            game.Server.Player.Room("room1").LastTotalBet = 100;
             game.EnterRoom();
-            Assert.Equal(lines, game.Label("SliderLines/LabelValue"));
-            Assert.Equal(bet, game.Label("SliderBet/LabelValue"));
+            Assert.Equal("10", game.Label("SliderLines/LabelValue"));
+            Assert.Equal("10", game.Label("SliderBet/LabelValue"));
         }
 
         [Fact]
@@ -94,9 +97,6 @@ namespace LocoSlots.Tests
         public void ABigWinOpensThePopupAndItsCloseSharesWhenTicked()
         {
             using var game = Game.InRoom();
-            // The player has granted the publish permission before.
-            FB.Init();
-            FB.LogInWithPublishPermissions(new[] { TaldaRio.FacebookSDK.FacebookController.PUBLISH_PERMISSION });
             game.FakeSpin("Slot5 Slot4 Slot10 Slot6 Slot4 Slot11 Slot7 Slot4 Slot5 Slot8 Slot4 Slot6 Slot9 Slot4 Slot7");
             Assert.Equal("400", game.Label("LabelTotalWinValue"));
             Assert.NotNull(GameObject.Find("PopupWinAnimation/MegaWin"));

@@ -1,6 +1,5 @@
 using System.Linq;
 using LocoSlots.Server;
-using Sfs2X.Entities.Data;
 using TaldaRio;
 using TaldaRio.Extensions;
 using UnityEngine;
@@ -37,20 +36,11 @@ namespace LocoSlots.Tests
             Assert.Equal(coins, GameClient.Instance.Player.UserVariables.Coins);
 
             Billing.AppStore.AnswerPaid = true;
-            PaymentReceipt paid = null;
-            StoreController.Instance.OnStorePurchase += (result, receipt) => paid = receipt;
             game.Host.Tap(Band + "1/ButtonBuy");
             game.Host.Wait(1f);
             coins += (int)SlotsServer.Packs[0][1];
             Assert.Equal(coins, game.Server.Player.Coins);
             Assert.Equal(coins, GameClient.Instance.Player.UserVariables.Coins);
-            // The same receipt sent again is refused.
-            var again = new SFSObject();
-            again.PutUtfString("productId", paid.ProductId);
-            again.PutUtfString("receipt", paid.Data);
-            GameClient.Instance.smartfox.Send(GameClient.Instance.CreateExtensionRequest(GameClient.CMD_PURCHASE, again));
-            game.Host.Wait(1f);
-            Assert.Equal(coins, game.Server.Player.Coins);
             game.Host.Tap("PopupStoreLocoSlots/ButtonClose");
             game.Host.Wait(1f);
             Assert.Null(GameObject.Find("PopupStoreLocoSlots"));

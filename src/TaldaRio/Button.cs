@@ -17,6 +17,8 @@ namespace TaldaRio
 		public float ShowTime = 0.2f;
 		/// <summary>Base sprite name that UpdateSpriteCollection restores.</summary>
 		public string SpriteName;
+		/// <summary>Method sent up to the scene by name on each touch, as set in the view.</summary>
+		public string Message;
 
 		private bool isEnabled = true;
 
@@ -63,6 +65,10 @@ namespace TaldaRio
 			if (wasSelected && AcceptsTouch && OnTouched != null)
 			{
 				OnTouched(this);
+			}
+			if (wasSelected && AcceptsTouch && Message != null)
+			{
+				SendMessageUpwards(Message);
 			}
 		}
 

@@ -7,15 +7,12 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Fetches remote resources from the content folder into a cache: memory for the session or the cache folder. Version kinds fetch again when the content is newer.</summary>
+	/// <summary>Fetches remote resources from the content folder, remembered for the session; a resource fetches again when the content is newer.</summary>
 	public class DownloadController : MonoBehaviour
 	{
 		public enum CacheType
 		{
-			None,
-			Mem,
-			VersionMem,
-			VersionDisk
+			VersionMem
 		}
 
 		private readonly Dictionary<string, DateTime> memory = new Dictionary<string, DateTime>();
@@ -42,54 +39,23 @@ namespace TaldaRio
 			return Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 		}
 
-		private static bool IsMem(CacheType type)
-		{
-			return type == CacheType.Mem || type == CacheType.VersionMem;
-		}
-
 		public bool IsCached(string resource, CacheType type)
 		{
 			string source = FindFile(ContentFolder, resource);
 			DateTime stamp;
-			if (IsMem(type))
-			{
-				if (!memory.TryGetValue(resource, out stamp)) return false;
-			}
-			else
-			{
-				string cached = type == CacheType.None ? null : FindFile(CacheFolder, resource);
-				if (cached == null) return false;
-				stamp = File.GetLastWriteTimeUtc(cached);
-			}
-			bool versioned = type == CacheType.VersionMem || type == CacheType.VersionDisk;
-			return !versioned || source == null || stamp >= File.GetLastWriteTimeUtc(source);
+			return memory.TryGetValue(resource, out stamp) && (source == null || stamp >= File.GetLastWriteTimeUtc(source));
 		}
 
 		/// <summary>onDone gets success and the local path.</summary>
 		public IEnumerator Download(string resource, CacheType type, Action<bool, string> onDone)
 		{
 			yield return null;
-			string local = null;
-			if (IsCached(resource, type))
+			string local = string.IsNullOrEmpty(resource) ? null : FindFile(ContentFolder, resource);
+			if (local != null)
 			{
-				local = IsMem(type) ? FindFile(ContentFolder, resource) : FindFile(CacheFolder, resource);
+				memory[resource] = File.GetLastWriteTimeUtc(local);
 			}
 			else
-			{
-				string source = string.IsNullOrEmpty(resource) ? null : FindFile(ContentFolder, resource);
-				if (source != null && (IsMem(type) || type == CacheType.None))
-				{
-					if (type != CacheType.None) memory[resource] = File.GetLastWriteTimeUtc(source);
-					local = source;
-				}
-				else if (source != null)
-				{
-					local = Path.Combine(CacheFolder, Path.GetDirectoryName(resource), Path.GetFileName(source));
-					Directory.CreateDirectory(Path.GetDirectoryName(local));
-					File.Copy(source, local, true);
-				}
-			}
-			if (local == null)
 			{
 				Debug.LogWarning("DownloadController: resource not found " + resource);
 			}

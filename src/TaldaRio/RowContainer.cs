@@ -25,6 +25,9 @@ namespace TaldaRio
 		private NodeAction scroll;
 
 		public List<GameObject> Cells { get; } = new List<GameObject>();
+		public int Columns { get { return columns; } }
+		/// <summary>The first column in view, where the last scroll goes.</summary>
+		public int FirstColumn { get { return firstColumn; } }
 
 		Transform Content
 		{

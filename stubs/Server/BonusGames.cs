@@ -51,7 +51,7 @@ namespace LocoSlots.Server
             for (int i = 0; i < count; i++)
             {
                 int type = i < types.Length ? types[i] : Coins;
-                int reward = type == Coins ? scale * rng.Next(1, 6) : type == Multiplicator ? 2 : type == Special ? (Kind == BonusKind.SinglePage ? 2 : 1) : 0;
+                int reward = type == Coins ? scale * rng.Next(1, 6) : type == Multiplicator ? 2 : type == Special ? (Kind == BonusKind.SinglePage ? 2 : 0) : 0;
                 page.Add(new Option { Type = type, Reward = reward });
             }
             page = page.OrderBy(_ => rng.Next()).ToList();
@@ -130,7 +130,7 @@ namespace LocoSlots.Server
 
     public partial class SlotsServer
     {
-        ISFSObject BonusStatusSFS(BonusGame b)
+        SFSObject BonusStatusSFS(BonusGame b)
         {
             var custom = Obj("lives", b.Lives, "choices", b.Choices, "line", b.Line);
             if (b.Kind == BonusKind.SinglePage) custom.PutSFSArray("options", BonusGame.Options(b.Pages[0]));
@@ -162,13 +162,15 @@ namespace LocoSlots.Server
                 Answer(s, cmd, Error(b == null ? new SFSObject() : BonusStatusSFS(b), b == null ? "NoBonus" : "BadRequest"));
                 return;
             }
+            SFSObject answer = BonusStatusSFS(b);
             if (b.Finished)
             {
                 st.State = st.ScatterAmount > 0 ? RoomState.Scatter : RoomState.Idle;
                 Player.Coins += b.TotalWin;
                 AddTournamentWin(s.Room, b.TotalWin, 0);
+                answer.PutSFSObject("status", Status(s.Room, st));
             }
-            Answer(s, cmd, BonusStatusSFS(b));
+            Answer(s, cmd, answer);
             if (b.Finished) { PushUserVariables(); PushTournamentInfo(s.Room); }
         }
     }

@@ -54,7 +54,7 @@ namespace LocoSlots.Server
         // Credits (prize + friends bonus) * loyalty multiplier, computed as the popup does, once per due day.
         void DailyBonusCollect(Session s, ISFSObject p)
         {
-            double mult = Player.LoyaltyMult;
+            float mult = (float)Player.LoyaltyMult;
             int expected = (int)((Player.DailyPrize + Options.ConnectedFriends * (int)(CoinsPerFriend(Player.DailyStreak) / mult)) * mult);
             bool ok = Now >= Player.NextDaily && Player.DailyPrize >= 0 && p.GetInt("coins") == expected;
             if (ok)

@@ -97,10 +97,7 @@ namespace LocoSlots.Server
                 if (request is LoginRequest) Login(s, (LoginRequest)request);
                 else if (!s.LoggedIn) return;
                 else if (request is ExtensionRequest) Extension(s, (ExtensionRequest)request);
-                else if (request is JoinRoomRequest) JoinRoom(s, ((JoinRoomRequest)request).IdOrName.ToString());
                 else if (request is LeaveRoomRequest) LeaveRoom(s);
-                else if (request is SetUserVariablesRequest) SetUserVariables(s, ((SetUserVariablesRequest)request).UserVariables);
-                else if (request is LogoutRequest) { s.LoggedIn = false; s.Room = null; Event(s, SFSEvent.LOGOUT); }
             }
         }
 
@@ -146,16 +143,6 @@ namespace LocoSlots.Server
         {
             foreach (Session s in sessions.Where(x => x.LoggedIn))
                 Event(s, SFSEvent.USER_VARIABLES_UPDATE, "user", MakeUser(), "changedVars", UserVariables().Select(v => v.Name).ToList());
-        }
-
-        void SetUserVariables(Session s, List<UserVariable> vars)
-        {
-            // The player's figures belong to the server; other variables are echoed like SmartFox does.
-            var kept = UserVariables().Select(v => v.Name);
-            var user = MakeUser();
-            var changed = vars.Where(v => !kept.Contains(v.Name)).ToList();
-            foreach (UserVariable v in changed) user.SetVariable(v);
-            Event(s, SFSEvent.USER_VARIABLES_UPDATE, "user", user, "changedVars", changed.Select(v => v.Name).ToList());
         }
 
         RoomDef FindRoom(string nameOrId) { return Rooms.FirstOrDefault(r => r.Name == nameOrId || r.Id.ToString() == nameOrId); }

@@ -107,9 +107,6 @@ namespace Sfs2X
                     MySelf = user;
                     if (user is SFSUser) ((SFSUser)user).IsItMe = true;
                     break;
-                case SFSEvent.LOGOUT:
-                    Reset();
-                    break;
                 case SFSEvent.CONNECTION_LOST:
                     connection = null;
                     Reset();

@@ -46,6 +46,13 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
+
+        // Calls the named method on every MonoBehaviour of this object and of its parents.
+        public void SendMessageUpwards(string methodName)
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.GetComponents(typeof(MonoBehaviour))) EngineLoop.CallMessage((MonoBehaviour)c, methodName);
+        }
     }
 
     public class Behaviour : Component

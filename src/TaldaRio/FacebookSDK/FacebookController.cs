@@ -8,18 +8,11 @@ namespace TaldaRio.FacebookSDK
 	{
 		public const string PUBLISH_PERMISSION = "publish_actions";
 
-		/// <summary>Posts when the player already granted the publish permission.</summary>
 		public static void PostFeed(string name, string description)
 		{
 			if (!FB.IsInitialized)
 			{
 				FB.Init();
-			}
-			AccessToken token = AccessToken.CurrentAccessToken;
-			if (token == null || !new List<string>(token.Permissions).Contains(PUBLISH_PERMISSION))
-			{
-				Debug.Log("FacebookController: no publish permission, feed not posted");
-				return;
 			}
 			FB.FeedShare(linkName: name, linkDescription: description, callback: result =>
 			{

@@ -9,7 +9,6 @@ namespace Sfs2X.Core
         public const string CONNECTION_LOST = "connectionLost";
         public const string LOGIN = "login";
         public const string LOGIN_ERROR = "loginError";
-        public const string LOGOUT = "logout";
         public const string ROOM_JOIN = "roomJoin";
         public const string ROOM_JOIN_ERROR = "roomJoinError";
         public const string USER_EXIT_ROOM = "userExitRoom";

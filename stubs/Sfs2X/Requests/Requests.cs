@@ -1,8 +1,6 @@
 // Stand-in for the SmartFox 2X client's requests: each carries its data, readable by the in-process server.
-using System.Collections.Generic;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
-using Sfs2X.Entities.Variables;
 
 namespace Sfs2X.Requests
 {
@@ -20,8 +18,6 @@ namespace Sfs2X.Requests
         public string ZoneName { get; private set; }
     }
 
-    public class LogoutRequest : IRequest { }
-
     public class ExtensionRequest : IRequest
     {
         public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
@@ -34,11 +30,6 @@ namespace Sfs2X.Requests
         public ISFSObject Params { get; private set; }
     }
 
-    public class JoinRoomRequest : IRequest
-    {
-        public object IdOrName { get; private set; }
-    }
-
     public class LeaveRoomRequest : IRequest
     {
         public LeaveRoomRequest(Room room = null)
@@ -47,10 +38,5 @@ namespace Sfs2X.Requests
         }
 
         public Room Room { get; internal set; }
-    }
-
-    public class SetUserVariablesRequest : IRequest
-    {
-        public List<UserVariable> UserVariables { get; private set; }
     }
 }
