@@ -88,8 +88,8 @@ namespace LocoSlots.Example
         public string Show()
         {
             StringBuilder text = new StringBuilder();
-            Player player = GameClient.Instance ? GameClient.Instance.Player : null;
-            if (player != null) text.AppendLine("Player: coins " + player.UserVariables.Coins + ", level " + player.UserVariables.Level);
+            Player player = GameClient.Instance.Player;
+            text.AppendLine("Player: coins " + player.UserVariables.Coins + ", level " + player.UserVariables.Level);
             foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.gameObject.activeInHierarchy).Select(t => t.gameObject))
             {
                 if (root.GetComponent<GameController>() || root.GetComponent<GameClient>()) continue;

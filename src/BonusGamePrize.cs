@@ -1,5 +1,3 @@
-using Sfs2X.Util;
-
 /// <summary>One pick of a bonus game: position, option revealed, option ids won and the line (page) it was made on.</summary>
 public class BonusGamePrize : SFSObjectWrapper<BonusGamePrize>
 {
@@ -16,8 +14,7 @@ public class BonusGamePrize : SFSObjectWrapper<BonusGamePrize>
 
         Position = rawObj.GetInt("position");
         Selection = rawObj.GetByte("selection");
-        ByteArray prizes = rawObj.GetByteArray("prizes");
-        Prizes = prizes == null ? new byte[0] : prizes.Bytes;
-        PrizesLine = rawObj.GetIntArray("prizesLine") ?? new int[0];
+        Prizes = rawObj.GetByteArray("prizes").Bytes;
+        PrizesLine = rawObj.GetIntArray("prizesLine");
     }
 }

@@ -153,15 +153,12 @@ public class LocoSlotsGameScene : Scene
     /// <summary>The room's animation banks (bundle collection AnimBanks) join the animation manager while the scene lives.</summary>
     private void RegisterRoomAnimations()
     {
-        if (MasterBundle == null) return;
         foreach (BundleDescriptor descriptor in MasterBundle.GetBundlesFromCollection(LocoSlotsGameClient.ANIM_BUNDLE_BANKS))
         {
             BundleDescriptor bundle = AssetBundleManager.LoadAssetBundleStatic(descriptor.GetName(), true);
-            if (!bundle) continue;
             roomBundles.Add(bundle);
             foreach (GameObject prefab in bundle.Bundle.LoadAllAssets<GameObject>())
             {
-                if (!prefab.GetComponent<AnimationBank>()) continue;
                 GameObject bank = InstantiateObject(prefab, transform);
                 bank.SetActive(false);
                 if (gameClient.AnimManager.RegisterBank(bank.GetComponent<AnimationBank>())) roomBanks.Add(bank.GetComponent<AnimationBank>());
@@ -365,7 +362,6 @@ public class LocoSlotsGameScene : Scene
 
     private void OnReceivedCurrencyPacks(ISFSObject obj)
     {
-        if (obj.ContainsKey("zone")) return;
         ClosePopup<PopupStoreLocoSlots>();
         OpenPopupGame<PopupStoreLocoSlots>(p => p.Init(obj));
     }

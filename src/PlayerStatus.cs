@@ -20,7 +20,7 @@ public class PlayerStatus : SFSObjectWrapper<PlayerStatus>
 
         State = rawObj.GetInt("state");
         DefaultBet = rawObj.GetInt("defaultBet");
-        BetAmounts = rawObj.GetIntArray("betAmounts") ?? new int[0];
+        BetAmounts = rawObj.GetIntArray("betAmounts");
         ScatterBet = rawObj.GetInt("scatterBet");
         ScatterLines = rawObj.GetInt("scatterLines");
         ScatterAmount = rawObj.GetInt("scatterAmount");

@@ -14,13 +14,13 @@ public class SlotMachine : SFSObjectWrapper<SlotMachine>
         base.UpdateObject();
 
         ISFSArray objects = rawObj.GetSFSArray("objects");
-        SlotObjects = new SlotObject[objects == null ? 0 : objects.Count];
+        SlotObjects = new SlotObject[objects.Count];
         for (int i = 0; i < SlotObjects.Length; i++)
         {
             SlotObjects[i] = new SlotObject(objects.GetSFSObject(i));
         }
 
-        int[] rows = rawObj.GetIntArray("lines") ?? new int[0];
+        int[] rows = rawObj.GetIntArray("lines");
         PayLines = new int[rows.Length / WidgetGameSpinMachine.NUM_COLUMNS][];
         for (int l = 0; l < PayLines.Length; l++)
         {

@@ -15,6 +15,6 @@ public class SlotObject : SFSObjectWrapper<SlotObject>
 
         Id = rawObj.GetInt("id");
         Type = (SlotObjectType)rawObj.GetInt("type");
-        Pt = rawObj.GetIntArray("pt") ?? new int[0];
+        Pt = rawObj.GetIntArray("pt");
     }
 }

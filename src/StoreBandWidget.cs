@@ -15,18 +15,13 @@ public abstract class StoreBandWidget : WidgetContainer
         Position = pos;
     }
 
-    /// <summary>Buys with the given method, or the first the server offers when none is given.</summary>
     protected void BeginPurchase(string paymentMethod, ISFSArray paymentMethods, ISFSObject pack)
     {
-        if (string.IsNullOrEmpty(paymentMethod) && paymentMethods != null && paymentMethods.Size() > 0)
-        {
-            paymentMethod = paymentMethods.GetUtfString(0);
-        }
         StoreController.Instance.BeginPurchase(paymentMethod, pack);
     }
 
     protected string GetLabelPriceText(string paymentMethod, ISFSObject pack)
     {
-        return pack.ContainsKey("price") ? pack.GetUtfString("price") : string.Empty;
+        return pack.GetUtfString("price");
     }
 }

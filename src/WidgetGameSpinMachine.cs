@@ -53,7 +53,7 @@ public class WidgetGameSpinMachine : WidgetContainer
         {
             columns[i] = GetChildWidget<WidgetGameBoardColumn>("Column" + (i + 1));
         }
-        linesParent = GetChildTransform("Lines") ?? transform;
+        linesParent = GetChildTransform("Lines");
     }
 
     public void Init(WidgetGameSpinMachineBottom bottom, SlotMachine slotMachine)
@@ -125,7 +125,7 @@ public class WidgetGameSpinMachine : WidgetContainer
     /// <summary>The server's spin answer (slot.spin / slot.spinScatter with a grid, or a refusal).</summary>
     public void OnReceivedSpin(ISFSObject spinAnswer)
     {
-        if (IsSpinning && answer == null)
+        if (answer == null)
         {
             answer = spinAnswer;
         }
@@ -191,8 +191,7 @@ public class WidgetGameSpinMachine : WidgetContainer
     /// <summary>Expanding wilds, then every winning line with its lit symbols and values.</summary>
     private IEnumerator ShowResults(byte[] grid)
     {
-        int[] expanded = answer.ContainsKey("expanded") ? answer.GetIntArray("expanded") : new int[0];
-        foreach (int c in expanded)
+        foreach (int c in answer.GetIntArray("expanded"))
         {
             if (columns[c].AssignExpandibleObject())
             {
@@ -211,11 +210,11 @@ public class WidgetGameSpinMachine : WidgetContainer
         long bet = FreeSpinsMode ? new PlayerStatus(answer.GetSFSObject("status")).ScatterBet : bottom.GetBetValue();
         foreach (SpinPrize prize in prizes)
         {
-            if (prize.Line >= 0 && prize.Line < slotMachine.PayLines.Length)
+            if (prize.Line >= 0)
             {
                 prize.ReplaceObject();
                 SlotObject paying = slotMachine.GetSlotObject(prize.Id);
-                int price = paying != null && prize.Amount >= 1 && prize.Amount <= paying.Pt.Length ? (int)(paying.Pt[prize.Amount - 1] * bet) : 0;
+                int price = (int)(paying.Pt[prize.Amount - 1] * bet);
                 prize.UpdatePrice(price);
 
                 int[] rows = slotMachine.PayLines[prize.Line];
@@ -312,10 +311,9 @@ public class WidgetGameSpinMachine : WidgetContainer
         symbolSoundStates[animKey] = playing;
     }
 
-    /// <summary>With restart, every copy of the symbol animation on the reels starts again from its first frame, in step.</summary>
+    /// <summary>Every copy of the symbol animation on the reels starts again from its first frame, in step.</summary>
     public void SetSymbolCurrentFrame(string animKey, bool restart)
     {
-        if (!restart) return;
         foreach (AnimationPlayer player in GetComponentsInChildren<AnimationPlayer>())
         {
             if (player.CurrentAnimationKey == animKey && player.CurrentAnimInstance)

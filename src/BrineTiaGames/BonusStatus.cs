@@ -39,13 +39,12 @@ namespace BrineTiaGames
                 base.UpdateObject();
 
                 ISFSArray prizes = rawObj.GetSFSArray("prizes");
-                Prizes = new BonusGamePrize[prizes == null ? 0 : prizes.Count];
+                Prizes = new BonusGamePrize[prizes.Count];
                 for (int i = 0; i < Prizes.Length; i++)
                 {
                     Prizes[i] = new BonusGamePrize(prizes.GetSFSObject(i));
                 }
-                ISFSObject lastPrize = rawObj.GetSFSObject("lastPrize");
-                LastPrize = lastPrize == null ? null : new BonusGamePrize(lastPrize);
+                LastPrize = new BonusGamePrize(rawObj.GetSFSObject("lastPrize"));
                 TotalWinCoins = rawObj.GetLong("totalWinCoins");
                 WinMultiplier = rawObj.GetInt("winMultiplier");
                 Finished = rawObj.GetBool("finished");

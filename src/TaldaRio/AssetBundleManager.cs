@@ -11,7 +11,7 @@ namespace TaldaRio
 	public class AssetBundleManager
 	{
 		/// <summary>A room's bundles by collection, from its "bundle_config" property.</summary>
-		public class MasterBundleConfig : Hashable
+		public class MasterBundleConfig
 		{
 			public Dictionary<string, List<string>> Collections = new Dictionary<string, List<string>>();
 
@@ -24,11 +24,7 @@ namespace TaldaRio
 				MasterBundleConfig config = new MasterBundleConfig();
 				foreach (DictionaryEntry entry in data)
 				{
-					IEnumerable names = entry.Value as IEnumerable;
-					if (names != null && !(entry.Value is string))
-					{
-						config.Collections[entry.Key.ToString()] = names.Cast<object>().Select(n => n.ToString()).ToList();
-					}
+					config.Collections[entry.Key.ToString()] = ((IEnumerable)entry.Value).Cast<object>().Select(n => n.ToString()).ToList();
 				}
 				return config;
 			}

@@ -1,13 +1,10 @@
-using System.Collections;
-using Sfs2X.Core;
-using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Variables;
 using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Lobby with the shared server handling: level-up, currency packs (the store) and room variable changes.</summary>
+	/// <summary>Lobby with the shared server handling: level-up and currency packs (the store).</summary>
 	public abstract class BaseLobbyScene : LobbyScene
 	{
 		public const string CMD_LEVEL_UP = "user.levelUp";
@@ -19,7 +16,6 @@ namespace TaldaRio
 			base.RegisterServerCommands();
 			SubscribeToServerExtension(CMD_LEVEL_UP, OnReceivedLevelUp);
 			SubscribeToServerExtension(GameClient.CMD_CURRENCY_PACKS, OnReceivedCurrencyPacks);
-			SubscribeToServerEvent(SFSEvent.ROOM_VARIABLES_UPDATE, OnReceivedRoomVariablesUpdate);
 		}
 
 		protected override void OnStart()
@@ -43,18 +39,6 @@ namespace TaldaRio
 
 		/// <summary>Each lobby opens its own store from the currency packs.</summary>
 		protected abstract void OnReceivedCurrencyPacks(ServerCommand command);
-
-		private void OnReceivedRoomVariablesUpdate(ServerCommand command)
-		{
-			object room, changed;
-			command.SmartFoxEvent.Params.TryGetValue("room", out room);
-			command.SmartFoxEvent.Params.TryGetValue("changedVars", out changed);
-			if (!(room is Room) || !(changed is IList)) return;
-			foreach (string varName in (IList)changed)
-			{
-				OnRoomChangedVariable(((Room)room).GetVariable(varName), varName);
-			}
-		}
 
 		protected virtual void OnRoomChangedVariable(RoomVariable var, string varName)
 		{

@@ -19,10 +19,7 @@ namespace TaldaRio
 		public void SetChecked(bool check, bool updateVisual)
 		{
 			Checked = check;
-			if (updateVisual)
-			{
-				ShowCheck();
-			}
+			ShowCheck();
 		}
 
 		public void Check(bool updateVisual)
@@ -46,11 +43,7 @@ namespace TaldaRio
 
 		void ShowCheck()
 		{
-			UnityEngine.GameObject check = GetChildGameObject("Check");
-			if (check != null)
-			{
-				check.SetActive(Checked);
-			}
+			GetChildGameObject("Check").SetActive(Checked);
 		}
 	}
 }

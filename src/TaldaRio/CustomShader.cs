@@ -25,13 +25,10 @@ namespace TaldaRio
 			public void SetColorVal(Color value, bool applyNow = false)
 			{
 				ColorVal = value;
-				if (Owner != null)
+				Owner.dirty = true;
+				if (applyNow)
 				{
-					Owner.dirty = true;
-					if (applyNow)
-					{
-						Owner.ApplyParams();
-					}
+					Owner.ApplyParams();
 				}
 			}
 		}

@@ -21,13 +21,13 @@ namespace TaldaRio
 			WheelPrize = data.GetInt("prize");
 			WheelData = new List<int>();
 			ISFSArray wheel = data.GetSFSArray("wheel");
-			for (int i = 0; wheel != null && i < wheel.Size(); i++)
+			for (int i = 0; i < wheel.Size(); i++)
 			{
 				WheelData.Add(wheel.GetInt(i));
 			}
 			DayInfo = new List<DailyBonusDayInfo>();
 			ISFSArray days = data.GetSFSArray("days");
-			for (int i = 0; days != null && i < days.Size(); i++)
+			for (int i = 0; i < days.Size(); i++)
 			{
 				DayInfo.Add(new DailyBonusDayInfo(days.GetSFSObject(i)));
 			}

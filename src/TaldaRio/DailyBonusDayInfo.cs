@@ -10,7 +10,7 @@ namespace TaldaRio
 
 		public DailyBonusDayInfo(ISFSObject data)
 		{
-			ConnectedFriends = data.ContainsKey("friends") ? data.GetInt("friends") : -1;
+			ConnectedFriends = data.GetInt("friends");
 			CoinsPerfFriend = data.GetInt("coinsPerFriend");
 		}
 	}

@@ -39,15 +39,15 @@ namespace TaldaRio
 			return Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 		}
 
-		public bool IsCached(string resource, CacheType type)
+		public bool IsCached(string resource)
 		{
 			string source = FindFile(ContentFolder, resource);
 			DateTime stamp;
 			return memory.TryGetValue(resource, out stamp) && (source == null || stamp >= File.GetLastWriteTimeUtc(source));
 		}
 
-		/// <summary>onDone gets success and the local path.</summary>
-		public IEnumerator Download(string resource, CacheType type, Action<bool, string> onDone)
+		/// <summary>onDone gets success.</summary>
+		public IEnumerator Download(string resource, Action<bool> onDone)
 		{
 			yield return null;
 			string local = string.IsNullOrEmpty(resource) ? null : FindFile(ContentFolder, resource);
@@ -59,20 +59,20 @@ namespace TaldaRio
 			{
 				Debug.LogWarning("DownloadController: resource not found " + resource);
 			}
-			onDone(local != null, local);
+			onDone(local != null);
 		}
 
 		/// <summary>onCount first gets how many need it.</summary>
 		public IEnumerator PreloadImages(List<string> images, Action<int> onCount = null)
 		{
-			List<string> missing = images.Where(i => !IsCached(i, CacheType.VersionMem)).Distinct().ToList();
+			List<string> missing = images.Where(i => !IsCached(i)).Distinct().ToList();
 			if (onCount != null)
 			{
 				onCount(missing.Count);
 			}
 			foreach (string image in missing)
 			{
-				yield return Download(image, CacheType.VersionMem, (ok, path) => { });
+				yield return Download(image, ok => { });
 			}
 		}
 	}

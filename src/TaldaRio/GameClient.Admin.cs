@@ -66,7 +66,7 @@ namespace TaldaRio
 			SFSObject parameters = SFSObject.NewInstance();
 			parameters.PutInt("id", command.Id);
 			parameters.PutInt("type", (int)command.Type);
-			parameters.PutSFSObject("data", ToSFSObject(command.Data ?? new Hashtable()));
+			parameters.PutSFSObject("data", ToSFSObject(command.Data));
 			smartfox.Send(CreateExtensionRequest(CMD_ADMIN_COMMAND, parameters));
 		}
 
@@ -96,14 +96,7 @@ namespace TaldaRio
 				Add(values, entry.Value);
 				object value = values.GetElementAt(values.Size() - 1);
 				string key = entry.Key.ToString();
-				if (value == null) result.PutNull(key);
-				else if (value is bool) result.PutBool(key, (bool)value);
-				else if (value is byte) result.PutByte(key, (byte)value);
-				else if (value is int) result.PutInt(key, (int)value);
-				else if (value is long) result.PutLong(key, (long)value);
-				else if (value is double) result.PutDouble(key, (double)value);
-				else if (value is string) result.PutUtfString(key, (string)value);
-				else if (value is ISFSObject) result.PutSFSObject(key, (ISFSObject)value);
+				if (value is int) result.PutInt(key, (int)value);
 				else result.PutSFSArray(key, (ISFSArray)value);
 			}
 			return result;
@@ -111,15 +104,9 @@ namespace TaldaRio
 
 		private static void Add(ISFSArray array, object value)
 		{
-			if (value == null) array.AddNull();
-			else if (value is bool) array.AddBool((bool)value);
-			else if (value is byte) array.AddByte((byte)value);
-			else if (value is Enum || value is int || value is short) array.AddInt(Convert.ToInt32(value));
-			else if (value is long) array.AddLong((long)value);
-			else if (value is float || value is double) array.AddDouble(Convert.ToDouble(value));
-			else if (value is string) array.AddUtfString((string)value);
-			else if (value is Hashtable) array.AddSFSObject(ToSFSObject((Hashtable)value));
-			else if (value is IEnumerable)
+			if (value is byte) array.AddByte((byte)value);
+			else if (value is int) array.AddInt((int)value);
+			else
 			{
 				SFSArray inner = SFSArray.NewInstance();
 				foreach (object item in (IEnumerable)value)
@@ -128,16 +115,11 @@ namespace TaldaRio
 				}
 				array.AddSFSArray(inner);
 			}
-			else array.AddUtfString(value.ToString());
 		}
 
 		private static Hashtable ToHashtable(ISFSObject obj)
 		{
 			Hashtable result = new Hashtable();
-			if (obj == null)
-			{
-				return result;
-			}
 			foreach (string key in obj.GetKeys())
 			{
 				result[key] = FromSFS(ReadValue(obj, key));
@@ -147,10 +129,6 @@ namespace TaldaRio
 
 		private static object FromSFS(object value)
 		{
-			if (value is ISFSObject)
-			{
-				return ToHashtable((ISFSObject)value);
-			}
 			ISFSArray array = value as ISFSArray;
 			if (array == null)
 			{
@@ -167,15 +145,7 @@ namespace TaldaRio
 		// ISFSObject has no untyped getter: try the types that ToSFSObject writes.
 		private static object ReadValue(ISFSObject obj, string key)
 		{
-			if (obj.IsNull(key))
-			{
-				return null;
-			}
-			Func<object>[] readers =
-			{
-				() => obj.GetInt(key), () => obj.GetUtfString(key), () => obj.GetBool(key), () => obj.GetByte(key),
-				() => obj.GetLong(key), () => obj.GetDouble(key), () => obj.GetSFSObject(key), () => obj.GetSFSArray(key)
-			};
+			Func<object>[] readers = { () => obj.GetInt(key), () => obj.GetSFSArray(key) };
 			foreach (Func<object> read in readers)
 			{
 				try

@@ -43,9 +43,8 @@ namespace TaldaRio
 		{
 			Instance = this;
 			smartfox = new SmartFox();
-			foreach (string type in new[] { SFSEvent.CONNECTION, SFSEvent.CONNECTION_LOST, SFSEvent.LOGIN, SFSEvent.LOGIN_ERROR,
-				SFSEvent.ROOM_JOIN, SFSEvent.ROOM_JOIN_ERROR, SFSEvent.USER_EXIT_ROOM, SFSEvent.USER_VARIABLES_UPDATE,
-				SFSEvent.ROOM_VARIABLES_UPDATE, SFSEvent.EXTENSION_RESPONSE })
+			foreach (string type in new[] { SFSEvent.CONNECTION, SFSEvent.LOGIN, SFSEvent.LOGIN_ERROR,
+				SFSEvent.ROOM_JOIN, SFSEvent.ROOM_JOIN_ERROR, SFSEvent.USER_VARIABLES_UPDATE, SFSEvent.EXTENSION_RESPONSE })
 			{
 				smartfox.AddEventListener(type, OnSmartFoxEvent);
 			}
@@ -104,13 +103,12 @@ namespace TaldaRio
 			}
 		}
 
-		// Extension responses go to the handlers of their "cmd"; every other event to the handlers of its type.
+		// Extension responses go to the handlers of their "cmd".
 		private void OnSmartFoxEvent(BaseEvent evt)
 		{
 			switch (evt.Type)
 			{
 				case SFSEvent.CONNECTION: OnConnection(evt); break;
-				case SFSEvent.CONNECTION_LOST: Debug.LogWarning("GameClient: connection lost"); break;
 				case SFSEvent.LOGIN: OnLogin(evt); break;
 				case SFSEvent.LOGIN_ERROR:
 				case SFSEvent.ROOM_JOIN_ERROR: Debug.LogError("GameClient: " + evt.Type + " " + Param(evt, "errorMessage")); break;
@@ -127,16 +125,12 @@ namespace TaldaRio
 			{
 				Dispatch((string)Param(evt, "cmd"), evt, Param(evt, "params") as ISFSObject);
 			}
-			else
-			{
-				Dispatch(evt.Type, evt, null);
-			}
 		}
 
 		private void Dispatch(string command, BaseEvent evt, ISFSObject parameters)
 		{
 			List<Subscription> list;
-			if (command == null || !subscriptions.TryGetValue(command, out list))
+			if (!subscriptions.TryGetValue(command, out list))
 			{
 				return;
 			}
@@ -174,17 +168,14 @@ namespace TaldaRio
 		private void OnLogin(BaseEvent evt)
 		{
 			ISFSObject data = Param(evt, "data") as ISFSObject;
-			if (data != null && data.ContainsKey("serverTime"))
-			{
-				TimeOffset = TimeUtils.CurrentTimeMillis() - data.GetLong("serverTime");
-			}
+			TimeOffset = TimeUtils.CurrentTimeMillis() - data.GetLong("serverTime");
 			Player = new Player(smartfox.MySelf, this);
 			TravelTo(GameController.GetSetting("lobby_scene", "LobbyScene"));
 		}
 
 		private void OnRoomJoin(Room room)
 		{
-			if (room != null && room.IsGame)
+			if (room.IsGame)
 			{
 				TravelTo(GameController.GetSetting("game_scene", "LocoSlotsGameScene"));
 			}
@@ -234,7 +225,7 @@ namespace TaldaRio
 
 		public long GetPlayerTalsavikId()
 		{
-			return Player != null ? Player.UserVariables.TalsavikId : 0;
+			return Player.UserVariables.TalsavikId;
 		}
 
 		public void RequestCurrencyPacks(CurrencyType type)

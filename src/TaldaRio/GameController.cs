@@ -51,7 +51,7 @@ namespace TaldaRio
 			{
 				if (settings == null)
 				{
-					settings = Utils.LoadJsonResource("Settings/client") ?? new Hashtable();
+					settings = Utils.LoadJsonResource("Settings/client");
 					foreach (DictionaryEntry entry in SettingsOverrides) settings[entry.Key] = entry.Value;
 				}
 				return settings;
@@ -71,7 +71,7 @@ namespace TaldaRio
 
 
 		/// <summary>First in localDict, then in the source's properties.</summary>
-		private static object GetGlobal(string path, string source, Hashtable localDict = null)
+		private static object GetGlobal(string path, string source, Hashtable localDict)
 		{
 			object value;
 			if (localDict != null && TryGetPath(localDict, path, out value)) return value;
@@ -129,7 +129,7 @@ namespace TaldaRio
 			Hashtable hash;
 			if (!propertySources.TryGetValue(source, out hash))
 			{
-				hash = Utils.LoadJsonResource("Properties/" + source) ?? new Hashtable();
+				hash = Utils.LoadJsonResource("Properties/" + source);
 				propertySources[source] = hash;
 			}
 			return hash;

@@ -14,7 +14,7 @@ namespace TaldaRio
 			{
 				if (strings == null)
 				{
-					strings = Utils.LoadJsonResource("Locales/" + GameController.GetSetting("language", "en")) ?? new Hashtable();
+					strings = Utils.LoadJsonResource("Locales/" + GameController.GetSetting("language", "en"));
 				}
 				return strings;
 			}

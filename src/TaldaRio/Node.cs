@@ -61,9 +61,7 @@ namespace TaldaRio
 
 		protected void SubscribeToServerExtension(string command, Action<ServerCommand> handler)
 		{
-			GameClient client = GameClient.Instance;
-			if (client) client.Subscribe(this, command, handler);
-			else Debug.LogWarning(name + ": no GameClient to subscribe " + command);
+			GameClient.Instance.Subscribe(this, command, handler);
 		}
 
 		protected void SubscribeToServerEvent(string command, Action<ServerCommand> handler)
@@ -215,9 +213,9 @@ namespace TaldaRio
 		}
 
 		/// <summary>From the setting game_popups_folder.</summary>
-		public T OpenPopupGame<T>(Action<T> init = null, string uid = null) where T : Popup
+		public T OpenPopupGame<T>(Action<T> init = null) where T : Popup
 		{
-			return OpenPopup(GameController.GetSetting("game_popups_folder", DEFAULT_POPUP_FOLDER), init, uid);
+			return OpenPopup(GameController.GetSetting("game_popups_folder", DEFAULT_POPUP_FOLDER), init);
 		}
 
 		public void ClosePopup<T>(string uid = null) where T : Popup
@@ -227,14 +225,14 @@ namespace TaldaRio
 		}
 
 		/// <summary>Runs action at once when the reminder key was dismissed for good; otherwise asks with a PopupReminder first.</summary>
-		public void CheckReminderAndRun(string message, string key, Action action, string title = null, Action onCancel = null)
+		public void CheckReminderAndRun(string message, string key, Action action, string title, Action onCancel = null)
 		{
 			if (PlayerPrefs.GetInt(key, 0) == 1)
 			{
 				action();
 				return;
 			}
-			OpenPopup<PopupReminder>(p => p.Init(title, message, key, action, onCancel));
+			OpenPopup<PopupReminder>(p => p.Init(title, message, key, action));
 		}
 
 		#endregion

@@ -7,7 +7,7 @@ namespace TaldaRio
 		private readonly Vector2 delta;
 		private Vector3 from;
 
-		public NodeActionMoveBy(float time, Vector2 delta, Interpolator interpolator = null) : base(time, interpolator)
+		public NodeActionMoveBy(float time, Vector2 delta) : base(time)
 		{
 			this.delta = delta;
 		}

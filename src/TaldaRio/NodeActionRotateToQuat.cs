@@ -2,11 +2,10 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>World when global, else local; spherically when slerp.</summary>
+	/// <summary>Local; spherically when slerp.</summary>
 	public class NodeActionRotateToQuat : NodeAction
 	{
 		private readonly Quaternion to;
-		private readonly bool global;
 		private readonly bool slerp;
 		private Quaternion from;
 
@@ -14,27 +13,18 @@ namespace TaldaRio
 			: base(time, interpolator)
 		{
 			to = rotation;
-			this.global = global;
 			this.slerp = slerp;
 		}
 
 		public override void Start(Node target)
 		{
 			base.Start(target);
-			from = global ? Subject.rotation : Subject.localRotation;
+			from = Subject.localRotation;
 		}
 
 		protected override void Apply(float k)
 		{
-			Quaternion q = slerp ? Quaternion.SlerpUnclamped(from, to, k) : Quaternion.LerpUnclamped(from, to, k);
-			if (global)
-			{
-				Subject.rotation = q;
-			}
-			else
-			{
-				Subject.localRotation = q;
-			}
+			Subject.localRotation = slerp ? Quaternion.SlerpUnclamped(from, to, k) : Quaternion.LerpUnclamped(from, to, k);
 		}
 	}
 }

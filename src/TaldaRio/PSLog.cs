@@ -3,18 +3,17 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>D(category, enabled) answers the debug writer for that category (a no-op when disabled).</summary>
+	/// <summary>D answers the debug writer.</summary>
 	public static class PSLog
 	{
 		public static Action<string> D(CommonLogCategories category, bool enabled)
 		{
-			if (!enabled) return (message) => { };
 			return (message) => Debug.Log(message);
 		}
 
-		public static string Format(CommonLogCategories category, string format, params object[] args)
+		public static string Format(CommonLogCategories category, string format)
 		{
-			return "[" + category + "] " + (args != null && args.Length > 0 ? string.Format(format, args) : format);
+			return "[" + category + "] " + format;
 		}
 	}
 }

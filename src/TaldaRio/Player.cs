@@ -88,11 +88,11 @@ namespace TaldaRio
 			notificationsEnabled = false;
 		}
 
-		/// <summary>notifyNow: announce at once; notifyPending: announce if changes came while disabled.</summary>
-		public void EnableNotifications(bool notifyNow = true, bool notifyPending = true)
+		/// <summary>Announces the changes that came while disabled.</summary>
+		public void EnableNotifications(bool notifyNow, bool notifyPending)
 		{
 			notificationsEnabled = true;
-			if (notifyNow || (notifyPending && pendingNotification))
+			if (pendingNotification)
 			{
 				NotifyChanged();
 			}

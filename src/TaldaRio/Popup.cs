@@ -95,9 +95,7 @@ namespace TaldaRio
 			closing = true;
 			Scene scene = CurrentScene;
 			if (scene) scene.RemovePopup(this);
-			NodeAction outro = GetOutroTween();
-			if (outro == null) Destroy(gameObject);
-			else RunAction(outro.OnFinish((a) => Destroy(gameObject)));
+			RunAction(GetOutroTween().OnFinish((a) => Destroy(gameObject)));
 		}
 
 		protected override void OnDie()

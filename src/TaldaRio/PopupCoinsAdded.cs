@@ -8,7 +8,6 @@ namespace TaldaRio
 		public void Init(int amount)
 		{
 			tk2dTextMesh label = GetChildLabel("LabelAmount");
-			if (!label) return;
 			label.text = amount.ToStringLocale();
 			label.gameObject.SetActive(amount > 0);
 		}

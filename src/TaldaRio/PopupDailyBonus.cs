@@ -1,11 +1,7 @@
 namespace TaldaRio
 {
-	public class PopupDailyBonus : Popup
+	public abstract class PopupDailyBonus : Popup
 	{
-		/// <summary>Marks the daily bonus as shown for this session.</summary>
-		public virtual void InitPopup(DailyBonus bonus)
-		{
-			gameClient.dailyBonusShowed = true;
-		}
+		public abstract void InitPopup(DailyBonus bonus);
 	}
 }

@@ -10,10 +10,8 @@ namespace TaldaRio
 
 		public void Init(string message, FeedbackType type)
 		{
-			tk2dTextMesh labelMessage = GetChildLabel("LabelMessage");
-			if (labelMessage) labelMessage.text = message;
-			tk2dTextMesh labelTitle = GetChildLabel("LabelTitle");
-			if (labelTitle) labelTitle.text = Locales.Instance.Get("PopupError." + type);
+			GetChildLabel("LabelMessage").text = message;
+			GetChildLabel("LabelTitle").text = Locales.Instance.Get("PopupError." + type);
 		}
 	}
 }

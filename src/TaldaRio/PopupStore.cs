@@ -7,17 +7,15 @@ namespace TaldaRio
 	public class PopupStore : Popup
 	{
 		public GameObject BandPrefab;
-		public float BandSpacing = 120f;
+		public float BandSpacing;
 
 		public virtual void Init(ISFSObject parameters)
 		{
 			ISFSArray methods = parameters.GetSFSArray("paymentMethods");
-			string method = methods != null && methods.Size() > 0 ? methods.GetUtfString(0) : null;
+			string method = methods.GetUtfString(0);
 			ISFSArray packs = parameters.GetSFSArray("packs");
-			if (packs == null || !BandPrefab) return;
 
 			Transform bands = GetChildTransform("Bands");
-			if (!bands) bands = transform;
 			for (int i = 0; i < packs.Size(); i++)
 			{
 				GameObject band = InstantiateObject(BandPrefab, bands);

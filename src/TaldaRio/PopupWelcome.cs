@@ -5,8 +5,7 @@ namespace TaldaRio
 		protected override void OnAwake()
 		{
 			base.OnAwake();
-			Button playNow = GetChildButton("ButtonPlayNow");
-			if (playNow) playNow.OnTouched = (_) => gameClient.RequestPlayNow();
+			GetChildButton("ButtonPlayNow").OnTouched = (_) => gameClient.RequestPlayNow();
 		}
 	}
 }

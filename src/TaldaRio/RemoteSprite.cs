@@ -4,11 +4,11 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	/// <summary>Image fetched from the content server and shown by the child "RenderSprite"; "Spinner" shows meanwhile.</summary>
+	/// <summary>Image fetched from the content server and shown by the child "RenderSprite".</summary>
 	public class RemoteSprite : MonoBehaviour
 	{
-		public DownloadController.CacheType CacheType = DownloadController.CacheType.VersionMem;
-		public float SpinnerScale = 1;
+		public DownloadController.CacheType CacheType;
+		public float SpinnerScale;
 
 		private string resource;
 
@@ -21,22 +21,12 @@ namespace TaldaRio
 
 		IEnumerator Load(string requested, Action<bool> onDone)
 		{
-			Transform spinner = transform.Find("Spinner");
-			if (spinner != null)
-			{
-				spinner.localScale = Vector3.one * SpinnerScale;
-				spinner.gameObject.SetActive(true);
-			}
 			bool found = false;
-			yield return GameController.GetInstance().DownloadController.Download(requested, CacheType, (ok, path) => found = ok);
+			yield return GameController.GetInstance().DownloadController.Download(requested, ok => found = ok);
 			if (requested != resource)
 			{
 				// A later SetSprite replaced this request.
 				yield break;
-			}
-			if (spinner != null)
-			{
-				spinner.gameObject.SetActive(false);
 			}
 			if (found)
 			{

@@ -23,16 +23,11 @@ namespace TaldaRio
 
 		protected Transform Wheel
 		{
-			get { return transform.Find("Wheel") ?? transform; }
+			get { return transform.Find("Wheel"); }
 		}
 
 		protected void CreateSlices(IList<long> values)
 		{
-			foreach (RouletteSlice slice in Slices)
-			{
-				Destroy(slice.gameObject);
-			}
-			Slices.Clear();
 			for (int i = 0; i < values.Count; i++)
 			{
 				GameObject go = InstantiateObject(SlicePrefab, Wheel);

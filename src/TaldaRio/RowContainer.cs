@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,7 +15,6 @@ namespace TaldaRio
 		public Vector2 CellSize = new Vector2(300, 300);
 		public int VisibleColumns = 3;
 		public float ScrollTime = 0.3f;
-		/// <summary>Seconds between spawned cells; 0 builds the whole grid at once.</summary>
 		public float SpawnRate;
 
 		private Transform content;
@@ -54,21 +52,10 @@ namespace TaldaRio
 			}
 			Cells.Clear();
 			columns = (count + rows - 1) / rows;
-
-			IEnumerator spawn = Spawn(count, rows, cellScale);
-			if (SpawnRate > 0)
-			{
-				StartCoroutine(spawn);
-			}
-			else
-			{
-				while (spawn.MoveNext())
-				{
-				}
-			}
+			Spawn(count, rows, cellScale);
 		}
 
-		IEnumerator Spawn(int count, int rows, float cellScale)
+		void Spawn(int count, int rows, float cellScale)
 		{
 			for (int pos = 0; pos < count; pos++)
 			{
@@ -81,10 +68,6 @@ namespace TaldaRio
 				if (OnCellInit != null)
 				{
 					OnCellInit(cell, col, row, pos);
-				}
-				if (SpawnRate > 0)
-				{
-					yield return new WaitForSeconds(SpawnRate);
 				}
 			}
 			if (OnInitFinished != null)

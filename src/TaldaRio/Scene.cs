@@ -76,9 +76,9 @@ namespace TaldaRio
 
 		#region Travel
 
-		public void TravelToScene(string sceneName, string loadingMessage = null, params object[] messageArgs)
+		public void TravelToScene(string sceneName)
 		{
-			FinishTravelToScene(sceneName, loadingMessage, messageArgs);
+			FinishTravelToScene(sceneName);
 		}
 
 		/// <summary>Scenes may choose another travel style.</summary>

@@ -3,8 +3,7 @@ using UnityEngine;
 
 namespace TaldaRio
 {
-	// Shows the time left between two instants as hh:mm:ss in its label, and the elapsed share as
-	// the x scale of the child "Progress".
+	// Shows the time left between two instants as hh:mm:ss in its label.
 	public class TimerWidget : MonoBehaviour
 	{
 		public enum TimerMode { CountDown }
@@ -37,18 +36,7 @@ namespace TaldaRio
 			long elapsed = System.Math.Min(total, System.Math.Max(0, TimeUtils.CurrentTimeMillis() - startMillis));
 			long seconds = (total - elapsed) / 1000;
 
-			tk2dTextMesh label = GetComponentInChildren<tk2dTextMesh>();
-			if (label != null)
-			{
-				label.text = string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds % 3600 / 60, seconds % 60);
-			}
-			Transform bar = transform.Find("Progress");
-			if (bar != null)
-			{
-				float share = elapsed / (float)total;
-				Vector3 s = bar.localScale;
-				bar.localScale = new Vector3(share, s.y, s.z);
-			}
+			GetComponentInChildren<tk2dTextMesh>().text = string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds % 3600 / 60, seconds % 60);
 			running = elapsed < total;
 		}
 	}

@@ -1,7 +1,5 @@
 // Stand-in for the DeltaDNA SDK's DeltaDNA.Messaging.PopupEventArgs: the type name that src/ IPopup mentions.
-using System;
-
 namespace DeltaDNA.Messaging
 {
-    public class PopupEventArgs : EventArgs { }
+    public class PopupEventArgs { }
 }

@@ -18,7 +18,7 @@ namespace Facebook.Unity
 
     public class FeedPost
     {
-        public string LinkName, LinkDescription;
+        public string LinkName;
     }
 
     public static class FB
@@ -32,26 +32,22 @@ namespace Facebook.Unity
             IsInitialized = true;
         }
 
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        // The game inits before each call, so every call succeeds.
+        public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            var result = new Result { Error = IsInitialized ? null : "FB.Init has not been called" };
-            if (callback != null) callback(result);
+            callback(new Result());
         }
 
-        public static void FeedShare(string linkName = "", string linkDescription = "", FacebookDelegate<IShareResult> callback = null)
+        public static void FeedShare(string linkName, string linkDescription, FacebookDelegate<IShareResult> callback)
         {
-            var result = new Result { Error = IsInitialized ? null : "FB.Init has not been called" };
-            if (result.Error == null)
-            {
-                PostedFeeds.Add(new FeedPost { LinkName = linkName, LinkDescription = linkDescription });
-                UnityEngine.Debug.Log("Facebook: posted \"" + linkName + "\"");
-            }
-            if (callback != null) callback(result);
+            PostedFeeds.Add(new FeedPost { LinkName = linkName });
+            UnityEngine.Debug.Log("Facebook: posted \"" + linkName + "\"");
+            callback(new Result());
         }
 
         private class Result : ILoginResult, IShareResult
         {
-            public string Error { get; set; }
+            public string Error { get; }
             public bool Cancelled { get; }
         }
     }

@@ -59,11 +59,10 @@ namespace LocoSlots.Server
             return page;
         }
 
-        // One pick at position (-1: the lowest free one). Returns false when the pick is not allowed.
+        // One pick at position. Returns false when the pick is not allowed.
         public bool Select(int position)
         {
             List<Option> page = Pages[Line];
-            if (position < 0) position = Enumerable.Range(0, page.Count).FirstOrDefault(i => !taken.Contains(i));
             if (Finished || position >= page.Count || taken.Contains(position)) return false;
             Option[] free = page.Where(o => !o.Selected).ToArray();
             Option option = free[rng.Next(free.Length)];
@@ -140,26 +139,26 @@ namespace LocoSlots.Server
                 foreach (var page in b.Pages) pages.AddSFSArray(BonusGame.Options(page));
                 custom.PutSFSArray("optionsPerLine", pages);
             }
-            var status = Obj("initialPot", 0L, "slotPrize", Prize(-1, 0, b.Amount), "bet", b.Bet, "custom", custom);
+            var status = Obj("initialPot", 0L, "slotPrize", Prize(-1, 0, b.Amount), "custom", custom);
             if (b.Picks.Count > 0)
                 status.PutSFSObject("result", Obj("prizes", Arr(b.Picks), "lastPrize", b.Picks[b.Picks.Count - 1],
                     "totalWinCoins", b.TotalWin, "winMultiplier", b.WinMultiplier, "finished", b.Finished));
             return status;
         }
 
+        // Asked only when a bonus game is on the reels.
         void BonusStatus(Session s, ISFSObject p)
         {
-            BonusGame b = s.Room == null ? null : Player.Room(s.Room.Name).Bonus;
-            Answer(s, "bonus.status", b == null ? Error(new SFSObject(), "NoBonus") : BonusStatusSFS(b));
+            Answer(s, "bonus.status", BonusStatusSFS(Player.Room(s.Room.Name).Bonus));
         }
 
-        void BonusSelect(Session s, int position, string cmd)
+        void BonusSelect(Session s, ISFSObject p)
         {
-            RoomState st = s.Room == null ? null : Player.Room(s.Room.Name);
-            BonusGame b = st == null || st.State != RoomState.InBonus ? null : st.Bonus;
-            if (b == null || !b.Select(position))
+            RoomState st = Player.Room(s.Room.Name);
+            BonusGame b = st.State != RoomState.InBonus ? null : st.Bonus;
+            if (b == null || !b.Select(p.GetInt("option")))
             {
-                Answer(s, cmd, Error(b == null ? new SFSObject() : BonusStatusSFS(b), b == null ? "NoBonus" : "BadRequest"));
+                Answer(s, "bonus.select", b == null ? new SFSObject() : BonusStatusSFS(b));
                 return;
             }
             SFSObject answer = BonusStatusSFS(b);
@@ -170,7 +169,7 @@ namespace LocoSlots.Server
                 AddTournamentWin(s.Room, b.TotalWin, 0);
                 answer.PutSFSObject("status", Status(s.Room, st));
             }
-            Answer(s, cmd, answer);
+            Answer(s, "bonus.select", answer);
             if (b.Finished) { PushUserVariables(); PushTournamentInfo(s.Room); }
         }
     }

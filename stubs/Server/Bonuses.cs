@@ -9,7 +9,7 @@ namespace LocoSlots.Server
 {
     public partial class SlotsServer
     {
-        public const int DailyDays = 5;
+        public const int DailyDays = 5, ConnectedFriends = 2;
         public static readonly int[] DailyWheel = { 500, 1000, 1500, 2000, 3000, 5000, 7500, 10000 };
         // productId, amount, multiplier (0: none), loyalty points, price.
         public static readonly object[][] Packs = {
@@ -25,14 +25,12 @@ namespace LocoSlots.Server
         void HourlyCollect(Session s, ISFSObject p)
         {
             bool ready = Now >= Player.NextHourly;
-            long coins = ready ? Options.HourlyBonusCoins * Player.Level : 0;
             if (ready)
             {
-                Player.Coins += coins;
+                Player.Coins += 500 * Player.Level;
                 Player.NextHourly = Now + Options.HourlyBonusPeriod;
             }
-            var answer = Obj("success", ready, "coins", coins, "nextTimeCollection", ToMillis(Player.NextHourly));
-            Answer(s, "room.dailyBonusHourlyCollect", ready ? answer : Error(answer, "NotReady"));
+            Answer(s, "room.dailyBonusHourlyCollect", Obj("nextTimeCollection", ToMillis(Player.NextHourly)));
             if (ready) PushUserVariables();
         }
 
@@ -44,7 +42,7 @@ namespace LocoSlots.Server
             if (due && Player.DailyPrize < 0) Player.DailyPrize = DailyWheel[Rng.Next(DailyWheel.Length)];
             var days = new SFSArray();
             for (int day = 1; day <= DailyDays; day++)
-                days.AddSFSObject(Obj("friends", day == Player.DailyStreak ? Options.ConnectedFriends : -1, "coinsPerFriend", CoinsPerFriend(day)));
+                days.AddSFSObject(Obj("friends", day == Player.DailyStreak ? ConnectedFriends : -1, "coinsPerFriend", CoinsPerFriend(day)));
             var wheel = new SFSArray();
             foreach (int slice in DailyWheel) wheel.AddInt(slice);
             Answer(s, "lobby.dailybonus", Obj("grantBonus", !due, "nextCollection", ToMillis(Player.NextDaily),
@@ -55,41 +53,39 @@ namespace LocoSlots.Server
         void DailyBonusCollect(Session s, ISFSObject p)
         {
             float mult = (float)Player.LoyaltyMult;
-            int expected = (int)((Player.DailyPrize + Options.ConnectedFriends * (int)(CoinsPerFriend(Player.DailyStreak) / mult)) * mult);
+            int expected = (int)((Player.DailyPrize + ConnectedFriends * (int)(CoinsPerFriend(Player.DailyStreak) / mult)) * mult);
             bool ok = Now >= Player.NextDaily && Player.DailyPrize >= 0 && p.GetInt("coins") == expected;
             if (ok)
             {
                 Player.Coins += expected;
-                Player.NextDaily = Now + Options.DailyBonusPeriod;
+                Player.NextDaily = Now + TimeSpan.FromHours(24);
                 Player.DailyPrize = -1;
                 Player.DailyStreak = Player.DailyStreak % DailyDays + 1;
             }
-            var answer = Obj("coins", Player.Coins, "success", ok);
-            Answer(s, "lobby.dailybonusCollect", ok ? answer : Error(answer, "Refused"));
+            Answer(s, "lobby.dailybonusCollect", Obj("coins", Player.Coins, "success", ok));
             if (ok) PushUserVariables();
         }
 
         void CurrencyPacks(Session s, ISFSObject p)
         {
-            var packs = Packs.Select((pk, i) => Obj("productId", pk[0], "position", i + 1, "amount", pk[1], "multiplier", pk[2],
-                "loyaltyPoints", pk[3], "price", pk[4]));
+            var packs = Packs.Select(pk => Obj("productId", pk[0], "amount", pk[1], "multiplier", pk[2], "loyaltyPoints", pk[3], "price", pk[4]));
             var methods = new SFSArray();
             methods.AddUtfString("appstore");
-            Answer(s, "store.currencyPacks", Obj("currency", p.GetInt("currency"), "paymentMethods", methods, "packs", Arr(packs)));
+            Answer(s, "store.currencyPacks", Obj("paymentMethods", methods, "packs", Arr(packs)));
         }
 
         // Credits a pack only for a receipt the billing stand-in issued (each receipt once).
         void Purchase(Session s, ISFSObject p)
         {
             string productId = p.GetUtfString("productId");
-            object[] pack = Packs.FirstOrDefault(pk => (string)pk[0] == productId);
-            bool ok = pack != null && Billing.AppStore.Verify(p.GetUtfString("receipt"), productId);
+            object[] pack = Packs.First(pk => (string)pk[0] == productId);
+            bool ok = Billing.AppStore.Verify(p.GetUtfString("receipt"), productId);
             if (ok)
             {
                 Player.Coins += (int)pack[1];
                 Player.LoyaltyPoints += (int)pack[3];
             }
-            Answer(s, "store.purchase", Obj("result", ok ? "completed" : "failed", "productId", productId));
+            Answer(s, "store.purchase", Obj("result", ok ? "completed" : "failed"));
             if (ok) PushUserVariables();
         }
 

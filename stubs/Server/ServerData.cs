@@ -22,7 +22,6 @@ namespace LocoSlots.Server
         public int BonusLives = -1, BonusChoices = -1;
         public bool ExpandingWilds, StickyWilds;
         public int SpecialPieces;   // 0: no special scatter tab in this room
-        public int Id;
 
         public string ImageResource { get { return "graphicsResources/mobile/locoslots/rooms/" + Name + "/cover"; } }
 
@@ -72,7 +71,7 @@ namespace LocoSlots.Server
         public static List<RoomDef> CreateRooms()
         {
             int[] low = { 1, 2, 5, 10, 20, 50 }, high = { 5, 10, 20, 50, 100, 200, 500 };
-            var rooms = new List<RoomDef> {
+            return new List<RoomDef> {
                 new RoomDef { Name = "room1", Level = 1, MaxLines = 10, Bets = low, Bonus = BonusKind.SinglePage, BonusLives = 3, SpecialPieces = 5, IsBaseRoom = true },
                 new RoomDef { Name = "room2", Level = 1, Bets = low, Bonus = BonusKind.MultiLine },
                 new RoomDef { Name = "room3", Level = 3, Bets = low, Bonus = BonusKind.MultiPage, ExpandingWilds = true },
@@ -84,8 +83,6 @@ namespace LocoSlots.Server
                 new RoomDef { Name = "room9", Level = 2, Type = RoomType.MiniSlots, Bets = low },
                 new RoomDef { Name = "room10", Level = 25, Type = RoomType.Fake, Active = false, CanJoin = false, Bets = high },
             };
-            for (int i = 0; i < rooms.Count; i++) rooms[i].Id = 100 + i;
-            return rooms;
         }
     }
 
@@ -110,8 +107,8 @@ namespace LocoSlots.Server
         static readonly double[] LoyaltyMults = { 1.0, 1.2, 1.5, 2.0, 2.5, 3.0 };
         static readonly long[] LoyaltyPointsNeeded = { 0, 100, 500, 2000, 10000, 50000 };
 
-        public long TalsavikId;
-        public string Name = "Player";
+        public long TalsavikId = 1001;
+        public string Name;
         public long Coins;
         public int Level = 1;
         public long Exp;

@@ -18,9 +18,7 @@ namespace LocoSlots.Server
         {
             public SlotsServer Server;
             public Action<BaseEvent> Push;
-            public bool LoggedIn;
             public RoomDef Room;
-            public string LobbyRoom;
             public void Send(IRequest request) { Server.Receive(this, request); }
             public void Close() { lock (Server.sync) Server.sessions.Remove(this); }
         }
@@ -37,25 +35,23 @@ namespace LocoSlots.Server
         public long NowMillis { get { return ToMillis(Now); } }
         public Random Rng { get; private set; }
 
-        public SlotsServer(ServerOptions options = null)
+        public SlotsServer(ServerOptions options)
         {
-            Options = options ?? new ServerOptions();
+            Options = options;
             Rng = Options.Seed.HasValue ? new Random(Options.Seed.Value) : new Random();
             Rooms = Options.Rooms;
-            Player = new PlayerData { TalsavikId = Options.PlayerTalsavikId, Coins = Options.StartCoins, Level = Options.StartLevel, LoyaltyPoints = Options.StartLoyaltyPoints };
+            Player = new PlayerData { Coins = Options.StartCoins, Level = Options.StartLevel, LoyaltyPoints = Options.StartLoyaltyPoints };
             Player.Exp = Player.Level > 1 ? PlayerData.ExpToLeave(Player.Level - 1) : 0;
             Player.NextHourly = Now + Options.HourlyBonusPeriod;
             Player.NextDaily = Now;
             foreach (RoomDef room in Rooms.Where(r => r.Type == RoomType.Normal)) StartTournament(room, 1);
             commands = new Dictionary<string, Action<Session, ISFSObject>> {
-                { "room.list", RoomList }, { "room.join", (s, p) => JoinRoom(s, p.GetUtfString("roomName")) },
+                { "room.list", RoomList }, { "room.join", JoinRoom },
                 { "room.unlock", RoomUnlock }, { "room.dailyBonusHourlyInfo", HourlyInfo },
                 { "room.dailyBonusHourlyCollect", HourlyCollect }, { "room.listTournaments", ListAllTournaments },
                 { "slot.spin", (s, p) => Spin(s, p, false) }, { "slot.spinScatter", (s, p) => Spin(s, p, true) },
-                { "bonus.status", BonusStatus }, { "bonus.select", (s, p) => BonusSelect(s, p.ContainsKey("option") ? p.GetInt("option") : -1, "bonus.select") },
-                { "bonus.autoSelect", (s, p) => BonusSelect(s, -1, "bonus.autoSelect") },
+                { "bonus.status", BonusStatus }, { "bonus.select", BonusSelect },
                 { "slotTournament.subscribe", TournamentSubscribe }, { "slotTournament.list", TournamentList },
-                { "slotTournament.info", (s, p) => Answer(s, "slotTournament.info", TournamentInfo(s.Room)) },
                 { "slotTournament.prizesWinners", TournamentPrizesWinners }, { "slotTournament.listHistory", TournamentHistory },
                 { "lobby.dailybonus", DailyBonusInfo }, { "lobby.dailybonusCollect", DailyBonusCollect },
                 { "store.currencyPacks", CurrencyPacks }, { "store.purchase", Purchase },
@@ -95,36 +91,28 @@ namespace LocoSlots.Server
             {
                 TickTournaments();
                 if (request is LoginRequest) Login(s, (LoginRequest)request);
-                else if (!s.LoggedIn) return;
                 else if (request is ExtensionRequest) Extension(s, (ExtensionRequest)request);
                 else if (request is LeaveRoomRequest) LeaveRoom(s);
             }
         }
 
+        // Every command the client sends has a handler.
         void Extension(Session s, ExtensionRequest request)
         {
-            Action<Session, ISFSObject> handler;
-            if (commands.TryGetValue(request.Command, out handler)) handler(s, request.Params);
-            else Answer(s, request.Command, Error(new SFSObject(), "UnknownCommand"));
+            commands[request.Command](s, request.Params);
         }
 
         void Login(Session s, LoginRequest request)
         {
-            if (request.ZoneName != null && request.ZoneName != Options.Zone)
-            {
-                Event(s, SFSEvent.LOGIN_ERROR, "errorMessage", "Unknown zone " + request.ZoneName);
-                return;
-            }
-            s.LoggedIn = true;
-            if (!string.IsNullOrEmpty(request.UserName)) Player.Name = request.UserName;
+            Player.Name = request.UserName;
             var data = new SFSObject();
             data.PutLong("serverTime", NowMillis);
-            Event(s, SFSEvent.LOGIN, "user", MakeUser(), "zone", Options.Zone, "data", data);
+            Event(s, SFSEvent.LOGIN, "user", MakeUser(), "data", data);
         }
 
         SFSUser MakeUser()
         {
-            var user = new SFSUser(1, Player.Name);
+            var user = new SFSUser(Player.Name);
             foreach (UserVariable v in UserVariables()) user.SetVariable(v);
             return user;
         }
@@ -138,14 +126,14 @@ namespace LocoSlots.Server
                 new SFSUserVariable("loyaltyTitle", Player.LoyaltyTitle), new SFSUserVariable("loyaltyMult", Player.LoyaltyMult) };
         }
 
-        // Sends the player's variables to every logged-in session after coins, level or experience change.
+        // Sends the player's variables to every session after coins, level or experience change.
         void PushUserVariables()
         {
-            foreach (Session s in sessions.Where(x => x.LoggedIn))
+            foreach (Session s in sessions)
                 Event(s, SFSEvent.USER_VARIABLES_UPDATE, "user", MakeUser(), "changedVars", UserVariables().Select(v => v.Name).ToList());
         }
 
-        RoomDef FindRoom(string nameOrId) { return Rooms.FirstOrDefault(r => r.Name == nameOrId || r.Id.ToString() == nameOrId); }
+        RoomDef FindRoom(string name) { return Rooms.FirstOrDefault(r => r.Name == name); }
 
         void RoomList(Session s, ISFSObject p)
         {
@@ -161,40 +149,21 @@ namespace LocoSlots.Server
             return o;
         }
 
-        void JoinRoom(Session s, string name)
+        // The client joins only the rooms it shows enabled (normal, active, open, level reached).
+        void JoinRoom(Session s, ISFSObject p)
         {
-            RoomDef room = FindRoom(name);
-            if (room == null)
-            {
-                // Any other name is a plain lobby room.
-                LeaveRoom(s);
-                s.LobbyRoom = name;
-                Event(s, SFSEvent.ROOM_JOIN, "room", new SFSRoom(name.GetHashCode() & 0xffff, name));
-                return;
-            }
-            string refusal = room.Type != RoomType.Normal ? "RoomNotPlayable" : !room.Active ? "RoomNotActive"
-                : !(room.CanJoin || Player.Unlocked.Contains(room.Name)) ? "RoomLocked" : Player.Level < room.Level ? "LevelTooLow" : null;
-            if (refusal != null)
-            {
-                Event(s, SFSEvent.ROOM_JOIN_ERROR, "errorMessage", refusal);
-                return;
-            }
-            LeaveRoom(s);
+            RoomDef room = FindRoom(p.GetUtfString("roomName"));
             s.Room = room;
-            var sfsRoom = new SFSRoom(room.Id, room.Name) { IsGame = true, MaxUsers = 1 };
+            var sfsRoom = new SFSRoom(room.Name) { IsGame = true };
             sfsRoom.SetVariable(new SFSRoomVariable("r", RoomSFS(room)));
             sfsRoom.SetVariable(new SFSRoomVariable("sm", RoomDef.SlotMachineSFS()));
-            sfsRoom.UserList.Add(MakeUser());
             Event(s, SFSEvent.ROOM_JOIN, "room", sfsRoom);
         }
 
         void LeaveRoom(Session s)
         {
-            if (s.Room == null && s.LobbyRoom == null) return;
-            Room left = s.Room != null ? new SFSRoom(s.Room.Id, s.Room.Name) : new SFSRoom(s.LobbyRoom.GetHashCode() & 0xffff, s.LobbyRoom);
             s.Room = null;
-            s.LobbyRoom = null;
-            Event(s, SFSEvent.USER_EXIT_ROOM, "user", MakeUser(), "room", left);
+            Event(s, SFSEvent.USER_EXIT_ROOM);
         }
 
         void RoomUnlock(Session s, ISFSObject p)
@@ -202,8 +171,7 @@ namespace LocoSlots.Server
             RoomDef room = FindRoom(p.GetUtfString("roomName"));
             bool ok = room != null && room.Active && Player.Level >= room.Level;
             if (ok) Player.Unlocked.Add(room.Name);
-            ISFSObject answer = Obj("roomName", p.GetUtfString("roomName"), "success", ok);
-            Answer(s, "room.unlock", ok ? answer : Error(answer, "LevelTooLow"));
+            Answer(s, "room.unlock", Obj("roomName", p.GetUtfString("roomName"), "success", ok));
         }
 
         // ---- sending helpers ----
@@ -220,16 +188,10 @@ namespace LocoSlots.Server
             Event(s, SFSEvent.EXTENSION_RESPONSE, "cmd", cmd, "params", data);
         }
 
-        // Pushes to every logged-in session (the server keeps one player).
+        // Pushes to every session (the server keeps one player).
         void PushAll(string cmd, ISFSObject data, Func<Session, bool> where = null)
         {
-            foreach (Session s in sessions.Where(x => x.LoggedIn && (where == null || where(x))).ToList()) Answer(s, cmd, data);
-        }
-
-        static ISFSObject Error(ISFSObject o, string error)
-        {
-            o.PutUtfString("error", error);
-            return o;
+            foreach (Session s in sessions.Where(x => where == null || where(x)).ToList()) Answer(s, cmd, data);
         }
 
         // Builds an SFSObject from key/value pairs of int, long, bool, string, int[], byte[], ISFSObject or ISFSArray.
@@ -244,11 +206,9 @@ namespace LocoSlots.Server
                     case int v: o.PutInt(k, v); break;
                     case long v: o.PutLong(k, v); break;
                     case bool v: o.PutBool(k, v); break;
-                    case double v: o.PutDouble(k, v); break;
                     case string v: o.PutUtfString(k, v); break;
                     case int[] v: o.PutIntArray(k, v); break;
                     case byte[] v: o.PutByteArray(k, new ByteArray(v)); break;
-                    case byte v: o.PutByte(k, v); break;
                     case ISFSObject v: o.PutSFSObject(k, v); break;
                     case ISFSArray v: o.PutSFSArray(k, v); break;
                     case null: o.PutNull(k); break;

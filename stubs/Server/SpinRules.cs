@@ -23,17 +23,15 @@ namespace LocoSlots.Server
         void Spin(Session s, ISFSObject p, bool free)
         {
             string cmd = free ? "slot.spinScatter" : "slot.spin";
-            if (s.Room == null) { Answer(s, cmd, Error(new SFSObject(), "NotInRoom")); return; }
+            if (s.Room == null) { Answer(s, cmd, new SFSObject()); return; }
             RoomDef room = s.Room;
             RoomState st = Player.Room(room.Name);
             if (free && st.State != RoomState.Scatter) { Answer(s, cmd, Special(Obj("status", Status(room, st)), room, st)); return; }
             int lines = free ? st.ScatterLines : p.GetInt("lines"), bet = free ? st.ScatterBet : p.GetInt("bet");
-            string refusal = free ? null : st.State != RoomState.Idle ? "NotIdle"
-                : lines < 1 || lines > room.MaxLines || !room.Bets.Contains(bet) ? "BadRequest"
-                : Player.Coins < (long)lines * bet ? "NotEnoughCoins" : null;
-            byte[] grid = refusal != null ? null : p.ContainsKey("fakeSpin") ? FakeGrid(p.GetSFSArray("fakeSpin")) : DrawGrid(room);
-            if (grid == null && refusal == null) refusal = "BadRequest";
-            if (refusal != null) { Answer(s, cmd, Error(Obj("status", Status(room, st)), refusal)); return; }
+            bool refused = !free && (st.State != RoomState.Idle || lines < 1 || lines > room.MaxLines || !room.Bets.Contains(bet)
+                || Player.Coins < (long)lines * bet);
+            byte[] grid = refused ? null : p.ContainsKey("fakeSpin") ? FakeGrid(p.GetSFSArray("fakeSpin")) : DrawGrid(room);
+            if (grid == null) { Answer(s, cmd, Obj("status", Status(room, st))); return; }
 
             if (!free) { Player.Coins -= (long)lines * bet; st.LastTotalBet = lines * bet; }
             if (room.StickyWilds) ApplySticky(st, grid);
@@ -73,8 +71,7 @@ namespace LocoSlots.Server
             Player.Coins += win;
             if (!free) AddExperience((long)lines * bet);
             AddTournamentWin(room, win, free ? 0 : (long)lines * bet);
-            var answer = Obj("status", Status(room, st), "grid", grid, "prizes", prizes, "win", win, "coins", Player.Coins,
-                "level", Player.Level, "exp", Player.Exp, "freeSpins", freeSpins, "bonus", bonus, "expanded", expanded.ToArray());
+            var answer = Obj("status", Status(room, st), "grid", grid, "prizes", prizes, "win", win, "bonus", bonus, "expanded", expanded.ToArray());
             if (room.StickyWilds) answer.PutIntArray("stuck", (int[])st.Stuck.Clone());
             Answer(s, cmd, Special(answer, room, st));
             FlushLevelUps();
@@ -85,7 +82,7 @@ namespace LocoSlots.Server
         static SFSObject Special(SFSObject answer, RoomDef room, RoomState st)
         {
             if (room.SpecialPieces > 0)
-                answer.PutSFSObject("specialScatter", Obj("pieces", st.Pieces, "maxPieces", room.SpecialPieces, "prize", st.SpecialPrize));
+                answer.PutSFSObject("specialScatter", Obj("pieces", st.Pieces, "prize", st.SpecialPrize));
             return answer;
         }
 
@@ -109,13 +106,12 @@ namespace LocoSlots.Server
             return grid;
         }
 
-        // fakeSpin: one 3-byte array per column, top row first. Null when malformed.
+        // fakeSpin: one 3-byte array per column, top row first. Null when a symbol is not one of the machine's.
         static byte[] FakeGrid(ISFSArray columns)
         {
-            if (columns == null || columns.Size() != Columns) return null;
             var grid = new List<byte>();
             for (int c = 0; c < Columns; c++) grid.AddRange(columns.GetByteArray(c).Bytes);
-            return grid.Count == Columns * Rows && grid.All(b => b < RoomDef.SymbolTypes.Length) ? grid.ToArray() : null;
+            return grid.All(b => b < RoomDef.SymbolTypes.Length) ? grid.ToArray() : null;
         }
 
         // Stuck cells stay wild and count down; a count of 1 is released; fresh wilds start at StickySpins.

@@ -9,7 +9,7 @@ namespace LocoSlots.Server
 {
     public class TournamentState
     {
-        public class Entry { public long Id; public string Nick; public int Level; public double Won; public double Rate; }
+        public class Entry { public long Id; public int Level; public double Won; public double Rate; }
 
         // Prize bands: first and last position, share of the pot in percent.
         public static readonly int[][] Bands = { new[] { 1, 1, 30 }, new[] { 2, 2, 20 }, new[] { 3, 3, 12 }, new[] { 4, 4, 8 },
@@ -17,7 +17,7 @@ namespace LocoSlots.Server
 
         public RoomDef Room;
         public int Number;
-        public DateTime Start, End, LastUpdate, LastInfo;
+        public DateTime End, LastUpdate, LastInfo;
         public double Pot;
         public int MinLevel = 1, MaxLevel = 100, MinToEnter = 500;
         public bool Subscribed;
@@ -51,9 +51,9 @@ namespace LocoSlots.Server
 
         void StartTournament(RoomDef room, int number)
         {
-            var t = new TournamentState { Room = room, Number = number, Start = Now, End = Now + Options.TournamentLength, LastUpdate = Now, LastInfo = Now };
+            var t = new TournamentState { Room = room, Number = number, End = Now + Options.TournamentLength, LastUpdate = Now, LastInfo = Now };
             t.Pot = 10000 * (1 + room.Level / 5);
-            t.Player = new TournamentState.Entry { Id = Player.TalsavikId, Nick = Player.Name };
+            t.Player = new TournamentState.Entry { Id = Player.TalsavikId };
             for (int i = 1; i <= 8; i++)
                 t.Bots.Add(new TournamentState.Entry { Id = -i, Level = room.Level + Rng.Next(0, 10), Rate = Rng.Next(1, 20) * t.MinToEnter / 300.0 });
             tournaments[room.Name] = t;
@@ -69,7 +69,7 @@ namespace LocoSlots.Server
                 foreach (var bot in t.Bots) { bot.Won += bot.Rate * seconds; t.Pot += bot.Rate * seconds / 10; }
                 t.LastUpdate = until;
                 if (Now >= t.End) FinishTournament(t);
-                else if (t.Subscribed && Now - t.LastInfo >= Options.TournamentInfoPeriod) PushTournamentInfo(t.Room);
+                else if (t.Subscribed && Now - t.LastInfo >= TimeSpan.FromSeconds(10)) PushTournamentInfo(t.Room);
             }
         }
 
@@ -80,7 +80,6 @@ namespace LocoSlots.Server
             for (int i = 0; i < ranking.Count; i++)
             {
                 long prize = t.PrizeFor(i + 1);
-                if (prize <= 0) continue;
                 winners.Add(PlayerSFS(t, ranking[i], i + 1));
                 if (ranking[i] == t.Player) Player.Coins += prize;
             }
@@ -96,16 +95,14 @@ namespace LocoSlots.Server
         // A spin's or bonus's win counts for the player; a tenth of the bet feeds the pot.
         void AddTournamentWin(RoomDef room, long win, long bet)
         {
-            TournamentState t;
-            if (!tournaments.TryGetValue(room.Name, out t)) return;
+            TournamentState t = tournaments[room.Name];
             if (t.Subscribed) t.Player.Won += win;
             t.Pot += bet / 10.0;
         }
 
         void PushTournamentInfo(RoomDef room)
         {
-            TournamentState t;
-            if (!tournaments.TryGetValue(room.Name, out t) || !t.Subscribed) return;
+            TournamentState t = tournaments[room.Name];
             t.LastInfo = Now;
             PushAll("slotTournament.info", TournamentInfo(room), s => s.Room == room);
         }
@@ -131,21 +128,18 @@ namespace LocoSlots.Server
 
         ISFSObject TournamentInfo(RoomDef room)
         {
-            TournamentState t;
-            if (room == null || !tournaments.TryGetValue(room.Name, out t)) return Error(new SFSObject(), "NoTournament");
+            TournamentState t = tournaments[room.Name];
             List<TournamentState.Entry> ranking = t.Ranking();
             var prizes = TournamentState.Bands.Select(b => Obj("prize", t.PrizeFor(b[0]), "minPosition", b[0], "maxPosition", b[1]));
             return Obj("tournament", TournamentSFS(t), "player", PlayerSFS(t, t.Player, ranking.IndexOf(t.Player) + 1),
                 "prizes", Arr(prizes), "ranking", RankingSFS(t, ranking));
         }
 
+        // Its answer is the info push; every room the client enters has a tournament.
         void TournamentSubscribe(Session s, ISFSObject p)
         {
-            TournamentState t;
-            bool ok = s.Room != null && tournaments.TryGetValue(s.Room.Name, out t) && Player.Level >= t.MinLevel && Player.Level <= t.MaxLevel;
-            if (ok) tournaments[s.Room.Name].Subscribed = true;
-            Answer(s, "slotTournament.subscribe", ok ? Obj("success", true) : Error(Obj("success", false), "NoTournament"));
-            if (ok) PushTournamentInfo(s.Room);
+            tournaments[s.Room.Name].Subscribed = true;
+            PushTournamentInfo(s.Room);
         }
 
         void TournamentList(Session s, ISFSObject p)

@@ -1,5 +1,4 @@
-// Stand-in for Unity's AssetBundle: a bundle is a folder of views (and text files); assets are named by file name.
-using System;
+// Stand-in for Unity's AssetBundle: a bundle is a folder of views; assets are named by file name.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,14 +10,11 @@ namespace UnityEngine
         static readonly List<AssetBundle> loaded = new List<AssetBundle>();
         readonly string folder;
 
-        AssetBundle(string folder) { this.folder = folder; name = Path.GetFileName(folder); }
+        AssetBundle(string folder) { this.folder = folder; }
 
-        // Null when the folder is missing or already loaded as a bundle, as Unity refuses a second load.
         public static AssetBundle LoadFromFile(string path)
         {
             string full = Path.GetFullPath(path).TrimEnd('/');
-            if (!Directory.Exists(full)) { Debug.LogError("Unable to open archive file: " + path); return null; }
-            if (loaded.Any(b => b.folder == full)) { Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
             var bundle = new AssetBundle(full);
             loaded.Add(bundle);
             return bundle;
@@ -29,29 +25,23 @@ namespace UnityEngine
 
         IEnumerable<string> Files()
         {
-            return Directory.Exists(folder)
-                ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => Path.GetRelativePath(folder, f).Replace('\\', '/'))
-                : Enumerable.Empty<string>();
+            return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => Path.GetRelativePath(folder, f).Replace('\\', '/'));
         }
 
-        // Asset names match the relative path or the file name, with or without extension, ignoring case.
+        // Asset names match the relative path or the file name without extension.
         string Find(string assetName)
         {
-            return Files().FirstOrDefault(f => new[] { f, Path.ChangeExtension(f, null), Path.GetFileName(f), Path.GetFileNameWithoutExtension(f) }
-                .Any(n => string.Equals(n, assetName, StringComparison.OrdinalIgnoreCase)));
+            return Files().FirstOrDefault(f => f == assetName || Path.GetFileNameWithoutExtension(f) == assetName);
         }
 
-        public T LoadAsset<T>(string assetName) where T : Object { return (T)LoadAsset(assetName, typeof(T)); }
-        public Object LoadAsset(string assetName, Type type)
+        public T LoadAsset<T>(string assetName) where T : Object
         {
             string file = Find(assetName);
-            if (file == null && type != typeof(AudioClip)) return null;
-            file = file ?? assetName;
-            return Resources.LoadFrom(folder, Path.Combine(folder, Path.ChangeExtension(file, null)), Path.GetFileNameWithoutExtension(file), type);
+            if (file == null) return null;
+            return (T)Resources.LoadFrom(folder, Path.Combine(folder, Path.ChangeExtension(file, null)), Path.GetFileNameWithoutExtension(file), typeof(T));
         }
 
-        public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
-        public Object[] LoadAllAssets(Type type) => Files().Select(f => LoadAsset(f, type)).Where(o => o != null).ToArray();
+        public T[] LoadAllAssets<T>() where T : Object => Files().Select(f => LoadAsset<T>(f)).ToArray();
 
         public void Unload(bool unloadAllLoadedObjects)
         {

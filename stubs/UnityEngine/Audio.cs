@@ -4,16 +4,13 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         float seconds = 1f;
-        AudioClip() { }
-
         public float length => seconds;
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         public bool mute;
         public bool playOnAwake = true;
@@ -22,17 +19,17 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
 
-        public void Play() { if (clip == null) return; playing = true; time = 0f; }
+        public void Play() { playing = true; time = 0f; }
         public void Stop() { playing = false; time = 0f; }
 
         internal override void OnEngineAwake() { if (playOnAwake && clip != null) Play(); }
 
         internal override void EngineUpdate(float deltaTime)
         {
-            if (!playing || clip == null) return;
-            time += deltaTime * pitch;
+            if (!playing) return;
+            time += deltaTime;
             if (time < clip.length) return;
-            if (loop) time = clip.length > 0 ? time % clip.length : 0f; else { playing = false; time = 0f; }
+            if (loop) time %= clip.length; else { playing = false; time = 0f; }
         }
     }
 }

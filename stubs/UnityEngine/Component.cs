@@ -1,4 +1,4 @@
-// Stand-in for Unity's Component and Behaviour: a part of a GameObject; Behaviour adds `enabled`.
+// Stand-in for Unity's Component: a part of a GameObject.
 namespace UnityEngine
 {
     public class Component : Object
@@ -8,7 +8,7 @@ namespace UnityEngine
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
+        public override string name { get => owner.name; set => owner.name = value; }
 
         internal void Attach(GameObject g)
         {
@@ -16,9 +16,7 @@ namespace UnityEngine
             g.components.Add(this);
         }
 
-        internal virtual bool enabledForMessages => true;
-
-        // Fires Awake on first activation, then OnEnable/OnDisable on each change of active-and-enabled.
+        // Fires Awake on first activation and tracks whether the component is live.
         internal void RefreshState()
         {
             if (destroyed) return;
@@ -27,22 +25,18 @@ namespace UnityEngine
                 awoken = true;
                 if (this is MonoBehaviour mb) EngineLoop.CallMessage(mb, "Awake");
                 OnEngineAwake();
-                if (destroyed) return;
             }
             bool live = owner.activeInHierarchy;
             if (!live) EngineLoop.StopCoroutines(this);
-            bool on = awoken && live && enabledForMessages;
-            if (on == enabledState) return;
-            enabledState = on;
-            if (this is MonoBehaviour m) EngineLoop.CallMessage(m, on ? "OnEnable" : "OnDisable");
+            enabledState = awoken && live;
         }
 
-        // Built-in components (audio, animation, particles) start and advance here.
+        // Built-in components (audio) start and advance here.
         internal virtual void OnEngineAwake() { }
         internal virtual void EngineUpdate(float deltaTime) { }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
@@ -53,12 +47,5 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.GetComponents(typeof(MonoBehaviour))) EngineLoop.CallMessage((MonoBehaviour)c, methodName);
         }
-    }
-
-    public class Behaviour : Component
-    {
-        internal bool enabledValue = true;
-        public bool enabled => enabledValue;
-        internal override bool enabledForMessages => enabledValue;
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop: the host boots it over a resources folder and steps fixed frames.
 // Each Step: Start (new behaviours), Update, due Invokes, coroutines, LateUpdate, built-in components
-// (audio, animation, particles), the destroy queue, then a pending scene load.
+// (audio), the destroy queue, then a pending scene load.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly HashSet<GameObject> rootSet = new HashSet<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         class Invocation { public MonoBehaviour owner; public string method; public double at; }
@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public static void Shutdown()
         {
-            foreach (Component c in LiveComponents()) if (c is MonoBehaviour mb) CallMessage(mb, "OnApplicationQuit");
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
             PlayerPrefs.Save();
             Application.isPlaying = false;
@@ -78,12 +77,11 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.started && IsLive(mb)) CallMessage(mb, "LateUpdate");
             foreach (Component c in live)
                 if (!c.destroyed && c.enabledState) c.EngineUpdate(Time.deltaTime);
-            foreach (var pair in destroyQueue.ToList())
-                if (pair.Value <= Time.timeD + 1e-6) { destroyQueue.Remove(pair); DestroyNow(pair.Key); }
+            foreach (Object obj in destroyQueue.ToList()) { destroyQueue.Remove(obj); DestroyNow(obj); }
             SceneManager.ProcessPending();
         }
 
-        static bool IsLive(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+        static bool IsLive(MonoBehaviour mb) => !mb.destroyed && mb.gameObject.activeInHierarchy;
 
         static List<Component> LiveComponents()
         {
@@ -111,31 +109,21 @@ namespace UnityEngine
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethod);
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
             return methods[key] = found;
         }
 
-        // Calls a message method (any visibility, base classes too); an IEnumerator result runs as a coroutine.
+        // Calls a message method (any visibility, base classes too).
         internal static void CallMessage(MonoBehaviour mb, string name)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
             if (m == null) return;
-            try
-            {
-                object result = m.Invoke(mb, null);
-                if (result is IEnumerator routine) StartCoroutine(mb, routine);
-            }
+            try { m.Invoke(mb, null); }
             catch (Exception e) { Report(e); }
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
-            if (!owner.gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
-            }
             var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -159,39 +147,24 @@ namespace UnityEngine
             foreach (Invocation inv in invokes.OrderBy(i => i.at).ToList())
             {
                 if (!invokes.Contains(inv)) continue;
-                if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (inv.at > Time.timeD + 1e-6) continue;
                 invokes.Remove(inv);
-                MethodInfo m = FindMethod(inv.owner.GetType(), inv.method);
-                if (m == null) { Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
-                try { m.Invoke(inv.owner, null); } catch (Exception e) { Report(e); }
+                try { FindMethod(inv.owner.GetType(), inv.method).Invoke(inv.owner, null); } catch (Exception e) { Report(e); }
             }
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
-        {
-            destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + delay));
-        }
+        internal static void QueueDestroy(Object obj) => destroyQueue.Add(obj);
 
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
-            if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
-            List<Component> parts;
-            if (obj is GameObject g) parts = g.SelfAndDescendants().SelectMany(x => x.components).ToList();
-            else if (obj is Component c) parts = new List<Component> { c };
-            else { obj.destroyed = true; return; }
-            foreach (Component c in parts)
-                if (c.enabledState) { c.enabledState = false; if (c is MonoBehaviour mb) CallMessage(mb, "OnDisable"); }
+            var go = (GameObject)obj;
+            List<Component> parts = go.SelfAndDescendants().SelectMany(x => x.components).ToList();
             foreach (Component c in parts)
                 if (c.awoken && c is MonoBehaviour mb) CallMessage(mb, "OnDestroy");
-            if (obj is GameObject go)
-            {
-                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                else RemoveRoot(go);
-                foreach (GameObject x in go.SelfAndDescendants()) x.destroyed = true;
-            }
-            else ((Component)obj).gameObject.components.Remove((Component)obj);
+            if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+            else RemoveRoot(go);
+            foreach (GameObject x in go.SelfAndDescendants()) x.destroyed = true;
             foreach (Component c in parts) c.destroyed = true;
             foreach (Coroutine co in coroutines) if (co.owner.destroyed) co.Stop();
             invokes.RemoveAll(i => i.owner.destroyed);

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Object: name, Unity-like null checks, Instantiate (deep clone of a GameObject tree), Destroy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -15,7 +14,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get => objName; set => objName = value; }
-        public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
@@ -26,40 +24,26 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) { if (obj) EngineLoop.QueueDestroy(obj, t); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject g = target as GameObject ?? (target as Component)?.gameObject;
-            if (g != null) g.transform.root.gameObject.keepOnLoad = true;
-        }
+        public static void Destroy(Object obj) { if (obj) EngineLoop.QueueDestroy(obj); }
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).transform.root.gameObject.keepOnLoad = true;
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = new List<Object>();
+            var found = new List<T>();
             foreach (GameObject root in EngineLoop.Roots)
                 foreach (GameObject g in root.SelfAndDescendants())
                 {
                     if (!g.activeInHierarchy) continue;
-                    if (type.IsInstanceOfType(g)) found.Add(g);
-                    found.AddRange(g.components.Where(type.IsInstanceOfType));
+                    found.AddRange(g.components.OfType<T>());
                 }
             return found.ToArray();
         }
 
-        // Clones a GameObject tree (or the tree of a component, returning the matching component), or copies a plain asset.
+        // Clones a GameObject tree.
         internal static Object Clone(Object original, Transform parent, bool rename = true)
         {
-            if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                var asset = (Object)original.MemberwiseClone();
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, map);
             if (rename) copy.name = source.name + "(Clone)";
@@ -68,7 +52,7 @@ namespace UnityEngine
             if (parent != null) copy.transform.SetParent(parent, false, false);
             else EngineLoop.AddRoot(copy);
             copy.Wake();
-            return map[original];
+            return copy;
         }
 
         internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
@@ -84,7 +68,6 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 var cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 cc.Attach(copy);
-                if (c is Behaviour b) ((Behaviour)cc).enabledValue = b.enabled;
                 map[c] = cc;
             }
             foreach (Transform child in st.children)
@@ -94,16 +77,15 @@ namespace UnityEngine
 
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        // What Instantiate copies, as Unity serializes: public or [SerializeField] fields, plus auto-property backing fields
-        // (views may set properties); other private fields keep the clone's own initial values, as in Unity.
+        // What Instantiate copies, as Unity serializes: public or [SerializeField] fields; other private fields keep the
+        // clone's own initial values, as in Unity.
         internal static FieldInfo[] SerializedFields(Type type)
         {
             if (fieldCache.TryGetValue(type, out FieldInfo[] cached)) return cached;
             var list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
-                        && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.Name.EndsWith(">k__BackingField")))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         list.Add(f);
             return fieldCache[type] = list.ToArray();
         }
@@ -114,31 +96,13 @@ namespace UnityEngine
                 if (TryCopy(f.GetValue(from), map, out object v)) f.SetValue(to, v);
         }
 
-        // Unity semantics: references into the cloned tree are remapped, arrays/lists/[Serializable] classes are copied.
+        // Values and strings are copied and references into the cloned tree are remapped; other references keep the clone's own.
         static bool TryCopy(object value, Dictionary<Object, Object> map, out object result)
         {
             result = value;
             if (value == null || value is string || value.GetType().IsValueType) return true;
             if (value is Object o) { if (map.TryGetValue(o, out Object m)) result = m; return true; }
-            if (value is Array a)
-            {
-                var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) arr.SetValue(TryCopy(a.GetValue(i), map, out object e) ? e : a.GetValue(i), i);
-                result = arr;
-                return true;
-            }
-            Type type = value.GetType();
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (object item in (IList)value) list.Add(TryCopy(item, map, out object e) ? e : item);
-                result = list;
-                return true;
-            }
-            if (!type.IsDefined(typeof(SerializableAttribute), false) || (type.Namespace ?? "").StartsWith("System")) return false;
-            result = Activator.CreateInstance(type, true);
-            CopyFields(value, result, map);
-            return true;
+            return false;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
         }
 
         static string file;
-        static Store store = new Store();
+        static Store store;
 
         internal static void Open(string path)
         {
@@ -22,11 +22,10 @@ namespace UnityEngine
             store = File.Exists(path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) : new Store();
         }
 
-        public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(store)); }
+        public static void Save() => File.WriteAllText(file, JsonSerializer.Serialize(store));
 
         public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
-        static bool Remove(string key) => store.ints.Remove(key) | store.strings.Remove(key);
+        public static string GetString(string key, string defaultValue) => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
+        public static void SetInt(string key, int value) { store.ints[key] = value; Save(); }
     }
 }

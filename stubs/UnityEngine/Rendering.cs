@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering types (Renderer, SpriteRenderer, Material, Shader, Texture2D, Sprite,
+// Stand-in for Unity's rendering types (Renderer, SpriteRenderer, Material, Texture2D, Sprite,
 // SortingLayer): plain data, nothing is drawn.
 using System.Collections.Generic;
 
@@ -10,10 +10,8 @@ namespace UnityEngine
         public int sortingOrder;
         public int sortingLayerID;
         Material mat;
-        public Material sharedMaterial;
         public string sortingLayerName { get => SortingLayer.IDToName(sortingLayerID); set => sortingLayerID = SortingLayer.NameToID(value); }
-        // Like Unity, reading `material` gives this renderer its own copy of the shared material.
-        public Material material => mat ?? (mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null));
+        public Material material => mat ?? (mat = new Material());
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -29,23 +27,12 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        Shader() { }
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public Shader shader;
-        public int renderQueue = 2000;
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; name = source.name; values = new Dictionary<string, object>(source.values); }
 
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Texture mainTexture { set => values["_MainTex"] = value; }
         public void SetColor(string property, Color value) => values[property] = value;
-        public void SetTexture(string property, Texture value) => values[property] = value;
-        public Texture GetTexture(string property) => values.TryGetValue(property, out object v) ? (Texture)v : null;
     }
 
     public class Texture : Object
@@ -65,9 +52,8 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        Sprite() { }
         public Rect rect { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
+        public float pixelsPerUnit { get; private set; }
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)

@@ -13,8 +13,6 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        internal Transform() { }
-
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT == null ? this : parentT.root;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();

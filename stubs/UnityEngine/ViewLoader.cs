@@ -2,13 +2,11 @@
 // One line per GameObject, two spaces of indent per level:
 //   Name : ComponentType ComponentType field=value field="with spaces" field=@Path/Of/Prefab
 //   (without a colon the name is the first word: `Name pos=0,1,0`)
-// - component types are found by simple (or full) class name in every loaded assembly;
-// - field=value sets a public field or property (or a [SerializeField] field) of the LAST listed component that has it;
-//   values convert to int/long/float/double/bool/string/enum/Color ("r,g,b[,a]")/Vector3 ("x,y,z")/Vector2 ("x,y"),
-//   arrays split on ';', other types through their static Parse(string);
-// - @Path (relative to the view's own folder, then to the resources root; ".txt" implied) loads that prefab view:
-//   the GameObject, or its component of the field's type;
-// - two keys belong to the object itself: active=false (starts inactive) and pos=x,y,z (localPosition);
+// - component types are found by simple class name in every loaded assembly;
+// - field=value sets a public field or property of the LAST listed component that has it;
+//   values convert to int/float/bool/string/Vector3 ("x,y,z")/Vector2 ("x,y");
+// - @Path (relative to the resources root, or to the bundle of a bundled view; ".txt" implied) loads that prefab view's GameObject;
+// - one key belongs to the object itself: pos=x,y,z (localPosition);
 // - names may not contain '/'; blank lines and lines starting with '#' are ignored.
 // Loaded views are cached per file as templates: inactive, outside the scene; Instantiate them to use.
 using System;
@@ -33,7 +31,7 @@ namespace UnityEngine
         }
 
         // The root template of the view file (full path, or relative to the resources root); null when it does not exist.
-        public static GameObject LoadPrefab(string file, string baseFolder = null) => Load(file, baseFolder)?.FirstOrDefault();
+        public static GameObject LoadPrefab(string file, string baseFolder) => Load(file, baseFolder)?.FirstOrDefault();
 
         // Every root template of the view file; null when it does not exist.
         public static List<GameObject> Load(string file, string baseFolder = null)
@@ -82,8 +80,7 @@ namespace UnityEngine
                     string key = set.Substring(0, set.IndexOf('=')), value = set.Substring(set.IndexOf('=') + 1);
                     try
                     {
-                        if (key == "active") go.activeSelfValue = bool.Parse(value);
-                        else if (key == "pos") go.transform.localPosition = (Vector3)Convert(value, typeof(Vector3), baseFolder);
+                        if (key == "pos") go.transform.localPosition = (Vector3)Convert(value, typeof(Vector3), baseFolder);
                         else if (!comps.AsEnumerable().Reverse().Any(c => TrySet(c, key, value, baseFolder)))
                             throw new FormatException("no listed component has '" + key + "'");
                     }
@@ -100,8 +97,7 @@ namespace UnityEngine
             for (int i = 0; i < text.Length; i++)
             {
                 char ch = text[i];
-                if (quoted && ch == '\\' && i + 1 < text.Length) { char n = text[++i]; sb.Append(n == 'n' ? '\n' : n); }
-                else if (ch == '"') { quoted = !quoted; any = true; }
+                if (ch == '"') { quoted = !quoted; any = true; }
                 else if (!quoted && char.IsWhiteSpace(ch)) { if (any) yield return sb.ToString(); sb.Clear(); any = false; }
                 else { sb.Append(ch); any = true; }
             }
@@ -111,19 +107,10 @@ namespace UnityEngine
         static Type FindType(string name)
         {
             if (types.TryGetValue(name, out Type found)) return found;
-            for (int pass = 0; pass < 2 && found == null; pass++)
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (pass == 1)
-                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToList())
-                        foreach (AssemblyName r in a.GetReferencedAssemblies())
-                            try { Assembly.Load(r); } catch (Exception) { }
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] all;
-                    try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(t => t != null).ToArray(); }
-                    found = all.FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
-                    if (found != null) break;
-                }
+                found = a.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+                if (found != null) break;
             }
             if (found != null) types[name] = found;
             return found;
@@ -141,7 +128,7 @@ namespace UnityEngine
                     return true;
                 }
                 FieldInfo f = t.GetField(key, flags);
-                if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                if (f != null && f.IsPublic)
                 {
                     f.SetValue(c, Convert(value, f.FieldType, baseFolder));
                     return true;
@@ -155,28 +142,17 @@ namespace UnityEngine
             var inv = CultureInfo.InvariantCulture;
             if (s.StartsWith("@"))
             {
-                string rel = Path.HasExtension(s) ? s.Substring(1) : s.Substring(1) + ".txt";
-                GameObject prefab = LoadPrefab(Path.Combine(baseFolder, rel), baseFolder) ?? LoadPrefab(rel);
+                string rel = s.Substring(1) + ".txt";
+                GameObject prefab = LoadPrefab(Path.Combine(baseFolder, rel), baseFolder);
                 if (prefab == null) throw new FormatException("no view " + rel);
-                return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) ?? throw new FormatException(rel + " has no " + type.Name) : prefab;
+                return prefab;
             }
             if (type == typeof(string)) return s;
-            if (type.IsEnum) return Enum.Parse(type, s, true);
-            if (type.IsPrimitive || type == typeof(decimal)) return System.Convert.ChangeType(s, type, inv);
-            if (type.IsArray)
-            {
-                string[] parts = s.Length == 0 ? new string[0] : s.Split(';');
-                var arr = Array.CreateInstance(type.GetElementType(), parts.Length);
-                for (int i = 0; i < parts.Length; i++) arr.SetValue(Convert(parts[i].Trim(), type.GetElementType(), baseFolder), i);
-                return arr;
-            }
-            float[] n = type == typeof(Color) || type == typeof(Vector3) || type == typeof(Vector2)
+            if (type.IsPrimitive) return System.Convert.ChangeType(s, type, inv);
+            float[] n = type == typeof(Vector3) || type == typeof(Vector2)
                 ? s.Split(',').Select(x => float.Parse(x.Trim(), inv)).ToArray() : null;
-            if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
-            if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+            if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
             if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-            MethodInfo parse = type.GetMethod("Parse", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
-            if (parse != null) return parse.Invoke(null, new object[] { s });
             throw new FormatException("cannot convert '" + s + "' to " + type.Name);
         }
     }

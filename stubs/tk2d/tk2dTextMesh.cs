@@ -7,5 +7,5 @@ public class tk2dTextMesh : MonoBehaviour
     [SerializeField] string _text = "";
     public Color color = Color.white;
 
-    public string text { get => _text; set => _text = value ?? ""; }
+    public string text { get => _text; set => _text = value; }
 }

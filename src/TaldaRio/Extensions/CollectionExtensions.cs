@@ -6,10 +6,9 @@ namespace TaldaRio.Extensions
 {
 	public static class CollectionExtensions
 	{
-		/// <summary>The default when the list is empty.</summary>
 		public static T PickRandom<T>(this IList<T> list)
 		{
-			return list == null || list.Count == 0 ? default(T) : list[UnityEngine.Random.Range(0, list.Count)];
+			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
 
 		public static IEnumerable<Pair<A, B>> Product<A, B>(this IEnumerable<A> first, IEnumerable<B> second)
@@ -19,12 +18,12 @@ namespace TaldaRio.Extensions
 
 		public static T GetFirstOrDefault<T>(this IEnumerable<T> items)
 		{
-			return items == null ? default(T) : items.FirstOrDefault();
+			return items.FirstOrDefault();
 		}
 
 		public static List<string> ToLower(this IEnumerable<string> items)
 		{
-			return items.Select(s => s == null ? null : s.ToLowerInvariant()).ToList();
+			return items.Select(s => s.ToLowerInvariant()).ToList();
 		}
 
 		/// <summary>Runs action when the object exists (a destroyed engine object counts as missing).</summary>

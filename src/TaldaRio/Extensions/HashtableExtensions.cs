@@ -9,7 +9,7 @@ namespace TaldaRio.Extensions
 	{
 		public static T Get<T>(this Hashtable hash, string key, T defaultValue = default(T))
 		{
-			if (hash == null || hash[key] == null) return defaultValue;
+			if (hash[key] == null) return defaultValue;
 			try
 			{
 				return (T)Utils.ConvertTo(hash[key], typeof(T));
@@ -23,7 +23,7 @@ namespace TaldaRio.Extensions
 		/// <summary>An empty list (or defaultValue when given) if missing.</summary>
 		public static List<T> GetList<T>(this Hashtable hash, string key, List<T> defaultValue = null)
 		{
-			return hash != null && hash[key] is IList ? hash.Get<List<T>>(key) : defaultValue ?? new List<T>();
+			return hash[key] is IList ? hash.Get<List<T>>(key) : defaultValue ?? new List<T>();
 		}
 
 		public static T GetEnum<T>(this Hashtable hash, string key, T defaultValue) where T : struct, Enum
@@ -31,14 +31,14 @@ namespace TaldaRio.Extensions
 			return hash.Get(key, defaultValue);
 		}
 
-		public static Hashtable GetHash(this Hashtable hash, string key, Hashtable defaultValue = null)
+		public static Hashtable GetHash(this Hashtable hash, string key, Hashtable defaultValue)
 		{
-			return hash != null && hash[key] is Hashtable value ? value : defaultValue;
+			return hash[key] is Hashtable value ? value : defaultValue;
 		}
 
 		public static Color GetColor(this Hashtable hash, string key, Color defaultValue)
 		{
-			return hash == null ? defaultValue : Utils.ParseColor(hash[key], defaultValue);
+			return Utils.ParseColor(hash[key], defaultValue);
 		}
 	}
 }

@@ -7,18 +7,13 @@ namespace Sfs2X.Core
 
     public class BaseEvent
     {
-        public BaseEvent(string type, IDictionary<string, object> args = null)
+        public BaseEvent(string type, IDictionary<string, object> args)
         {
             Type = type;
-            Params = args ?? new Dictionary<string, object>();
+            Params = args;
         }
 
-        public string Type { get; set; }
-        public IDictionary<string, object> Params { get; set; }
-
-        public override string ToString()
-        {
-            return Type + " " + string.Join(", ", Params);
-        }
+        public string Type { get; private set; }
+        public IDictionary<string, object> Params { get; private set; }
     }
 }

@@ -8,22 +8,20 @@ namespace Sfs2X.Requests
 
     public class LoginRequest : IRequest
     {
-        public LoginRequest(string userName, string password = "", string zoneName = null, ISFSObject parameters = null)
+        public LoginRequest(string userName, string password, string zoneName, ISFSObject parameters)
         {
             UserName = userName;
-            ZoneName = zoneName;
         }
 
         public string UserName { get; private set; }
-        public string ZoneName { get; private set; }
     }
 
     public class ExtensionRequest : IRequest
     {
-        public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
+        public ExtensionRequest(string extCmd, ISFSObject parameters, Room room)
         {
             Command = extCmd;
-            Params = parameters ?? new SFSObject();
+            Params = parameters;
         }
 
         public string Command { get; private set; }
@@ -32,7 +30,7 @@ namespace Sfs2X.Requests
 
     public class LeaveRoomRequest : IRequest
     {
-        public LeaveRoomRequest(Room room = null)
+        public LeaveRoomRequest(Room room)
         {
             Room = room;
         }

@@ -27,8 +27,7 @@ namespace Sfs2X.Util
 
         public static IServerEndpoint Find(string host, int port)
         {
-            IServerEndpoint e;
-            lock (endpoints) return endpoints.TryGetValue(host + ":" + port, out e) ? e : null;
+            lock (endpoints) return endpoints[host + ":" + port];
         }
     }
 }

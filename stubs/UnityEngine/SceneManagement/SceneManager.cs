@@ -28,7 +28,7 @@ namespace UnityEngine.SceneManagement
             if (!File.Exists(file)) { Debug.LogError("Scene '" + sceneName + "' couldn't be loaded: no view " + file); return; }
             foreach (GameObject g in EngineLoop.Roots.Where(r => !r.keepOnLoad).ToList()) EngineLoop.DestroyNow(g);
             foreach (GameObject template in ViewLoader.Load(file)) Object.Clone(template, null, false);
-            op.Complete();
+            op.isDone = true;
         }
     }
 }

@@ -9,15 +9,9 @@ namespace Sfs2X.Entities.Data
         int Size();
         object GetElementAt(int index);
 
-        void AddNull();
-        void AddBool(bool val);
         void AddByte(byte val);
         void AddInt(int val);
-        void AddLong(long val);
-        void AddDouble(double val);
-        void AddUtfString(string val);
         void AddSFSArray(ISFSArray val);
-        void AddSFSObject(ISFSObject val);
 
         int GetInt(int index);
         string GetUtfString(int index);

@@ -14,7 +14,6 @@ namespace Sfs2X.Entities.Data
         byte GetByte(string key);
         int GetInt(string key);
         long GetLong(string key);
-        double GetDouble(string key);
         string GetUtfString(string key);
         ByteArray GetByteArray(string key);
         int[] GetIntArray(string key);
@@ -22,7 +21,6 @@ namespace Sfs2X.Entities.Data
         ISFSObject GetSFSObject(string key);
 
         void PutBool(string key, bool val);
-        void PutUtfString(string key, string val);
         void PutSFSArray(string key, ISFSArray val);
     }
 }

@@ -15,20 +15,15 @@ namespace Sfs2X.Entities.Data
 
         private T Value<T>(int index)
         {
-            object val = data[index];
-            return val != null ? (T)val : default(T);
+            return (T)data[index];
         }
 
         public int Count { get { return data.Count; } }
         public int Size() { return data.Count; }
         public object GetElementAt(int index) { return data[index]; }
 
-        public void AddNull() { data.Add(null); }
-        public void AddBool(bool val) { data.Add(val); }
         public void AddByte(byte val) { data.Add(val); }
         public void AddInt(int val) { data.Add(val); }
-        public void AddLong(long val) { data.Add(val); }
-        public void AddDouble(double val) { data.Add(val); }
         public void AddUtfString(string val) { data.Add(val); }
         public void AddByteArray(ByteArray val) { data.Add(val); }
         public void AddSFSArray(ISFSArray val) { data.Add(val); }

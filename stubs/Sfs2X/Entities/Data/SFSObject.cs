@@ -26,10 +26,11 @@ namespace Sfs2X.Entities.Data
         public bool ContainsKey(string key) { return data.ContainsKey(key); }
         public string[] GetKeys() { return data.Keys.ToArray(); }
 
+        // Always the formatted dump: the game asks for no other.
         public string GetDump(bool format)
         {
             StringBuilder sb = new StringBuilder();
-            SFSDump.WriteObject(sb, this, 0, format);
+            SFSDump.WriteObject(sb, this, 0);
             return sb.ToString();
         }
 
@@ -37,7 +38,6 @@ namespace Sfs2X.Entities.Data
         public byte GetByte(string key) { return Value<byte>(key); }
         public int GetInt(string key) { return Value<int>(key); }
         public long GetLong(string key) { return Value<long>(key); }
-        public double GetDouble(string key) { return Value<double>(key); }
         public string GetUtfString(string key) { return Value<string>(key); }
         public ByteArray GetByteArray(string key) { return Value<ByteArray>(key); }
         public int[] GetIntArray(string key) { return Value<int[]>(key); }
@@ -49,7 +49,6 @@ namespace Sfs2X.Entities.Data
         public void PutByte(string key, byte val) { data[key] = val; }
         public void PutInt(string key, int val) { data[key] = val; }
         public void PutLong(string key, long val) { data[key] = val; }
-        public void PutDouble(string key, double val) { data[key] = val; }
         public void PutUtfString(string key, string val) { data[key] = val; }
         public void PutByteArray(string key, ByteArray val) { data[key] = val; }
         public void PutIntArray(string key, int[] val) { data[key] = val; }
