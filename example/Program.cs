@@ -57,9 +57,9 @@ namespace LocoSlots.Example
             ISFSObject answer = host.Server.LastAdminResponse;
             ISFSObject data = answer.GetSFSObject("data");
             ISFSArray spin = data.ContainsKey("spin") ? data.GetSFSArray("spin") : SFSArray.NewInstance();
-            return (GameClient.AdminCommandResponseType)answer.GetInt("result") + " " +
+            return ((GameClient.AdminCommandResponseType)answer.GetInt("result") + " " +
                 string.Join(" ", Enumerable.Range(0, spin.Size()).Select(i => (byte)spin.GetElementAt(i))
-                    .Select(b => b < (byte)LocoSlotsCheatManager.FIRST_SYMBOL ? (LocoSlotsCheatManager.SlotType)b : LocoSlotsCheatManager.GetSymbolType(b))).TrimEnd();
+                    .Select(b => b < (byte)LocoSlotsCheatManager.FIRST_SYMBOL ? (LocoSlotsCheatManager.SlotType)b : LocoSlotsCheatManager.GetSymbolType(b)))).TrimEnd();
         }
 
         static float Seconds(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
