@@ -1,15 +1,7 @@
-using TaldaRio.Extensions;
-
 namespace TaldaRio
 {
-	/// <summary>LabelAmount is hidden when the amount is not known (0).</summary>
-	public class PopupCreditsAdded : Popup
+	/// <summary>The coins-added popup for credits, with its own view.</summary>
+	public class PopupCreditsAdded : PopupCoinsAdded
 	{
-		public void Init(int amount)
-		{
-			tk2dTextMesh label = GetChildLabel("LabelAmount");
-			label.text = amount.ToStringLocale();
-			label.gameObject.SetActive(amount > 0);
-		}
 	}
 }
