@@ -226,9 +226,8 @@ public class LocoSlotsGameClient : GameClient
     {
         SFSObject data = SFSObject.NewInstance();
 
-        // This sends the same "slot.spinScatter" command as RequestSlotSpinScatter, with no
-        // fakeSpin field.
-        smartfox.Send(CreateExtensionRequest("slot.spinScatter", data, smartfox.LastJoinedRoom));
+        // The welcome asks only for the player's status in the room; it spins nothing.
+        smartfox.Send(CreateExtensionRequest("slot.welcome", data, smartfox.LastJoinedRoom));
     }
 
     public void RequestBonusStatus()

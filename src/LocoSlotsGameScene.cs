@@ -143,6 +143,7 @@ public class LocoSlotsGameScene : Scene
         base.RegisterServerCommands();
         SubscribeToServerExtension("slot.spin", OnReceivedSpin);
         SubscribeToServerExtension("slot.spinScatter", OnReceivedSpin);
+        SubscribeToServerExtension("slot.welcome", OnReceivedSpin);
         SubscribeToServerExtension("bonus.status", OnReceivedBonusStatus);
         SubscribeToServerExtension("bonus.select", OnReceivedBonusStatus);
         SubscribeToServerExtension("bonus.autoSelect", OnReceivedBonusStatus);

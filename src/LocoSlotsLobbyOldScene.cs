@@ -36,6 +36,7 @@ public class LocoSlotsLobbyOldScene : BaseLobbyScene
 	private Button				buttonCollectBonus;
 	private tk2dTextMesh		labelNextBonus;
 	private long				timeForNextBonus;
+	private float				millisCarried;
 
 	public float CurrentAccumDelay { get; private set; }
 	public int CurrentTopRoomIdx { get; private set; }
@@ -103,9 +104,11 @@ public class LocoSlotsLobbyOldScene : BaseLobbyScene
 		}
 		else
 		{
-			// Frame time in seconds is turned into whole milliseconds, so the fraction below one
-			// millisecond is dropped each frame.
-			timeForNextBonus -= (long)(Time.deltaTime*1000);
+			// Frame time in seconds is turned into whole milliseconds; the fraction below one
+			// millisecond is carried to the next frame.
+			float frameMillis = Time.deltaTime*1000 + millisCarried;
+			timeForNextBonus -= (long)frameMillis;
+			millisCarried = frameMillis - (long)frameMillis;
 			long timeForNextBonusSeconds = timeForNextBonus/1000;
 			
 			if(timeForNextBonus <= 0)

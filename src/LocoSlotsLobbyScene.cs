@@ -25,6 +25,7 @@ public class LocoSlotsLobbyScene : BaseLobbyScene {
 	private Button						buttonCollectBonus;
 	private tk2dTextMesh				labelNextBonus;
 	private long						timeForNextBonus;
+	private float						millisCarried;
 
 	#region Life_Cicle
 	
@@ -101,7 +102,10 @@ public class LocoSlotsLobbyScene : BaseLobbyScene {
 		}
 		else
 		{
-			timeForNextBonus -= (long)(Time.deltaTime*1000);
+			// The fraction below one millisecond is carried to the next frame.
+			float frameMillis = Time.deltaTime*1000 + millisCarried;
+			timeForNextBonus -= (long)frameMillis;
+			millisCarried = frameMillis - (long)frameMillis;
 			long timeForNextBonusSeconds = timeForNextBonus/1000;
 
 			if(timeForNextBonus <= 0)

@@ -41,7 +41,7 @@ public class PopupPaytable : TaldaRio.Popup
             var bundleName = string.Format("SlotPrefabs{0}", roomName.ToTitleCase());
             var prefabsBundle = room.MasterBundle.GetBundlesFromCollectionWithName("Prefabs", bundleName).GetFirstOrDefault();
 
-            paytableBundle = AssetBundleManager.LoadAssetBundleStatic(prefabsBundle.GetName(), true);
+            paytableBundle = prefabsBundle != null ? AssetBundleManager.LoadAssetBundleStatic(prefabsBundle.GetName(), true) : null;
             if (paytableBundle)
             {
                 var paytablePrefabName = string.Format("WidgetPayTable{0}", roomName.ToTitleCase());

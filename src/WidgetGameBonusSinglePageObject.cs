@@ -44,7 +44,10 @@ public class WidgetGameBonusSinglePageObject : WidgetGameBonusObject
 	protected override void OnDie()
 	{
 		base.OnDie();
-		animPlayer.OnTriggerEvent -= OnTriggerEvent;
+		if (animPlayer)
+		{
+			animPlayer.OnTriggerEvent -= OnTriggerEvent;
+		}
 	}
 
 	public override void Init(int pos, int idObject)

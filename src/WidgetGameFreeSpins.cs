@@ -82,7 +82,8 @@ public class WidgetGameFreeSpins : WidgetContainer
     private void CloseStart()
     {
         // Called by name through Invoke, so renaming breaks the timed close; throws if no handler
-        // is set.
+        // is set. A close by the button cancels the timed one, so the handler runs once.
+        CancelInvoke("CloseStart");
         OnCloseStart(this);
     }
 
@@ -111,6 +112,7 @@ public class WidgetGameFreeSpins : WidgetContainer
 
     private void CloseEnd()
     {
+        CancelInvoke("CloseEnd");
         OnCloseEnd(this);
     }
 

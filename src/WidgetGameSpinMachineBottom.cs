@@ -96,10 +96,10 @@ public class WidgetGameSpinMachineBottom : WidgetContainer
         {
             lines[i - 1] = i;
         }
-        // Stepping down wraps around but stepping up does not, so the player never jumps from the
+        // Neither stepping down nor stepping up wraps around, so the player never jumps from the
         // lowest to a higher bet by accident.
         spinnerLines.CycleRight = false;
-        spinnerLines.CycleLeft = true;
+        spinnerLines.CycleLeft = false;
         // Changing one spinner refreshes the total bet label and re-checks the other spinner's
         // buttons, since its affordable range depends on this value.
         spinnerLines.OnValueChanged += (long newValue) =>
@@ -117,7 +117,7 @@ public class WidgetGameSpinMachineBottom : WidgetContainer
         spinnerLines.Values = lines;
 
         spinnerBet.CycleRight = false;
-        spinnerBet.CycleLeft = true;
+        spinnerBet.CycleLeft = false;
         spinnerBet.OnValueChanged += (long newValue) =>
         {
             labelTotalBet.text = (newValue * spinnerLines.CurrentValue).ToStringLocale();
@@ -156,10 +156,11 @@ public class WidgetGameSpinMachineBottom : WidgetContainer
 
         long minBetDiff = 10000000;
         // Walks the ascending bet list until the distance starts growing, then takes the previous
-        // entry as the closest; if it never grows, no bet is chosen here.
-        for (int j = 0; j < spinnerBet.Values.Length; j++)
+        // entry as the closest; past the last entry it counts as growing, so the highest bet is
+        // taken when the distance only shrinks.
+        for (int j = 0; j <= spinnerBet.Values.Length; j++)
         {
-            long betDiff = Mathf.Abs(spinnerBet.Values[j] - newBet);
+            long betDiff = j < spinnerBet.Values.Length ? Mathf.Abs(spinnerBet.Values[j] - newBet) : long.MaxValue;
             if (betDiff > minBetDiff)
             {
                 // With j equal to 0 this passes -1, the bet loop is skipped and lines are lowered

@@ -73,9 +73,10 @@ public class WidgetGameTournament : TaldaRio.WidgetContainer
 	}
 
 	private void OnReceivedTournamentFinish(ISFSObject obj){
-		// Toggles the panel before the end popup opens, so an open panel closes and a closed one
-		// opens.
-		ShowHideTournament ();
+		// An open panel closes before the end popup opens; a closed one stays closed.
+		if (buttonOpenClose.IsOpened) {
+			ShowHideTournament ();
+		}
 		Debug.Log ("RECEIVED TOURNAMENT.FINISH: " + obj.GetDump (true));
 		Tournament tournament = new Tournament (obj.GetSFSObject ("tournament"));
 		List<TournamentPlayer> winners = GetTournamentPlayers (obj.GetSFSArray ("winners"));

@@ -69,10 +69,11 @@ public class WidgetGameTournamentTabLevel2 : WidgetGameTournamentTab
 
 	public void UpdateInfo(Tournament tournamentInfo, TournamentPlayer player, long playerPrize, int numPrizes){
 		labelPlayersValue.text = tournamentInfo.Players.ToString();
-		// A MaxLevel of 0 or below means there is no level limit, and the levels title is hidden.
-		// Once hidden, it is never shown again by this code.
+		// A MaxLevel of 0 or below means there is no level limit: the levels title is hidden and the
+		// value left empty. A tournament with a level range shows the title again.
+		GetChildLabel ("LabelLevelsTitle").SetActive (tournamentInfo.MaxLevel > 0);
 		if (tournamentInfo.MaxLevel <= 0) {
-			GetChildLabel ("LabelLevelsTitle").SetActive (false);
+			labelLevelsValue.text = "";
 		} else {
 			labelLevelsValue.text = tournamentInfo.MinLevel.ToString () + "-" + tournamentInfo.MaxLevel.ToString ();
 		}

@@ -477,9 +477,9 @@ public class WidgetLobbyOldRoom : Node
             // Wheels spin only after the same start delay as the spline move.
             moveAnimNode.Add(
                 new NodeActionSequence(
-                    new NodeActionDelay(delay)
-                ),
-                wheelAnimLeft
+                    new NodeActionDelay(delay),
+                    wheelAnimLeft
+                )
             );
 
             // Sparkles start 0.1 AnimationDuration into the move and stop 0.5 AnimationDuration

@@ -63,6 +63,36 @@ namespace LocoSlots.Tests
         }
 
         [Fact]
+        public void ClosingAnAutoClosingPopupByItsButtonClosesItOnce()
+        {
+            using var game = Game.InRoom();
+            game.SendFakeSpin(Scatters);
+            game.Host.Wait(0.5f);
+            game.Host.Tap("ButtonAutoSpin");
+            game.Host.Tap("LabelValue5");
+            game.Host.Wait(5f);
+            game.Host.Tap("ButtonStartFreeSpins");
+            for (int i = 0; i < 900 && GameObject.Find("WidgetFreeSpinsEnd") == null; i++) game.Host.Wait(0.1f);
+            game.Host.Tap("ButtonCloseFreeSpins");
+            game.Host.Wait(4f);
+            Assert.Single(FB.PostedFeeds, p => p.LinkName.Contains("Free Spins"));
+        }
+
+        [Fact]
+        public void EnteringARoomWithFreeSpinsPendingShowsThemWithoutSpendingOne()
+        {
+            using var game = new Game();
+            RoomState room = game.Server.Player.Room("room1");
+            room.State = RoomState.Scatter;
+            room.ScatterAmount = 5;
+            room.ScatterLines = 10;
+            room.ScatterBet = 1;
+            game.EnterRoom();
+            Assert.Equal("5", game.Label("WidgetFreeSpinsStart/LabelNumSpinsStart"));
+            Assert.Equal(5, room.ScatterAmount);
+        }
+
+        [Fact]
         public void AnExpandingWildCoversItsColumnAndPaysAsWild()
         {
             using var game = Game.InRoom(new ServerOptions { Seed = 7, StartLevel = 3 }, 2);

@@ -33,14 +33,16 @@ namespace LocoSlots.Tests
             Assert.True(GameClient.Instance.Shouter.GetActiveShoutLoop(symbol.CurrentAnimationKey).Audio.isPlaying);
         }
 
-        [Fact]
-        public void TheWelcomePresetsLinesAndBetFromTheLastTotalBet()
+        [Theory]
+        [InlineData(100, "10")]
+        [InlineData(500, "50")]
+        public void TheWelcomePresetsLinesAndBetFromTheLastTotalBet(int lastTotalBet, string bet)
         {
             using var game = new Game();
-            game.Server.Player.Room("room1").LastTotalBet = 100;
+            game.Server.Player.Room("room1").LastTotalBet = lastTotalBet;
             game.EnterRoom();
             Assert.Equal("10", game.Label("SliderLines/LabelValue"));
-            Assert.Equal("10", game.Label("SliderBet/LabelValue"));
+            Assert.Equal(bet, game.Label("SliderBet/LabelValue"));
         }
 
         [Fact]

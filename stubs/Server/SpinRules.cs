@@ -19,7 +19,15 @@ namespace LocoSlots.Server
 
         static SymbolType TypeOf(int id) { return RoomDef.SymbolTypes[id]; }
 
-        // slot.spin (free = false) and slot.spinScatter (free = true; the welcome when no free spin is pending).
+        // slot.welcome: the player's status in the room, without a spin.
+        void Welcome(Session s, ISFSObject p)
+        {
+            if (s.Room == null) { Answer(s, "slot.welcome", new SFSObject()); return; }
+            RoomState st = Player.Room(s.Room.Name);
+            Answer(s, "slot.welcome", Special(Obj("status", Status(s.Room, st)), s.Room, st));
+        }
+
+        // slot.spin (free = false) and slot.spinScatter (free = true; only the status when no free spin is pending).
         void Spin(Session s, ISFSObject p, bool free)
         {
             string cmd = free ? "slot.spinScatter" : "slot.spin";

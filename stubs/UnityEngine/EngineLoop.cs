@@ -142,6 +142,11 @@ namespace UnityEngine
             invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeD + time });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
+        }
+
         static void RunInvokes()
         {
             foreach (Invocation inv in invokes.OrderBy(i => i.at).ToList())

@@ -10,5 +10,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
+
+        public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
     }
 }
