@@ -36,10 +36,10 @@ public class LocoSlotsAnimationManager : PersistentSingleton<LocoSlotsAnimationM
         return any;
     }
 
-    public AnimationBank GetBank(string shout)
+    public AnimationBank GetBank(string key)
     {
         AnimationBank bank;
-        return shout != null && banks.TryGetValue(shout, out bank) && bank ? bank : null;
+        return key != null && banks.TryGetValue(key, out bank) && bank ? bank : null;
     }
 
     public int GetCachedFrame(tk2dSpriteAnimationClip clip)

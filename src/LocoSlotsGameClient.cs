@@ -76,10 +76,10 @@ public class LocoSlotsGameClient : GameClient
         LocoSlotsRoom defaultRoom = ListRooms.Find((r) => r.RoomName == defaultRoomName);
         GoToRoom(defaultRoom);
 
-        Scene cc = GameController.GetCurrentScene();
+        Scene scene = GameController.GetCurrentScene();
         // The welcome popup is closed only when a current scene exists; GoToRoom has already
         // started the loading flow by this point.
-        if(cc)cc.ClosePopup<PopupWelcome>();
+        if(scene)scene.ClosePopup<PopupWelcome>();
     }
 
     public void GoToRoom(LocoSlotsRoom room, bool DoRoomJoin = true, Action<bool> OnPreJoin = null)

@@ -117,9 +117,9 @@ public class LocoSlotsLobbyScene : BaseLobbyScene {
 			{
 				// Example: 3725000 ms gives 3725 s, shown as 01:02:05.
 				long hh = timeForNextBonusSeconds/3600;
-				long r1 = timeForNextBonusSeconds%3600;
-				long mm = r1/60;
-				long ss = r1%60;
+				long secondsInHour = timeForNextBonusSeconds%3600;
+				long mm = secondsInHour/60;
+				long ss = secondsInHour%60;
 				
 				this.labelNextBonus.text = Locales.GetInstance().Get("LobbyScene.CollectNextBonus") + hh.ToString("D2")+":"+mm.ToString("D2")+":"+ss.ToString("D2");
 			}

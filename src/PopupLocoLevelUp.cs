@@ -41,8 +41,8 @@ public class PopupLocoLevelUp : TaldaRio.Popup
 
         // The cast assumes a LocoSlotsGameClient, and a different client type would fail with a
         // null reference here.
-        var locoslotslobby = gameClient as LocoSlotsGameClient;
-        var locoSlotsRooms = locoslotslobby.ListRooms;
+        var locoSlotsGameClient = gameClient as LocoSlotsGameClient;
+        var locoSlotsRooms = locoSlotsGameClient.ListRooms;
         for (int i = 0; i < locoSlotsRooms.Count; i++)
         {
             var room = locoSlotsRooms[i];

@@ -327,12 +327,12 @@ public class WidgetGameBoardColumn : WidgetContainer
                 var animKey = string.Format("Slot{0}{1}", ResultObjectIds[index], extraParams);
                 // True only if this call started the animation, so a looping animation already
                 // running does not restart its sound.
-                var ignorePlay = !slotPlayers[index].IsPlaying(animKey);
-                ignorePlay &= slotPlayers[index].PlayAnimation(animKey);
+                var playStarted = !slotPlayers[index].IsPlaying(animKey);
+                playStarted &= slotPlayers[index].PlayAnimation(animKey);
 
                 if (spinMachine.CheckSymbolSoundState(animKey))
                 {
-                    if (ignorePlay)
+                    if (playStarted)
                     {
                         spinMachine.SetSymbolSoundState(animKey, true);
                         spinMachine.SetSymbolCurrentFrame(animKey, true);

@@ -65,8 +65,8 @@ public class WidgetGameBonusMultiLineSimpleLine : Node
         {
             // When num_objects is 1 every object on a line shares the line's picture; otherwise
             // each uses its own index.
-            int pt = objectsType == 1 ? pos : i;
-            listBonusObjects[i].GetComponent<WidgetGameBonusMultiLineSimpleObject>().Init(i, pt);
+            int idObject = objectsType == 1 ? pos : i;
+            listBonusObjects[i].GetComponent<WidgetGameBonusMultiLineSimpleObject>().Init(i, idObject);
             Vector3 bonusObjectPos = listBonusObjects[i].transform.position;
             bonusObjectPos.z = zPos;
             listBonusObjects[i].transform.position = bonusObjectPos;
@@ -151,17 +151,17 @@ public class WidgetGameBonusMultiLineSimpleLine : Node
             if (i != prize.Position)
             {
                 WidgetGameBonusMultiLineSimpleObject obj = listBonusObjects[i].GetComponent<WidgetGameBonusMultiLineSimpleObject>();
-                bool deactivate = false;
+                bool isPrize = false;
                 for (int j = 0; j < prize.Prizes.Length; j++)
                 {
                     if (prize.Prizes[j].Equals(obj.Id))
                     {
-                        deactivate = true;
+                        isPrize = true;
                         break;
                     }
                 }
 
-                if (!deactivate)
+                if (!isPrize)
                 {
                     obj.Activate(false);
                 }

@@ -113,15 +113,15 @@ public class WidgetGameBonusObject : Button
 	{
 		// Input is blocked for the length of the open sound so no second pick is sent while it
 		// plays.
-		AudioSource audioClip = gameClient.Shouter.Shout(LocoSlotsShouter.LSSoundKeys.BonusOpen);
-		if (audioClip != null && audioClip.clip != null)
+		AudioSource audioSource = gameClient.Shouter.Shout(LocoSlotsShouter.LSSoundKeys.BonusOpen);
+		if (audioSource != null && audioSource.clip != null)
 		{
-			GameController.GetCurrentScene().BlockInput(audioClip.clip.length);
+			GameController.GetCurrentScene().BlockInput(audioSource.clip.length);
 
 			LocoSlotsGameScene currScene = Node.CurrentScene as LocoSlotsGameScene;
 			if (currScene != null)
 			{
-				currScene.SetBonusProcessDelay(audioClip.clip.length);
+				currScene.SetBonusProcessDelay(audioSource.clip.length);
 			}
 		}
 

@@ -446,12 +446,12 @@ public class WidgetLobbyOldRoom : Node
             moveAnimNode.Add(splineAnim);
 
 
-            NodeActionParallel wheelAnimLeft = new NodeActionParallel();
+            NodeActionParallel wheelAnim = new NodeActionParallel();
             // One full wheel turn per AnimationDuration of travel; the sign follows the direction.
             float wheelRotation = 360 * (animatingLeft ? 1 : -1) * (finalDuration / lobbyScene.AnimationDuration);
 
             // The trailing wheel turns twice as far as the leading one.
-            wheelAnimLeft.Add(
+            wheelAnim.Add(
                 new NodeActionRotateBy(
                     finalDuration,
                     wheelRotation * (animatingLeft ? 1 : 2),
@@ -462,7 +462,7 @@ public class WidgetLobbyOldRoom : Node
                     Interpolator = new Interpolator.Sin()
                 }
             );
-            wheelAnimLeft.Add(
+            wheelAnim.Add(
                 new NodeActionRotateBy(
                     finalDuration,
                     wheelRotation * (animatingLeft ? 2 : 1),
@@ -478,7 +478,7 @@ public class WidgetLobbyOldRoom : Node
             moveAnimNode.Add(
                 new NodeActionSequence(
                     new NodeActionDelay(delay),
-                    wheelAnimLeft
+                    wheelAnim
                 )
             );
 

@@ -50,10 +50,10 @@ namespace TaldaRio
 		/// Gets the animation bank from the given animation key.
 		/// </summary>
 		/// 
-		/// <param name="shout">Key of the animation bank.</param>
+		/// <param name="key">Key of the animation bank.</param>
 		/// 
 		/// <returns>The animation bank with the given animation key or <code>null</code> if it was not found.</returns>
-		AnimationBank GetBank(string shout);
+		AnimationBank GetBank(string key);
 
 		/// <summary>
 		/// Retrieves the cached frame of the given animation clip.
