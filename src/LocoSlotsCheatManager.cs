@@ -132,9 +132,9 @@ public class LocoSlotsCheatManager : Popup
     /// </summary>
     public static byte GetSymbolValue(LocoSlotsCheatManager.SlotType symbol)
     {
-        return (byte)((symbol >= LocoSlotsCheatManager.FIRST_SYMBOL)
+        return (symbol >= LocoSlotsCheatManager.FIRST_SYMBOL)
                     ? (byte)(symbol - LocoSlotsCheatManager.FIRST_SYMBOL)
-                    : (byte)symbol);
+                    : (byte)symbol;
     }
 
     /// <summary>

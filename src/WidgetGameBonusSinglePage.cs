@@ -241,7 +241,7 @@ public class WidgetGameBonusSinglePage : WidgetGameBonus
 			{
 				if (bonusStatus.Custom.ContainsKey("options"))
 				{
-					ISFSArray sfsOptions = (ISFSArray)bonusStatus.Custom.GetSFSArray("options");
+					ISFSArray sfsOptions = bonusStatus.Custom.GetSFSArray("options");
 					for (int i = 0; i < sfsOptions.Size(); i++)
 					{
 						listBonusOptions.Add(new BonusGamePrizeOption(sfsOptions.GetSFSObject(i)));

@@ -183,7 +183,7 @@ public class WidgetLobbyOldRoom : Node
 		// Picks one of three level-point lists. Example: nextLevel 10 and room.Level 7 give
 		// levelDiff 2, so only the second list shows; 1 or less hides all three.
 		int levelDiff = nextLevel - room.Level - 1;
-		int playerLevelDiff = nextLevel - (int)gameClient.Player.UserVariables.Level - 1;
+		int playerLevelDiff = nextLevel - gameClient.Player.UserVariables.Level - 1;
 
 		if (levelDiff == 1)
 		{

@@ -32,11 +32,11 @@ public class WidgetPaytableContent : WidgetContainer
         }
 
         {
-            object values = GameController.GetGlobalDict(roomName + ".style.paytable", new System.Collections.Hashtable());
+            System.Collections.Hashtable values = GameController.GetGlobalDict(roomName + ".style.paytable", new System.Collections.Hashtable());
 
             // Both colours fall back to black when the room has no paytable style.
-            primaryColor = (values as System.Collections.Hashtable).GetColor("primary_color", Color.black);
-            secondaryColor = (values as System.Collections.Hashtable).GetColor("secondary_color", Color.black);
+            primaryColor = values.GetColor("primary_color", Color.black);
+            secondaryColor = values.GetColor("secondary_color", Color.black);
 
             LoadFreeSpinsInfo(machineData);
             LoadPaytableInfo(roomName, machineData, popupZ);
