@@ -107,7 +107,7 @@ public class LocoSlotsCheatManager : Popup
             foreach (byte symbol in Symbols)
             {
                 bytes.WriteByte(symbol);
-                if (bytes.Length == 3)
+                if (bytes.Length == FAKE_SPIN_ROWS)
                 {
                     symbolsArray.AddByteArray(bytes);
                     bytes = new ByteArray();

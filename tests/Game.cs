@@ -59,7 +59,7 @@ namespace LocoSlots.Tests
         public void SendFakeSpin(string symbols)
         {
             var types = symbols.Split(' ').Select(Enum.Parse<LocoSlotsCheatManager.SlotType>).ToArray();
-            LocoSlotsCheatManager.SendFakeSpin(new LocoSlotsCheatManager.FakeSpinDefinition(types, 3));
+            LocoSlotsCheatManager.SendFakeSpin(new LocoSlotsCheatManager.FakeSpinDefinition(types, LocoSlotsCheatManager.FAKE_SPIN_ROWS));
         }
 
         public void FakeSpin(string symbols)

@@ -204,7 +204,7 @@ namespace TaldaRio
         {
             base.IntroTweenFinished();
 
-            this.dailyPanel.RunAction(new NodeActionMoveToAxis(0.5f, Vector2.zero){
+            this.dailyPanel.RunAction(new NodeActionMoveToAxis(PopupLocoDailyBonus.LOWER_PANEL_ANIMTIME_IN, Vector2.zero){
                 Interpolator = new Interpolator.BackOut(1.70158f)
             });
         }
@@ -283,7 +283,7 @@ namespace TaldaRio
         {
             this.dailyPanel.RunAction(new NodeActionMoveToAxis(PopupLocoDailyBonus.LOWER_PANEL_ANIMTIME_OUT, new Vector2(0, PopupLocoDailyBonus.LOWER_PANEL_OFFSET)).OnFinish((a) =>
             {
-                this.collectPanel.RunAction(new NodeActionMoveToAxis(0.5f, Vector2.zero){
+                this.collectPanel.RunAction(new NodeActionMoveToAxis(PopupLocoDailyBonus.LOWER_PANEL_ANIMTIME_IN, Vector2.zero){
                     Interpolator = new Interpolator.BackOut(1.70158f)
                 });
 
