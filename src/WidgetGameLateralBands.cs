@@ -30,7 +30,7 @@ public class WidgetGameLateralBands : WidgetContainer
 		spriteLateralLeft = GetChildSlicedSprite("SpriteLateralLeft");
 		spriteLateralRight = GetChildSlicedSprite("SpriteLateralRight");
 		spriteLateralLeft.GetComponent<Renderer>().sortingLayerName = "System popups";
-		spriteLateralRight.GetComponent<Renderer>().sortingLayerName = "System popups";;
+		spriteLateralRight.GetComponent<Renderer>().sortingLayerName = "System popups";
 	}
 
 	protected override void OnStart()

@@ -335,7 +335,7 @@ public class WidgetGameSpinMachineBottom : WidgetContainer
 
     public void UpdateTotalWin(long spinTotalPrize)
     {
-        labelTotalWin.text = spinTotalPrize.ToStringLocale(); ;
+        labelTotalWin.text = spinTotalPrize.ToStringLocale();
     }
 
     public void SetPlayerStatusReceived(bool playerStatusReceived)

@@ -43,5 +43,6 @@ namespace UnityEngine
 
         public bool Equals(Vector3 o) => x == o.x && y == o.y && z == o.z;
         public override bool Equals(object o) => o is Vector3 v && Equals(v);
-        public override int GetHashCode() => HashCode.Combine(x, y, z);    }
+        public override int GetHashCode() => HashCode.Combine(x, y, z);
+    }
 }

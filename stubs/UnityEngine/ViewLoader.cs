@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene/prefab serialization: builds GameObject trees from the text views of DESIGN.md.
+// Stand-in for Unity's scene/prefab serialization: builds GameObject trees from the text views under src/Resources.
 // One line per GameObject, two spaces of indent per level:
 //   Name : ComponentType ComponentType field=value field="with spaces" field=@Path/Of/Prefab
 //   (without a colon the name is the first word: `Name pos=0,1,0`)
