@@ -50,7 +50,7 @@ namespace LocoSlots.Server
                 { "room.unlock", RoomUnlock }, { "room.dailyBonusHourlyInfo", HourlyInfo },
                 { "room.dailyBonusHourlyCollect", HourlyCollect }, { "room.listTournaments", ListAllTournaments },
                 { "slot.spin", (s, p) => Spin(s, p, false) }, { "slot.spinScatter", (s, p) => Spin(s, p, true) },
-                { "slot.welcome", Welcome },
+                { "slot.welcome", (s, p) => AnswerStatus(s, "slot.welcome") },
                 { "bonus.status", BonusStatus }, { "bonus.select", BonusSelect },
                 { "slotTournament.subscribe", TournamentSubscribe }, { "slotTournament.list", TournamentList },
                 { "slotTournament.prizesWinners", TournamentPrizesWinners }, { "slotTournament.listHistory", TournamentHistory },

@@ -19,22 +19,21 @@ namespace LocoSlots.Server
 
         static SymbolType TypeOf(int id) { return RoomDef.SymbolTypes[id]; }
 
-        // slot.welcome: the player's status in the room, without a spin.
-        void Welcome(Session s, ISFSObject p)
+        // The player's status in the room, without a spin: slot.welcome, and slot.spinScatter when no free spin is pending.
+        void AnswerStatus(Session s, string cmd)
         {
-            if (s.Room == null) { Answer(s, "slot.welcome", new SFSObject()); return; }
+            if (s.Room == null) { Answer(s, cmd, new SFSObject()); return; }
             RoomState st = Player.Room(s.Room.Name);
-            Answer(s, "slot.welcome", Special(Obj("status", Status(s.Room, st)), s.Room, st));
+            Answer(s, cmd, Special(Obj("status", Status(s.Room, st)), s.Room, st));
         }
 
         // slot.spin (free = false) and slot.spinScatter (free = true; only the status when no free spin is pending).
         void Spin(Session s, ISFSObject p, bool free)
         {
             string cmd = free ? "slot.spinScatter" : "slot.spin";
-            if (s.Room == null) { Answer(s, cmd, new SFSObject()); return; }
+            if (s.Room == null || free && Player.Room(s.Room.Name).State != RoomState.Scatter) { AnswerStatus(s, cmd); return; }
             RoomDef room = s.Room;
             RoomState st = Player.Room(room.Name);
-            if (free && st.State != RoomState.Scatter) { Answer(s, cmd, Special(Obj("status", Status(room, st)), room, st)); return; }
             int lines = free ? st.ScatterLines : p.GetInt("lines"), bet = free ? st.ScatterBet : p.GetInt("bet");
             bool refused = !free && (st.State != RoomState.Idle || lines < 1 || lines > room.MaxLines || !room.Bets.Contains(bet)
                 || Player.Coins < (long)lines * bet);
